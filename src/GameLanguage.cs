@@ -1,14 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-public enum Language
-{
-	chinese,
-	english,
-	korean,
-	japan,
-	thailand
-}
 
 public static class MyLocalization
 {
@@ -58,8 +50,8 @@ public static class MyLocalization
 		
 		string[] lines=(string[])allMessage[key];
 		
-		// The column index is the enum value, so column 0 is the key and chinese (0) returns the
-		// key itself; a row with fewer columns than the language index returns an empty string.
+		// The column index is the enum value: column 0 is the key, so chinese (1) reads column 1;
+		// a row with fewer columns than the language index returns an empty string.
 		if((int)language<lines.Length){
 			returnText=lines[(int)language];
 		}

@@ -266,7 +266,7 @@ public class GeneralManager : DialogParent
 				componentData.deleteCompontMessage();
 				if (componentData.componentSaleTokenID == 100003)
 				{
-					MainScreenTopDataManager.instance.UpDateCoinLabel(saleNum, isAdd: true);
+					MainScreenTopDataManager.instance.UpDateCoinLabel(saleNum, isUpdate: true);
 				}
 				else
 				{
@@ -315,7 +315,7 @@ public class GeneralManager : DialogParent
 		}
 		else if (isSalePart)
 		{
-			MainScreenTopDataManager.instance.UpDateCoinLabel(saleNum, isAdd: true);
+			MainScreenTopDataManager.instance.UpDateCoinLabel(saleNum, isUpdate: true);
 			PartData.deleteUserPartDataMessageById(partData.id);
 			if (WareHouseManager.instance != null)
 			{
@@ -335,7 +335,7 @@ public class GeneralManager : DialogParent
 				}
 				else if (shopData.goodsType[0] == 100003)
 				{
-					MainScreenTopDataManager.instance.UpDateCoinLabel(shopData.goodsNums[0], isAdd: true);
+					MainScreenTopDataManager.instance.UpDateCoinLabel(shopData.goodsNums[0], isUpdate: true);
 					MainScreenTopDataManager.instance.UpDateDiamonLabel(-shopData.goodsPrice, 0);
 				}
 				if (shopData.goodsType[0] == 100002)

@@ -48,7 +48,7 @@ public class GeneralNoCoin : DialogParent
 		{
 			if (userHelper.diamondsNumber >= 1000)
 			{
-				MainScreenTopDataManager.instance.UpDateCoinLabel(ExchangeCoinNum, isAdd: true);
+				MainScreenTopDataManager.instance.UpDateCoinLabel(ExchangeCoinNum, isUpdate: true);
 				MainScreenTopDataManager.instance.UpDateDiamonLabel(-SumeDaimonNum, 0);
 			}
 			else
@@ -58,7 +58,7 @@ public class GeneralNoCoin : DialogParent
 		}
 		else if (userHelper.diamondsNumber >= SumeDaimonNum)
 		{
-			MainScreenTopDataManager.instance.UpDateCoinLabel(ExchangeCoinNum, isAdd: true);
+			MainScreenTopDataManager.instance.UpDateCoinLabel(ExchangeCoinNum, isUpdate: true);
 			MainScreenTopDataManager.instance.UpDateDiamonLabel(-SumeDaimonNum, 0);
 		}
 		else

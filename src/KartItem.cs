@@ -1,6 +1,86 @@
 using UnityEngine;
 
 /// <summary>
+/// Base of the pickups on the road. The item keeps its place and its contact box on the ground
+/// plane; each frame it tests the player's box against it, hands a contact to the subclass, and
+/// after the invisible time the subclass sets (a negative count of seconds) brings the item back.
+/// </summary>
+public abstract class KartItem {
+
+    public enum Type {
+        Small,
+        Big,
+    }
+
+    protected static Quaternion g_rotAdd = Quaternion.identity;
+
+    protected GameObject m_pModel;
+    protected float m_fValue;
+    protected Vector3 m_position;
+    protected Camera m_pCamera;
+
+    protected RoadInfo.WPInfo[] m_pBranch;
+    protected int m_nWayPtIndex;
+    protected Rect m_rcBounds;
+    protected float m_fInvisableTime;
+
+    /// <summary>
+    /// The contact box is fWidth by fLength, centred on initPos.
+    /// </summary>
+    public KartItem(RoadInfo.WPInfo[] pBranch, int nWayPtIndex, ref Vector3 initPos, float fWidth, float fLength) {
+        m_pBranch = pBranch;
+        m_nWayPtIndex = nWayPtIndex;
+        m_position = initPos;
+        m_rcBounds = new Rect(new Vector2(initPos.x - fWidth * 0.5f, initPos.z - fLength * 0.5f), new Vector2(fWidth, fLength));
+    }
+
+    public abstract void ItemInitialize(ref Quaternion rot, GameObject pMod, GameObject pParent, KartItem.Type nType);
+
+    public abstract void ItemFinalize();
+
+    public virtual void UpdateDelta(float fDelta, ref Rect playerBounds, IKartObj player) {
+        if (m_fInvisableTime < 0) {
+            m_fInvisableTime += fDelta;
+            if (m_fInvisableTime >= 0) {
+                m_fInvisableTime = 0;
+                onItemVisable();
+            }
+            return;
+        }
+        if (playerBounds.x < m_rcBounds.x + m_rcBounds.width && m_rcBounds.x < playerBounds.x + playerBounds.width &&
+            playerBounds.y < m_rcBounds.y + m_rcBounds.height && m_rcBounds.y < playerBounds.y + playerBounds.height) {
+            onPlayerContact(ref m_fInvisableTime, player);
+        }
+    }
+
+    protected abstract void onItemVisable();
+
+    protected abstract void onPlayerContact(ref float fInvisableTime, IKartObj player);
+
+    public virtual void RumCmd(ItemCmd nCmd, ref cmdData dt) {
+    }
+
+    /// <summary>
+    /// Turns a shown model about Y to face the camera, for items within 60 m of the player.
+    /// </summary>
+    protected void itemLookCamera(IKartObj player, GameObject pMod, Camera pCamera, Quaternion rotAdd) {
+        if (pCamera == null || !pMod.activeSelf)
+            return;
+        Quaternion q;
+        Vector3 playerPos;
+        player.GetRealTransform(out q, out playerPos);
+        if ((playerPos - m_position).magnitude > 60.0f)
+            return;
+        Vector3 dir = pCamera.transform.position - pMod.transform.position;
+        dir.y = 0;
+        if (dir.magnitude < 0.001f)
+            return;
+        pMod.transform.rotation = Quaternion.LookRotation(dir) * rotAdd;
+    }
+}
+
+
+/// <summary>
 /// Coin pickup; the value it passes on contact can grow through CoinAddValue.
 /// </summary>
 public class GoldItem : KartItem {

@@ -8,6 +8,10 @@ using System.Collections.Generic;
 /// scene can read them after this screen is gone.
 /// </summary>
 public class LevelEnsure : MonoBehaviour {
+	/// <summary>
+	/// Values of LevelData.LevelType: Main is the career, Shouyu the world championship.
+	/// </summary>
+	public enum LevelType { Main = ToolsUtil.LEVEL_Type_Career, Shouyu = ToolsUtil.LEVEL_Type_WorldChamion }
 	private int levelType = 0;
 	public UIButton levelEnsureBackButton;
 	private UIPlayTween backButtonPlayTween;

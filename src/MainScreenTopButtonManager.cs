@@ -327,7 +327,7 @@ public class MainScreenTopButtonManager : MonoBehaviour {
 	}
 
 	public void ChatPeopleButton(){
-		ToolsUtil.loginAUTOTHINK(true);
+		ToolsUtil.loginCYRIRA(true);
 	}
 
 

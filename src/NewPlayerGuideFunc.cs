@@ -165,7 +165,7 @@ public class NewPlayerGuideFunc : MonoBehaviour {
 		// The state goes 1 to 2 to 0, so the start and end KO guides each show once.
 		if (PlayerPrefs.GetInt ("koGameModeGuide",1) == 1) {
 			PlayerPrefs.SetInt ("koGameModeGuide", 2);
-			RoadInfo.g_currentRoad.GetPlayer().setIncNitro(1);//设置加速进度值
+			((PlayerController)RoadInfo.g_currentRoad.GetPlayer()).setIncNitro(1);//设置加速进度值
 			InstantiateNewGuideObj("koGameModeGuide");
 			if(RoadInfo.g_currentRoad != null){
 				RoadInfo.g_currentRoad.RoadSetEnable(false);

@@ -19,6 +19,7 @@ public class PoliceController : NpcController
 
     protected float             m_fDelayTick;
     protected PoliceState       m_nPoliceState;
+    protected const float       RAD_2_DEG = Mathf.Rad2Deg;
 
     public override void ColliderInitialize(RoadInfo.WPInfo[] pByroad, int nWPIndex, ref Vector3 pos, ref Quaternion rotation, float[] pPhyConfig)
     {

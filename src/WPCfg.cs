@@ -26,6 +26,39 @@ public class WPCfg
 		return aInfo;
 	}
 	
+	/// <summary>
+	/// A closed loop of waypoints 3 m apart on the ground plane, all on branch0 of segment 0: two
+	/// straights of nStraight steps (an even number) joined by half circles of nArc steps. Point 0 is
+	/// the middle of the straight at +x, running along +z, so the loop closes on a straight; the
+	/// fork entrance that RoadInfo puts between the last point and point 0 starts the next lap.
+	/// </summary>
+	protected static RoadInfo.BranchInfo[] mkLoop(int nStraight, int nArc) {
+		const float fStep = 3.0f;
+		float fRadius = fStep * nArc / Mathf.PI;
+		float fHalf = fStep * nStraight * 0.5f;
+		RoadInfo.WPInfo[] branch = new RoadInfo.WPInfo[2 * nStraight + 2 * nArc];
+		int n = 0;
+		for (int i = 0; i < nStraight / 2; i++)
+			branch[n++] = new RoadInfo.WPInfo(fRadius, 0, i * fStep);
+		for (int i = 0; i < nArc; i++) {
+			float a = Mathf.PI * i / nArc;
+			branch[n++] = new RoadInfo.WPInfo(fRadius * (float)System.Math.Cos(a), 0, fHalf + fRadius * (float)System.Math.Sin(a));
+		}
+		for (int i = 0; i < nStraight; i++)
+			branch[n++] = new RoadInfo.WPInfo(-fRadius, 0, fHalf - i * fStep);
+		for (int i = 0; i < nArc; i++) {
+			float a = Mathf.PI + Mathf.PI * i / nArc;
+			branch[n++] = new RoadInfo.WPInfo(fRadius * (float)System.Math.Cos(a), 0, -fHalf + fRadius * (float)System.Math.Sin(a));
+		}
+		for (int i = 0; i < nStraight / 2; i++)
+			branch[n++] = new RoadInfo.WPInfo(fRadius, 0, -fHalf + i * fStep);
+
+		RoadInfo.BranchInfo[] roadData = new RoadInfo.BranchInfo[1];
+		roadData[0].branch0 = branch;
+		roadData[0].branch1 = null;
+		return roadData;
+	}
+
 	protected static void offsetWP(RoadInfo.BranchInfo[] roadData, Vector3 offset) {
 		for(int i=0; i<roadData.Length; i++){
 

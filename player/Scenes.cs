@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The scene registry that Unity's scene files would be: for each scene that src/ loads by name,
+/// its root objects and their components. Objects that a component's inspector fields point at
+/// are wired here where the scripts show which object is meant; the engine stand-in gives every
+/// other field a blank object.
+/// </summary>
+public static partial class Scenes {
+	public const string First = "BeginGame";
+
+	public static readonly string[] RaceScenes = {
+		"GameIn",
+		"GameIn_Map1_LianYouChang",
+		"GameIn_Map2_HuangYuan",
+		"GameIn_Map3_KuangYeDuShi",
+		"GameIn_Map4_BaLi",
+		"GameIn_Map5_ZhongGuoFeng",
+		"GameIn_Map6_TaiHu",
+	};
+
+	public static void RegisterAll() {
+		Engine.RegisterScene(First, BuildBeginGame);
+		Engine.RegisterScene("CoverScreen", BuildCoverScreen);
+		Engine.RegisterScene("MainScreen", BuildMainScreen);
+		Engine.RegisterScene("GameModeSelect", BuildGameModeSelect);
+		foreach (string race in RaceScenes) {
+			Engine.RegisterScene(race, BuildGameIn);
+		}
+	}
+
+	/// <summary>The first scene: the glyph preload that then loads the cover.</summary>
+	static void BuildBeginGame() {
+		Root("BeginGame").AddComponent<BeginGame>();
+	}
+
+	/// <summary>The cover: database copy and migration, music, the Start button.</summary>
+	static void BuildCoverScreen() {
+		GameObject container = UiRoot("UI Root");
+		Child(container, "Camera").AddComponent<CoverUICamera>();
+		Root("DataBaseConnectionControl").AddComponent<DataBaseConnectionControl>();
+		GameObject cover = Child(container, "Cover");
+		cover.AddComponent<CoverScreen>();
+		ExcelHelper excel = cover.AddComponent<ExcelHelper>();
+		excel.startGameBtn = Child(container, "StartButton").AddComponent<UIButton>();
+		excel.loadingLabel = Child(container, "LoadingLabel").AddComponent<UILabel>();
+		cover.AddComponent<CoverButtonsManager>().loadingLabel = excel.loadingLabel;
+		Child(container, "Set").AddComponent<CoverScreenSetManager>();
+	}
+
+	/// <summary>Makes a root object of the scene being built.</summary>
+	public static GameObject Root(string name) {
+		GameObject go = new GameObject(name);
+		return go;
+	}
+
+	/// <summary>Makes "name/Container", the parent that the scripts put their dialogs under.</summary>
+	public static GameObject UiRoot(string name) {
+		return Child(Root(name), "Container");
+	}
+
+	public static GameObject Child(GameObject parent, string name) {
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	public static GameObject Child(GameObject parent, string name, bool active) {
+		GameObject go = Child(parent, name);
+		go.SetActive(active);
+		return go;
+	}
+
+	/// <summary>An active object by path or name, as a tap would hit it.</summary>
+	public static GameObject FindTappable(string pathOrName) {
+		GameObject go = GameObject.Find(pathOrName);
+		if (go != null) {
+			return go;
+		}
+		foreach (GameObject each in Engine.SceneObjects(false)) {
+			if (each.name == pathOrName) {
+				return each;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>The text of every label on an active object, as "path: text".</summary>
+	public static List<string> ScreenText() {
+		List<string> lines = new List<string>();
+		foreach (GameObject go in Engine.SceneObjects(false)) {
+			if (go.transform.parent != null) {
+				continue;
+			}
+			foreach (UILabel label in go.GetComponentsInChildren<UILabel>()) {
+				if (!string.IsNullOrEmpty(label.text)) {
+					lines.Add(PathOf(label.transform) + ": " + label.text.Replace("\n", " "));
+				}
+			}
+		}
+		return lines;
+	}
+
+	static string PathOf(Transform t) {
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+	}
+}

@@ -1,0 +1,10 @@
+// Unity engine stand-in: Screen (a fixed 1280x720 landscape display).
+namespace UnityEngine {
+	public static class Screen {
+		public static int width { get { return 1280; } }
+
+		public static int height { get { return 720; } }
+
+		public static int sleepTimeout { get; set; } = -2;   // the system setting
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>J1: boot from the first scene.</summary>
+public class BootTest : GameTest {
+	[Fact]
+	public void FirstSceneLoadsTheCover() {
+		Engine.LoadScene(Scenes.First);
+		Engine.Frames(10);
+		Assert.Equal("CoverScreen", Engine.LoadedScene);
+		Assert.NotNull(GameObject.Find("UI Root/Container/StartButton"));
+	}
+}

@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests: a fresh engine and an empty persistent folder for each test, the built data
+/// (StreamingAssets, Resources) beside the test assembly, and the start's scene registry.
+/// </summary>
+public abstract class GameTest : IDisposable {
+	protected readonly string persistent;
+
+	protected GameTest() {
+		string here = AppDomain.CurrentDomain.BaseDirectory;
+		persistent = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(persistent);
+		Environment.SetEnvironmentVariable("UNITY_STREAMING_ASSETS", Path.Combine(here, "StreamingAssets"));
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", persistent);
+		Environment.SetEnvironmentVariable("UNITY_RESOURCES", Path.Combine(here, "Resources"));
+		Engine.Reset();
+		Scenes.RegisterAll();
+	}
+
+	public virtual void Dispose() {
+		Engine.Reset();
+		try {
+			Directory.Delete(persistent, true);
+		} catch (IOException) {
+		}
+	}
+
+	/// <summary>Taps the active object with this name or path and runs the frames after it.</summary>
+	protected void Tap(string pathOrName, int frames = 30) {
+		GameObject go = Scenes.FindTappable(pathOrName);
+		Assert.True(go != null, "no active object " + pathOrName);
+		Engine.Tap(go);
+		Engine.Frames(frames);
+	}
+}
