@@ -40,7 +40,10 @@ public static partial class Scenes {
 	/// <summary>The cover: database copy and migration, music, the Start button.</summary>
 	static void BuildCoverScreen() {
 		GameObject container = UiRoot("UI Root");
-		Child(container, "Camera").AddComponent<CoverUICamera>();
+		GameObject camera = Child(container, "Camera");
+		camera.AddComponent<Camera>();
+		camera.AddComponent<UICamera>();
+		camera.AddComponent<CoverUICamera>();
 		Root("DataBaseConnectionControl").AddComponent<DataBaseConnectionControl>();
 		GameObject cover = Child(container, "Cover");
 		cover.AddComponent<CoverScreen>();

@@ -109,9 +109,7 @@ public class CheckPtMode2EvtHandler : BaseEvtHandler2
         res.transform.parent = GameObject.Find("Container").transform;
         res.transform.localPosition = Vector3.zero;
         res.transform.localScale = Vector3.one;
-        // Uses index - 1 into the track's table, so at index 0 this reads out of range; the shown
-        // number can differ from fDelta.
-        int iShowTime = (int)(LevelEnsure.levelData.getTrackData().checkPointAddTime[m_nCurrentLnIndex - 1]);
+        int iShowTime = (int)fDelta;
         res.GetComponent<DestroySelf>().SetAddTime(iShowTime);
     }
 

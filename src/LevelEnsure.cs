@@ -470,9 +470,17 @@ public class LevelEnsure : MonoBehaviour {
 		}
 		return new WayPointID[0];
 	}
+	/// <summary>
+	/// The add time of each line of getCheckPoints, cycled through the track's list the same way.
+	/// </summary>
 	public static float[] getCheckPointsAddTime() {
 		if(levelData != null) {
-			return levelData.getTrackData ().checkPointAddTime;
+			float[] temp = levelData.getTrackData ().checkPointAddTime;
+			float[] resultArray = new float[getCheckPoints().Length];
+			for (int i = 0; i < resultArray.Length; i++) {
+				resultArray[i] = temp[i%temp.Length];
+			}
+			return resultArray;
 		}
 		return new float[]{};
 	}

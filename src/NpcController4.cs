@@ -31,7 +31,7 @@ public class NpcController4 : NpcController
         float fMaxSpeed = Mathf.Pow((LevelEnsure.levelData.competitiveForce * 0.75f - 400) / 2000, 0.1f) * 3.5f - 1.85f;
         m_fPlayerSpeed = LevelEnsure._userCarData.GetTotalMaxSpeedQuotiety() * g_fBaseSpeed;
         fMaxSpeed *= g_fBaseSpeed;
-        m_fMaxSpeed = fMaxSpeed * LevelEnsure.levelData.npcSpeedCorrect[m_nKartIndex];
+        m_fMaxSpeed = fMaxSpeed * LevelEnsure.levelData.npcSpeedCorrect[m_nKartIndex - 1];
         
         m_nRunnerFnType = 0;
 

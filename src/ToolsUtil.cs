@@ -556,7 +556,8 @@ public class ToolsUtil : MonoBehaviour
 				if(oldVerTableMessage.Columns["id"].DataType.Equals(typeof(int)) || oldVerTableMessage.Columns["id"].DataType.Equals(typeof(long))){
 					id_like="id = "+dr2["id"].ToString();
 				}
-				if(newVerTableMessage.Select(id_like).Length<=0){
+				// A table just created here is empty, and its DataTable has no columns to select on.
+				if(!newVerTableMessage.Columns.Contains("id") || newVerTableMessage.Select(id_like).Length<=0){
 					string[] values=new string[columnNames.Length];
 					for (int l=0; l<columnNames.Length; l++) {
 						values[l]=dr2[columnNames[l]].ToString();

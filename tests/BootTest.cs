@@ -10,4 +10,12 @@ public class BootTest : GameTest {
 		Assert.Equal("CoverScreen", Engine.LoadedScene);
 		Assert.NotNull(GameObject.Find("UI Root/Container/StartButton"));
 	}
+
+	[Fact]
+	public void StartOpensTheMainScreenOnTheCopiedSave() {
+		BootToMainScreen();
+		UserHelper user = new UserHelper();
+		user.initUserMessage();
+		Assert.Equal(20000, user.goldNumber);
+	}
 }

@@ -20,7 +20,23 @@ public abstract class GameTest : IDisposable {
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", persistent);
 		Environment.SetEnvironmentVariable("UNITY_RESOURCES", Path.Combine(here, "Resources"));
 		Engine.Reset();
+		Engine.RethrowErrors = false;
+		ToolsUtil.isLoadingOver = false;
 		Scenes.RegisterAll();
+	}
+
+	/// <summary>Boots as the start does: first scene, cover (database copy), a tap on Start, main screen.</summary>
+	protected void BootToMainScreen() {
+		Engine.LoadScene(Scenes.First);
+		for (int i = 0; i < 300 && !(Engine.LoadedScene == "CoverScreen" && ToolsUtil.isLoadingOver); i++) {
+			Engine.Frame();
+		}
+		Tap("StartButton", 1);
+		for (int i = 0; i < 300 && Engine.LoadedScene != "MainScreen"; i++) {
+			Engine.Frame();
+		}
+		Engine.Frames(10);
+		Assert.Equal("MainScreen", Engine.LoadedScene);
 	}
 
 	public virtual void Dispose() {
