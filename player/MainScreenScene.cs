@@ -14,6 +14,8 @@ public static partial class Scenes {
 		BuildShopScreens(container);
 		BuildMissionScreens(container);
 		BuildModeScreens(container);
+		BuildChampionScreens(container);
+		BuildProfileScreens(container);
 	}
 
 	/// <summary>Car carousel, refit, where to get a part (J3, J4, J6).</summary>
@@ -28,6 +30,12 @@ public static partial class Scenes {
 	/// <summary>Missions, seven-day event, profile, settings, tips, chat (J10, J11, J15, J16, J26, J29).</summary>
 	static partial void BuildMissionScreens(GameObject container);
 
-	/// <summary>Game-mode selection inside the main screen: career, invitations, championships (J17-J21).</summary>
+	/// <summary>Game-mode selection inside the main screen: career, level confirm, invitations (J17-J19).</summary>
 	static partial void BuildModeScreens(GameObject container);
+
+	/// <summary>World and team championships (J20, J21).</summary>
+	static partial void BuildChampionScreens(GameObject container);
+
+	/// <summary>Top bar, profile and rename, tutorial, story chat (J2, J15, J25, J26).</summary>
+	static partial void BuildProfileScreens(GameObject container);
 }

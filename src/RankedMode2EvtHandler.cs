@@ -5,6 +5,7 @@ using System;
 /// Ranked race: racers are ranked by the waypoints they have passed, and the race ends when the
 /// player has passed the level's check lines (LevelEnsure.getCheckPoints, which repeats the track's
 /// lines for every lap) and comes back over the start line. The result screen checks the rank.
+/// Elimination races build on it; their levels may have no check lines, and so no finish line.
 /// </summary>
 public class RankedMode2EvtHandler : BaseEvtHandler2
 {
@@ -77,6 +78,10 @@ public class RankedMode2EvtHandler : BaseEvtHandler2
                                             i);
         }
         checkLnData.arrangeCheckLnArray(ref m_allLns, racers[0]);
+
+        // A level without check lines (baseRule[0] of -1) has no finish line.
+        if (m_allLns.Length == 0)
+            return;
 
         // The start line is appended again: passing it at the end of the last lap is the finish.
         checkLnData[] arrayExtend = new checkLnData[m_allLns.Length + 1];

@@ -96,8 +96,9 @@ namespace UnityEngine {
 		public Material sharedMaterial {
 			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
 			set {
-				if (m_Materials.Length == 0) m_Materials = new Material[1];
-				m_Materials[0] = value;
+				Material[] m = m_Materials.Length == 0 ? new Material[1] : (Material[])m_Materials.Clone();
+				m[0] = value;
+				m_Materials = m;
 			}
 		}
 
