@@ -23,10 +23,8 @@ public class MainScreenMissionManager : DialogParent
 		int[] par = new int[1] {
 			0
 		};
-		// TimeSpan.Minutes is only the minutes component (0-59), not the total, so a gap of 1 h 5
-		// min reports 5.
 		TimeSpan onLine = DateTime.Now - GeneralUtil.onLineTimeForMission;
-		float[] getParams = new float[1] { onLine.Minutes };
+		float[] getParams = new float[1] { (float)onLine.TotalMinutes };
 		MissionHelper.UpdateMissionDataByMissionAttribute (par,getParams);
 		// Reset the baseline after reporting so the same online time is not counted again on the
 		// next opening.

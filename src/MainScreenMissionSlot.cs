@@ -101,18 +101,17 @@ public class MainScreenMissionSlot : MonoBehaviour
 					}
 				} else if (rewardType [i] == 100002) {
 					rewardTypeSprites [i].spriteName = "car_xuanche_zuanshi";
-					// Diamond amounts reuse the coin digit sprites.
-					if (chars.Length < rewardCoinNumSprites.Length) {
-						for (int j=0; j<rewardCoinNumSprites.Length; j++) {
+					if (chars.Length < rewardDiamonNumSprites.Length) {
+						for (int j=0; j<rewardDiamonNumSprites.Length; j++) {
 							if (j < chars.Length) {
-								rewardCoinNumSprites [j].gameObject.SetActive (true);
+								rewardDiamonNumSprites [j].gameObject.SetActive (true);
 							} else {
-								rewardCoinNumSprites [j].gameObject.SetActive (false);
+								rewardDiamonNumSprites [j].gameObject.SetActive (false);
 							}
 						}
 					}
 					for (int j=0; j<chars.Length; j++) {
-						rewardCoinNumSprites [j].spriteName = "car_tanchuang_shu" + chars [j];
+						rewardDiamonNumSprites [j].spriteName = "car_tanchuang_shu" + chars [j];
 					}
 				}
 			} else {

@@ -96,9 +96,7 @@ public void OnShakeToggle()
 
 public void ChangeControl()
 {
-	// The default here is 2 while Start reads with default 1, so an unset key becomes 1 on the
-	// first toggle.
-	if(PlayerPrefs.GetInt("CarControl",2) == 2)
+	if(PlayerPrefs.GetInt("CarControl",1) == 2)
 	 {
 	 	PlayerPrefs.SetInt("CarControl",1);
 	 }else
