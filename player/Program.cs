@@ -21,7 +21,11 @@ public static class Program {
 
 		Scenes.RegisterAll();
 		Engine.LoadScene(Scenes.First);
-		Engine.Frames(FramesPerStep * 3);
+		// The cover holds its loading screen for three seconds of real time before Start shows.
+		DateTime coverEnd = DateTime.Now.AddSeconds(3.5);
+		do {
+			Engine.Frames(FramesPerStep);
+		} while (DateTime.Now < coverEnd);
 		PrintScreen();
 
 		string line;

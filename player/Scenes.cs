@@ -49,7 +49,7 @@ public static partial class Scenes {
 		cover.AddComponent<CoverScreen>();
 		ExcelHelper excel = cover.AddComponent<ExcelHelper>();
 		excel.startGameBtn = Child(container, "StartButton").AddComponent<UIButton>();
-		excel.loadingLabel = Child(container, "LoadingLabel").AddComponent<UILabel>();
+		excel.loadingLabel = Child(Child(container, "Loading"), "LoadingLabel").AddComponent<UILabel>();
 		cover.AddComponent<CoverButtonsManager>().loadingLabel = excel.loadingLabel;
 		Child(container, "Set").AddComponent<CoverScreenSetManager>();
 	}

@@ -45,6 +45,8 @@ public class GameModeSelectCar : MonoBehaviour {
         for (int i = 0; i < _levelData.recommendCarId.Length; i++)
         {
             carIconSlot = GameObject.Instantiate(carIconSlotLoad);
+            // A purchase calls back the card by name, so each card gets its own.
+            carIconSlot.name = "CarIconSprite" + i;
             // 必须这样处理
 		
             carIconSlot.transform.parent = carIconGrid.transform;

@@ -151,8 +151,9 @@ public class GameModeSelectCarSlot : MonoBehaviour {
             GameModeSelectManager.instance.levelEnsureObj.SetActive(true);
             GameModeSelectManager.instance.selectCarObj.SetActive(false);
             levelSure.carIcon.spriteName = recommendCarName + "1";
-            // The chosen car is stored under "CarId" for the race scene to read.
+            // The chosen car is stored under "CarId" and is the car the race drives.
             PlayerPrefs.SetInt("CarId", userCarData.id);
+            LevelEnsure._userCarData = userCarData;
         }
     }
 

@@ -366,8 +366,8 @@ public class MainScreenPartHouseManager : MonoBehaviour {
         if(result[0].Equals("0")) {
 
 			
-            UserHelper u = new UserHelper();
-            u.initUserMessage();
+            // The top bar's copy is saved again when the diamonds are taken, so the capacity goes into it.
+            UserHelper u = MainScreenTopDataManager.instance.userHelper;
             int packSizeInt = u.packComponentCapacity + 10;
             string label = string.Copy(totalNumLabel.text);
             packSize = packSizeInt.ToString();

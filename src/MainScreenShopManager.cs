@@ -76,6 +76,11 @@ public class MainScreenShopManager : DialogParent {
 				Destroy (daimonGrid.transform.GetChild(i).gameObject);
 			}
 		}
+		if(activeGrid.transform.childCount != 0){
+			for(int i = 0;i < activeGrid.transform.childCount;i++){
+				Destroy (activeGrid.transform.GetChild(i).gameObject);
+			}
+		}
 		if(shopSlotType == 0){
 			for(int i = 0;i < shopDataList.Count;i++){
 				shopSlotObjClon = Instantiate(shopSlotObj) as GameObject;

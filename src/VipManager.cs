@@ -83,6 +83,8 @@ public class VipManager : DialogParent
             }
             SetNextVipMessage();
         }
+        // The top bar's copy of the user is saved on every coin or diamond change, the gift claim too.
+        MainScreenTopDataManager.instance.userHelper.vipLevel = userHelper.vipLevel;
         if ((vipData.vipLevel / 10) >= 1)
         {
             vipLevelSprites[0].gameObject.SetActive(true);

@@ -28,7 +28,9 @@ public abstract class GameTest : IDisposable {
 	/// <summary>Boots as the start does: first scene, cover (database copy), a tap on Start, main screen.</summary>
 	protected void BootToMainScreen() {
 		Engine.LoadScene(Scenes.First);
-		for (int i = 0; i < 300 && !(Engine.LoadedScene == "CoverScreen" && ToolsUtil.isLoadingOver); i++) {
+		// The cover holds its loading screen for three seconds of real time.
+		DateTime end = DateTime.Now.AddSeconds(30);
+		while (DateTime.Now < end && !(Engine.LoadedScene == "CoverScreen" && ToolsUtil.isLoadingOver)) {
 			Engine.Frame();
 		}
 		Tap("StartButton", 1);

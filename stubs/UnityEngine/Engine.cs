@@ -429,8 +429,8 @@ namespace UnityEngine {
 				GameObject owner = c.m_GameObject;
 				if (c.m_Awakened && c.IsEnabled && owner.inScene && owner.activeInHierarchy) Call(c, "OnDisable");
 				if (c.m_Awakened && owner.inScene) Call(c, "OnDestroy");
+				owner.m_Components.Remove(c);   // before it is marked: List.Remove compares with Equals, false for a destroyed object
 				c.m_Destroyed = true;
-				owner.m_Components.Remove(c);
 				SweepRoutines();
 				return;
 			}
@@ -444,16 +444,17 @@ namespace UnityEngine {
 			foreach (GameObject g in all)
 				foreach (Component c in g.m_Components.ToArray())
 					if (!c.m_Destroyed && c.m_Awakened && inScene && !(c is Transform)) Call(c, "OnDestroy");
-			foreach (GameObject g in all) {
-				foreach (Component c in g.m_Components) c.m_Destroyed = true;
-				g.m_Destroyed = true;
-			}
+			// detached before it is marked: List.Remove compares with Equals, false for a destroyed object
 			Transform t = go.m_Transform;
 			if (t.m_Parent != null) {
 				t.m_Parent.m_Children.Remove(t);
 				t.m_Parent = null;
 			} else {
 				roots.Remove(go);
+			}
+			foreach (GameObject g in all) {
+				foreach (Component c in g.m_Components) c.m_Destroyed = true;
+				g.m_Destroyed = true;
 			}
 			SweepRoutines();
 		}

@@ -1,0 +1,199 @@
+using UnityEngine;
+
+public static partial class Scenes {
+	/// <summary>
+	/// The game-mode selection inside the main screen (MainScreenObjManager.gameLevelSelectObj): the
+	/// mode menu, the career chapters and levels, the level confirm, the recommended cars and the
+	/// daily invitations (J17-J19). The world championship panel is only made here; its insides are
+	/// the championship screens' (BuildChampionScreens).
+	/// </summary>
+	static partial void BuildModeScreens(GameObject container) {
+		GameModeSelectManager manager = BuildModeSelection(container, false);
+		container.GetComponent<MainScreenObjManager>().gameLevelSelectObj = manager.gameObject;
+	}
+
+	/// <summary>
+	/// The mode-selection objects under parent, shown at once when active (the GameModeSelect scene)
+	/// or opened later by the main screen's start button.
+	/// </summary>
+	static GameModeSelectManager BuildModeSelection(GameObject parent, bool active) {
+		GameObject root = Child(parent, "GameLevelSelect", active);
+		GameModeSelectManager manager = root.AddComponent<GameModeSelectManager>();
+		// depth 1 to 4 of the mode menu (ModeNum - 1 indexes it)
+		manager.gameModeObjs = new GameObject[4];
+		manager.backButton = ModeButton(root, "ModeBackButton", root, "OnClickBackButton");
+		manager.backButton.gameObject.AddComponent<UIPlayTween>();
+
+		GameObject modeSelect = Child(root, "ModeSelect", active);
+		manager.modeSelectObj = modeSelect;
+		ModeButton(modeSelect, "CareerButton", root, "OnClickCareerButton");
+		ModeButton(modeSelect, "CoinChallengeButton", root, "OnClickCoinChallengeButton");
+		ModeButton(modeSelect, "WorldChampionButton", root, "OnClickWorldChampionButton");
+
+		manager.careerObj = BuildCareer(root);
+		manager.CoinChallengeObj = BuildDayInvite(root);
+		manager.worldChampionObj = Child(root, "WorldChampion", false);
+		manager.RewardObj = Child(root, "Reward", false);
+		manager.selectCarObj = Child(root, "SelectCar", false);
+		manager.levelEnsureObj = Child(root, "LevelEnsure", false);
+		BuildLevelEnsure(manager);
+		BuildSelectCar(manager);
+
+		// the confirm dialog that unlocking a level opens (GeneralUtil.GeneralNoticeButton)
+		ModeDialogButton("GeneralObj/GeneralButton", "EnsureButton", "OnClickEnsureButton");
+		ModeDialogButton("GeneralObj/GeneralButton", "CloseButton", "OnCloseButton");
+		return manager;
+	}
+
+	/// <summary>
+	/// The career: a spring panel over the grid of chapter pages, each with its six level slots
+	/// followed by the five other page objects that CareerDataList leaves out of its slots.
+	/// </summary>
+	static GameObject BuildCareer(GameObject root) {
+		GameObject career = Child(root, "Career", false);
+		CareerDataManager data = career.AddComponent<CareerDataManager>();
+		GameObject panel = Child(career, "CareerPanel");
+		data.careerPanel = panel.AddComponent<UIPanel>();
+		panel.AddComponent<SpringPanel>();
+		GameObject grid = Child(panel, "CareerGrid");
+		data.careerGrid = grid.AddComponent<UIGrid>();
+		const int chapters = 3, levels = 6;
+		data.signObj = new GameObject[chapters];
+		for (int c = 1; c <= chapters; c++) {
+			GameObject chapter = Child(grid, "Chapter" + c);
+			CareerDataList list = chapter.AddComponent<CareerDataList>();
+			list.ChapterNum = c;
+			for (int l = 1; l <= levels; l++) {
+				GameObject slot = Child(chapter, "Level" + l);
+				slot.transform.localPosition = new Vector3(150 * l, 0, 0);
+				slot.AddComponent<CareerDataSlot>();
+				ModeButtonMessage(slot, null, "OnClickSlot");
+			}
+			list.lockChapterObj = Child(chapter, "LockChapter");
+			GameObject modes = Child(chapter, "ModeToggle");
+			list.expertToggle = modes.AddComponent<UIToggle>();
+			ModeButton(modes, "NormalModeButton", chapter, "OnClickNormalModeButton");
+			ModeButton(modes, "ExpertModeButton", chapter, "OnClickExpertModeButton");
+			list.normalPoint = Child(chapter, "NormalPoint");
+			list.expertPoint = Child(chapter, "ExpertPoint");
+			list.effectObj = Child(chapter, "Effect");
+			data.signObj[c - 1] = Child(career, "Sign" + c);
+		}
+		data.leftButton = ModeButton(career, "CareerLeftButton", career, "OnClickLeftButton");
+		data.leftButton.gameObject.AddComponent<BoxCollider>();
+		data.rightButton = ModeButton(career, "CareerRightButton", career, "OnClickRightButton");
+		data.rightButton.gameObject.AddComponent<BoxCollider>();
+		GameObject unLock = Child(career, "UnLockLevel", false);
+		data.unLockObj = unLock;
+		UnLockLevel unLockLevel = unLock.AddComponent<UnLockLevel>();
+		unLockLevel.careerGrid = data.careerGrid;
+		ModeButton(unLock, "UnLockEnsureButton", unLock, "OnEnsureButton");
+		ModeButton(unLock, "UnLockCloseButton", unLock, "OnCloseButton");
+		return career;
+	}
+
+	/// <summary>The daily invitations: child 0 the list of invitation cards, child 1 the difficulty page.</summary>
+	static GameObject BuildDayInvite(GameObject root) {
+		GameObject invite = Child(root, "CoinChallenge", false);
+		DayInviteDataManager data = invite.AddComponent<DayInviteDataManager>();
+		data.DayInviteListObj = Child(invite, "DayInviteList");
+		data.dayInviteGrid = ModeWidget<UIGrid>(data.DayInviteListObj, "DayInviteGrid");
+		data.DayInviteDifficultObj = Child(invite, "DayInviteDifficult", false);
+		ModeButton(data.DayInviteDifficultObj, "DifficultButton", invite, "OnClickDifficultButton");
+		ModeButton(data.DayInviteDifficultObj, "DifficultBackButton", invite, "OnClickBackButton");
+
+		// the invitation card that DayInviteDataManager makes per level: tries pips, the art of modes 1-3
+		GameObject slotPrefab = (GameObject)Resources.Load("GameModeSelect/YaoQingSaiSlot");
+		DayInviteSlot slot = slotPrefab.GetComponent<DayInviteSlot>();
+		if (slot.canUseNum == null) {
+			slot.canUseNum = ModeBlanks<UISprite>(slotPrefab, "CanUseNum", 5);
+			slot.textures = new Texture[] { new Texture { name = "ShangJin" }, new Texture { name = "CheShang" }, new Texture { name = "ZhiZaoShang" } };
+			ModeButtonMessage(slotPrefab, null, "OnClickButton");
+		}
+		return invite;
+	}
+
+	/// <summary>The level confirm: track, mode, rules, tries, rewards, the car, start and back.</summary>
+	static void BuildLevelEnsure(GameModeSelectManager manager) {
+		GameObject ensureObj = manager.levelEnsureObj;
+		LevelEnsure ensure = ensureObj.AddComponent<LevelEnsure>();
+		ensure.gameModeObj = new GameObject[] { manager.careerObj, manager.CoinChallengeObj, manager.worldChampionObj };
+		ensure.selectCarObj = manager.selectCarObj;
+		ensure.levelEnsureBackButton = ModeButton(ensureObj, "LevelEnsureBackButton", ensureObj, "OnClickBackButton");
+		ensure.levelEnsureBackButton.gameObject.AddComponent<UIPlayTween>();
+		ensure.sureButton = ModeButton(ensureObj, "SureButton", ensureObj, "OnClickEnsure").gameObject;
+		ensure.sureButton.AddComponent<BoxCollider>();
+		ModeButton(ensureObj, "SelectCarButton", ensureObj, "SelectCar");
+		ModeButton(ensureObj, "DifficultButton", ensureObj, "OnClickDifficultButton");
+		ensure.leaveNumObj = Child(ensureObj, "LeaveNum");
+		ensure.leaveNum = ModeWidgets<UISprite>(ensure.leaveNumObj, "LeaveNum", 5);
+		ensure.gameModeSprite = ModeWidgets<UISprite>(ensureObj, "GameModeSprite", 2);
+		ensure.rewardGrid = ModeWidget<UIGrid>(ensureObj, "RewardGrid");
+		ensure.trackNameLabel = ModeWidget<UILabel>(ensureObj, "TrackNameLabel");
+		ensure.gameModeLabel = ModeWidget<UILabel>(ensureObj, "GameModeLabel");
+		ensure.levelDescriptLabel = ModeWidget<UILabel>(ensureObj, "LevelDescriptLabel");
+		ensure.mapNameLabel = ModeWidget<UILabel>(ensureObj, "MapNameLabel");
+	}
+
+	/// <summary>The recommended cars of a level; a card (GameModeSelect/CarIconSprite) per car.</summary>
+	static void BuildSelectCar(GameModeSelectManager manager) {
+		GameObject selectObj = manager.selectCarObj;
+		GameModeSelectCar select = selectObj.AddComponent<GameModeSelectCar>();
+		select.levelEnsureObj = manager.levelEnsureObj;
+		select.carIconGrid = ModeWidget<UIGrid>(selectObj, "CarIconGrid");
+		ModeButton(selectObj, "SelectCarBackButton", selectObj, "OnClickBackButton");
+		GameObject cardPrefab = (GameObject)Resources.Load("GameModeSelect/CarIconSprite");
+		GameModeSelectCarSlot card = cardPrefab.GetComponent<GameModeSelectCarSlot>();
+		if (card.starSprites == null) {
+			card.starSprites = ModeBlanks<UISprite>(cardPrefab, "Star", 5);
+		}
+	}
+
+	static T ModeWidget<T>(GameObject parent, string name, bool active = true) where T : Component {
+		return Child(parent, name, active).AddComponent<T>();
+	}
+
+	static T[] ModeWidgets<T>(GameObject parent, string name, int count) where T : Component {
+		T[] widgets = new T[count];
+		for (int i = 0; i < count; i++) {
+			widgets[i] = ModeWidget<T>(parent, name + i);
+		}
+		return widgets;
+	}
+
+	/// <summary>A button whose tap calls function on target (on itself when target is null).</summary>
+	static UIButton ModeButton(GameObject parent, string name, GameObject target, string function) {
+		GameObject go = Child(parent, name);
+		ModeButtonMessage(go, target, function);
+		return go.AddComponent<UIButton>();
+	}
+
+	static void ModeButtonMessage(GameObject go, GameObject target, string function) {
+		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = function;
+	}
+
+	/// <summary>Blank objects under a prefab (the layout the engine would load), for an array its script indexes.</summary>
+	static T[] ModeBlanks<T>(GameObject prefab, string name, int count) where T : Component {
+		T[] blanks = new T[count];
+		for (int i = 0; i < count; i++) {
+			blanks[i] = prefab.transform.FindChild(name + i).gameObject.GetComponent<T>();
+		}
+		return blanks;
+	}
+
+	/// <summary>A button on a dialog prefab whose tap calls function on the dialog's own script (made once).</summary>
+	static void ModeDialogButton(string prefabPath, string name, string function) {
+		GameObject prefab = (GameObject)Resources.Load(prefabPath);
+		for (int i = 0; i < prefab.transform.childCount; i++) {
+			if (prefab.transform.GetChild(i).name == name) {
+				return;
+			}
+		}
+		GameObject button = prefab.transform.FindChild(name).gameObject;
+		button.AddComponent<UIButtonMessage>();
+		button.GetComponent<UIButtonMessage>().target = prefab;
+		button.GetComponent<UIButtonMessage>().functionName = function;
+	}
+}

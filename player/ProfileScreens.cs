@@ -1,0 +1,147 @@
+using UnityEngine;
+
+public static partial class Scenes {
+	/// <summary>The panels that MainScreenTopDataManager opens by index, with the names they get when no other screen built them.</summary>
+	static readonly string[] topPanelNames = {
+		"Set", "PlayerMessage", "WlanNet", "Mission", "CarTeamRename", "UserAbout", "ActiveCode", "Quit", "About", "Vip", "SevenDay",
+	};
+
+	static GameObject wiredGuidePrefab;
+
+	/// <summary>
+	/// Top bar (J2), the player message with team rename (J15), the story chat (J26) and the tutorial prefab (J25).
+	/// Runs after the other main-screen screens, so a panel of MainScreenObjs that another screen already set stays.
+	/// </summary>
+	static partial void BuildProfileScreens(GameObject container) {
+		GameObject topData = container.transform.Find("TopData").gameObject;
+		MainScreenTopDataManager top = topData.GetComponent<MainScreenTopDataManager>();
+		top.coinLabel = Child(topData, "CoinLabel").AddComponent<UILabel>();
+		top.diamonLabel = Child(topData, "DiamonLabel").AddComponent<UILabel>();
+		top.playerLevelLabel = Child(topData, "LevelLabel").AddComponent<UILabel>();
+		top.playerName = Child(topData, "TeamName").AddComponent<UILabel>();
+		top.currentExpSprite = Child(topData, "ExpSprite").AddComponent<UISprite>();
+		ProfileButton(topData, "PlayerLevelButton", topData, "PlayerLevelButton");
+		ProfileButton(topData, "SetButton", topData, "OnClickSetButton");
+
+		GameObject[] panels = top.MainScreenObjs;
+		if (panels == null || panels.Length < topPanelNames.Length) {
+			top.MainScreenObjs = new GameObject[topPanelNames.Length];
+			if (panels != null) {
+				panels.CopyTo(top.MainScreenObjs, 0);
+			}
+			panels = top.MainScreenObjs;
+		}
+		for (int i = 0; i < panels.Length; i++) {
+			if (panels[i] == null) {
+				Transform built = container.transform.Find(topPanelNames[i]);
+				panels[i] = built != null ? built.gameObject : Child(container, topPanelNames[i], false);
+			}
+		}
+
+		// The settings panel's about, more and activation-code buttons that Start places.
+		GameObject set = panels[0];
+		top.aboutAndMoreAndAcode = new GameObject[] {
+			ProfileButton(set, "AboutButton", topData, "AboutButton"),
+			ProfileButton(set, "MoreButton", topData, "MoreButton"),
+			ProfileButton(set, "ActiveCodeButton", topData, "ActiveCodeButton"),
+		};
+		top.aboutLabel = Child(panels[8], "AboutLabel").AddComponent<UILabel>();
+		top.preferLabel = Child(panels[8], "PreferLabel").AddComponent<UILabel>();
+
+		// Activation code: ActiveCodeButton clears "jihuoma/shurukuang/Input" and its label.
+		GameObject input = Child(Child(Child(panels[6], "jihuoma"), "shurukuang"), "Input");
+		top.exchangeCodeInput = input.AddComponent<UIInput>();
+		top.exchangeCodeInput.label = Child(input, "Label").AddComponent<UILabel>();
+		ProfileButton(panels[6], "ExchangeButton", topData, "onClickExchangeButton");
+
+		BuildPlayerMessage(panels[1], panels[4], topData);
+		BuildChat(container);
+		WireGuidePrefab();
+	}
+
+	/// <summary>The player message (level, exp, team name, id) and the rename dialog whose input runs the word filter.</summary>
+	static void BuildPlayerMessage(GameObject messageObj, GameObject renameObj, GameObject topData) {
+		MainScreenPlayerMessage message = messageObj.AddComponent<MainScreenPlayerMessage>();
+		message.playerLevelSprite = new UISprite[3];
+		for (int i = 0; i < 3; i++) {
+			message.playerLevelSprite[i] = Child(messageObj, "LevelDigit" + i).AddComponent<UISprite>();
+		}
+		message.carTeamNameLabel = Child(messageObj, "TeamName").AddComponent<UILabel>();
+		message.expLabel = Child(messageObj, "ExpLabel").AddComponent<UILabel>();
+		message.idLabel = Child(messageObj, "IdLabel").AddComponent<UILabel>();
+		message.getIdButton = ProfileButton(messageObj, "GetIdButton", messageObj, "OnClickGetPlayerID").AddComponent<UIButton>();
+		ProfileButton(messageObj, "RenameButton", topData, "CarTeamButton");
+		ProfileButton(messageObj, "CloseButton", messageObj, "OnClickCloseButton");
+
+		CarTeamRename rename = renameObj.AddComponent<CarTeamRename>();
+		GameObject nameInput = Child(renameObj, "NameInput");
+		rename.nameLabel = nameInput.AddComponent<UIInput>();
+		rename.nameLabel.label = Child(nameInput, "Label").AddComponent<UILabel>();
+		InputOnChange onChange = nameInput.AddComponent<InputOnChange>();
+		onChange.target = topData;
+		onChange.functionName = "OnChangeText";
+		message.carTeamNameInput = rename.nameLabel;
+		ProfileButton(renameObj, "EnsureButton", messageObj, "OnClickTeamNameEnsure");
+		ProfileButton(renameObj, "CloseButton", renameObj, "OnClickCloseButton");
+	}
+
+	/// <summary>The story chat shown on the main screen until the first race (tutorial state "Guide" 0); a tap on it shows the next line.</summary>
+	static void BuildChat(GameObject container) {
+		GameObject chatObj = Child(container, "Chat", PlayerPrefs.GetInt("Guide", 0) == 0);
+		MainScreenChatManager chat = chatObj.AddComponent<MainScreenChatManager>();
+		chat.chatLabel = Child(chatObj, "ChatLabel").AddComponent<UILabel>();
+		chat.leftPeopleName = Child(chatObj, "LeftName").AddComponent<UILabel>();
+		chat.rightPeopleName = Child(chatObj, "RightName").AddComponent<UILabel>();
+		chat.leftIcon = Child(chatObj, "LeftIcon").AddComponent<UISprite>();
+		chat.rightIcon = Child(chatObj, "RightIcon", false).AddComponent<UISprite>();
+		ProfileButton(chatObj, "NextButton", chatObj, "OnClickDown");
+	}
+
+	/// <summary>
+	/// The tutorial prefab that NewPlayerGuideFunc instantiates under "Container": its manager, the step label and
+	/// the guide button whose tap goes to OnClickNextGuide.
+	/// </summary>
+	static void WireGuidePrefab() {
+		GameObject guide = Resources.Load<GameObject>("NewPlayerGuidePrefab/NewPlayerGuide");
+		if (ReferenceEquals(guide, wiredGuidePrefab)) {
+			return;
+		}
+		wiredGuidePrefab = guide;
+		NewPlayerGuideManager manager = guide.AddComponent<NewPlayerGuideManager>();
+		manager.guideLabel = Child(guide, "GuideLabel").AddComponent<UILabel>();
+		manager.newGuideBlackSprites = new UISprite[5];
+		for (int i = 0; i < 5; i++) {
+			manager.newGuideBlackSprites[i] = Child(guide, "Black" + i, false).AddComponent<UISprite>();
+		}
+		GameObject button = ProfileButton(guide, "GuideButton", guide, "OnClickNextGuide");
+		button.AddComponent<BoxCollider>();
+		manager.guideButton = button.AddComponent<UIButton>();
+	}
+
+	/// <summary>An NGUI button: a tap sends functionName to target.</summary>
+	static GameObject ProfileButton(GameObject parent, string name, GameObject target, string functionName) {
+		GameObject button = Child(parent, name);
+		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = functionName;
+		return button;
+	}
+}
+
+/// <summary>
+/// NGUI's UIInput.onChange as the inspector wires it: each change of the input's text is sent, with the input,
+/// to functionName on target.
+/// </summary>
+public class InputOnChange : MonoBehaviour {
+	public GameObject target;
+	public string functionName;
+	string seen;
+
+	void Update() {
+		UIInput input = GetComponent<UIInput>();
+		if (input.value != seen) {
+			target.SendMessage(functionName, input, SendMessageOptions.DontRequireReceiver);
+			seen = input.value;
+		}
+	}
+}

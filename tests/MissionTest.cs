@@ -1,0 +1,182 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J10 missions, J11 seven-day event, J16 settings, J28 back key and quit, J29 tips ticker and banner.</summary>
+public class MissionTest : GameTest {
+	const string Container = "UI Root/Container/";
+
+	static UserHelper SavedUser() {
+		UserHelper user = new UserHelper();
+		user.initUserMessage();
+		return user;
+	}
+
+	/// <summary>An object of the main screen, active or not.</summary>
+	static GameObject Find(string path) {
+		return GameObject.Find("UI Root/Container").transform.Find(path).gameObject;
+	}
+
+	static string Text(GameObject row, string path) {
+		return row.transform.Find(path).GetComponent<UILabel>().text;
+	}
+
+	static string Sprite(GameObject row, string path) {
+		return row.transform.Find(path).GetComponent<UISprite>().spriteName;
+	}
+
+	void Back() {
+		Input.hostKeysDown.Add(KeyCode.Escape);
+		Engine.Frames(5);
+	}
+
+	[Fact]
+	public void OnlineTimeCompletesTheDailyMissionItsRewardIsClaimedAndTheNextDayResetsIt() {
+		BootToMainScreen();
+		// an hour and five minutes of play since the boot
+		GeneralUtil.onLineTimeForMission = DateTime.Now.AddMinutes(-65);
+		Tap(Container + "MissionButton");
+		Tap(Container + "Mission/MissionCloseButton");
+		Assert.True(Find("MissionButton/RedPoint").activeSelf);
+		Tap(Container + "MissionButton");
+		GameObject row = Find("Mission/MissionGrid").transform.GetChild(0).gameObject;
+		Assert.Equal("在线10分钟", Text(row, "Descript"));
+		Assert.Equal("10/10", Text(row, "Length"));
+		// 1000 coins and 10 diamonds, digit by digit
+		Assert.Equal("car_tanchuang_shu1", Sprite(row, "Reward0/Digit0"));
+		Assert.Equal("car_tanchuang_shu0", Sprite(row, "Reward0/Digit3"));
+		Assert.True(row.transform.Find("Reward0/Digit3").gameObject.activeSelf);
+		Assert.Equal("car_tanchuang_shu1", Sprite(row, "Reward1/Digit0"));
+		Assert.Equal("car_tanchuang_shu0", Sprite(row, "Reward1/Digit1"));
+		Assert.False(row.transform.Find("Reward1/Digit2").gameObject.activeSelf);
+
+		Engine.Tap(row.transform.Find("GetMissionButton").gameObject);
+		Engine.Frames(5);
+		UserHelper user = SavedUser();
+		Assert.Equal(21000, user.goldNumber);
+		Assert.Equal(1210, user.diamondsNumber);
+		Assert.True(row.transform.Find("Finished").gameObject.activeSelf);
+		Assert.Equal(GeneralData.STATE_FINSH, MissionHelper.getMissionDataById(1).missionState);
+		Tap(Container + "Mission/MissionCloseButton");
+		Assert.False(Find("MissionButton/RedPoint").activeSelf);
+
+		// the boot of the next day
+		PlayerPrefs.SetString("missionDayTimeDataBaseName", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
+		MissionHelper.resetEveryDayMission();
+		Tap(Container + "MissionButton");
+		row = Find("Mission/MissionGrid").transform.GetChild(0).gameObject;
+		Assert.Equal("0/10", Text(row, "Length"));
+		Assert.True(row.transform.Find("Doing").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void UnfinishedMissionsHaveNoClaimButton() {
+		BootToMainScreen();
+		Tap(Container + "MissionButton");
+		Assert.Null(Scenes.FindTappable("GetMissionButton"));
+		Tap(Container + "Mission/AchieveMissionTab");
+		Assert.Equal("累计赢得1场比赛", Text(Find("Mission/MissionGrid").transform.GetChild(0).gameObject, "Descript"));
+		Assert.Null(Scenes.FindTappable("GetMissionButton"));
+		Assert.Equal(20000, SavedUser().goldNumber);
+	}
+
+	[Fact]
+	public void SevenDayOnlineMissionIsClaimedOnceAndLaterDaysWait() {
+		BootToMainScreen();
+		// what the server's init reports: the event open, on its first day
+		SevenDayServerData.setSevenDayServerDataMessage(0, true, true, DateTime.Today, DateTime.Today.AddDays(7));
+		GeneralUtil.onLineTimeForSevenDay = DateTime.Now.AddMinutes(-15);
+		Engine.Frames(2);
+		Tap(Container + "TopButtons/SevenDayButton");
+		Assert.StartsWith(DateTime.Today.Year + "年" + DateTime.Today.Month + "月" + DateTime.Today.Day + "日--",
+			Find("SevenDay/TimeLabel").GetComponent<UILabel>().text);
+		GameObject row = Find("SevenDay/SevenMissionGrid").transform.GetChild(0).gameObject;
+		Assert.Equal("在线10分钟", Text(row, "Descript"));
+		Assert.Equal("10/10", Text(row, "Length"));
+		Assert.True(Find("SevenDay/DayGrid/Day1/redPoint").activeSelf);
+
+		Engine.Tap(row.transform.Find("GetButton").gameObject);
+		Engine.Frames(5);
+		UserHelper user = SavedUser();
+		Assert.Equal(21000, user.goldNumber);
+		Assert.Equal(1220, user.diamondsNumber);
+		Assert.Contains(Scenes.ScreenText(), line => line.EndsWith("金币+1000"));
+		Assert.True(row.transform.Find("Received").gameObject.activeSelf);
+		Assert.False(row.transform.Find("GetButton").gameObject.activeSelf);
+
+		Back();
+		Tap(Container + "SevenDay/DayGrid/Day2");
+		row = Find("SevenDay/SevenMissionGrid").transform.GetChild(0).gameObject;
+		Assert.Equal("完成1场比赛", Text(row, "Descript"));
+		Assert.True(row.transform.Find("NotStart").gameObject.activeSelf);
+		Assert.Null(Scenes.FindTappable("GetButton"));
+	}
+
+	[Fact]
+	public void SettingsSwitchMusicSoundSteeringAndVibration() {
+		BootToMainScreen();
+		Assert.NotNull(GameObject.FindGameObjectWithTag("BgMusic"));
+		Tap(Container + "SetButton");
+		Assert.True(Find("Set/MusicToggle").GetComponent<UIToggle>().value);
+		Assert.True(Find("Set/ControlToggle").GetComponent<UIToggle>().value);
+		Tap(Container + "Set/MusicToggle", 2);
+		Tap(Container + "Set/SoundToggle", 2);
+		Tap(Container + "Set/ControlToggle", 2);
+		Tap(Container + "Set/ShakeToggle", 2);
+		Assert.Equal(1, PlayerPrefs.GetInt("Music", 0));
+		Assert.Null(GameObject.FindGameObjectWithTag("BgMusic"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Sound", 0));
+		Assert.Equal(0f, SoundManager.vol);
+		Assert.Equal(2, PlayerPrefs.GetInt("CarControl", 1));
+		Assert.Equal(1, PlayerPrefs.GetInt("Shake", 0));
+		Tap(Container + "Set/SetCloseButton", 2);
+		Tap(Container + "SetButton", 2);
+		Assert.False(Find("Set/MusicToggle").GetComponent<UIToggle>().value);
+		Tap(Container + "Set/MusicToggle", 2);
+		Assert.Equal(0, PlayerPrefs.GetInt("Music", 1));
+		Assert.NotNull(GameObject.FindGameObjectWithTag("BgMusic"));
+	}
+
+	[Fact]
+	public void BackClosesTheTopDialogThenAsksToQuit() {
+		// a player past the tutorial (its overlay takes the Back key)
+		PlayerPrefs.SetInt("Guide", 3);
+		BootToMainScreen();
+		Tap(Container + "SetButton");
+		Back();
+		Assert.False(Find("Set").activeSelf);
+		Assert.False(Find("Quit").activeSelf);
+		Back();
+		Assert.True(Find("Quit").activeSelf);
+		Back();
+		Assert.False(Find("Quit").activeSelf);
+		Assert.Equal(0, GeneralUtil.dialog_Level);
+		Back();
+		Tap(Container + "Quit/QuitEnsureButton", 1);
+		Assert.True(Engine.HasQuit);
+	}
+
+	[Fact]
+	public void TickerShowsTheTipsAndTheBannerTurns() {
+		BootToMainScreen();
+		string[] tips = TipsManager.getMainViewTips();
+		Assert.Equal(3, tips.Length);
+		UILabel notice = Find("DownButtons/NoticeLabel").GetComponent<UILabel>();
+		Assert.Equal(tips[1], notice.text);
+		float x = notice.transform.localPosition.x;
+		Engine.Frames(10);
+		Assert.Equal(x - 10, notice.transform.localPosition.x);
+		Engine.Frames(1440);
+		Assert.Equal(tips[2], notice.text);
+		Tap(Container + "DownButtons/AdvertisementButton", 1);
+		Assert.Equal("car_xuanche_tuiguang1", Find("DownButtons/AdvertisementButton").GetComponent<UISprite>().spriteName);
+	}
+
+	public override void Dispose() {
+		// the event's server state and its mission list live in statics for the app's life
+		typeof(SevenDayServerData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		typeof(SevenDayMissionData).GetField("_sevenDayMissionDataList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		base.Dispose();
+	}
+}

@@ -1,0 +1,161 @@
+using System;
+using System.IO;
+using Mono.Data.Sqlite;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J1 save migration, J2 top bar, J15 profile and rename, J25 tutorial, J26 story chat, J30 localized text.
+/// </summary>
+public class ProfileTest : GameTest {
+	static string Text(string path) {
+		return GameObject.Find("UI Root/Container/" + path).GetComponent<UILabel>().text;
+	}
+
+	static UserHelper Save() {
+		UserHelper user = new UserHelper();
+		user.initUserMessage();
+		return user;
+	}
+
+	[Fact]
+	public void TopBarShowsAndSavesCoinsAndDiamonds() {
+		BootToMainScreen();
+		Assert.Equal("20000", Text("TopData/CoinLabel"));
+		Assert.Equal("1200", Text("TopData/DiamonLabel"));
+
+		MainScreenTopDataManager.instance.UpDateCoinLabel(-500);
+		MainScreenTopDataManager.instance.UpDateDiamonLabel(-200);
+
+		Assert.Equal("19500", Text("TopData/CoinLabel"));
+		Assert.Equal("1000", Text("TopData/DiamonLabel"));
+		Assert.Equal(19500, Save().goldNumber);
+		Assert.Equal(1000, Save().diamondsNumber);
+	}
+
+	[Fact]
+	public void ExpFromARaceRaisesTheLevelAndGrantsItsReward() {
+		BootToMainScreen();
+		UserHelper user = Save();
+		user.currentExp = 350;   // level 3 starts at 300 exp and rewards 1500 gold
+		user.saveUserMessage(false);
+		PlayerPrefs.SetInt("SceneOrder", 1);
+
+		Engine.LoadScene("MainScreen");
+		Engine.Frames(10);
+
+		Assert.Equal("3", Text("TopData/LevelLabel"));
+		Assert.Equal("21500", Text("TopData/CoinLabel"));
+		Assert.Equal(3, Save().playerLevel);
+		Assert.Equal(21500, Save().goldNumber);
+	}
+
+	[Fact]
+	public void AnEmptyActivationCodeAsksForOneInChinese() {
+		BootToMainScreen();
+		Tap("TopData/SetButton");
+		Tap("ActiveCodeButton");
+		StringWriter console = new StringWriter();
+		TextWriter stdout = Console.Out;
+		Console.SetOut(console);
+		try {
+			Tap("UI Root/Container/ActiveCode/ExchangeButton");
+		} finally {
+			Console.SetOut(stdout);
+		}
+		Assert.Contains("[Toast] 请输入兑换码", console.ToString());
+	}
+
+	[Fact]
+	public void ANewVersionMigratesTheSaveAndKeepsThePlayersRows() {
+		BootToMainScreen();
+		MainScreenTopDataManager.instance.UpDateCoinLabel(-1234);
+		// A save of the older version, which had no mission 32 yet.
+		using (SqliteConnection db = new SqliteConnection("URI=file:" + Path.Combine(persistent, "userdatabase.db"))) {
+			db.Open();
+			SqliteCommand delete = new SqliteCommand("DELETE FROM MissionDataTable WHERE id = @id", db);
+			delete.Parameters.AddWithValue("@id", ToolsUtil.MD5EncryptString("32", ToolsUtil.getMD5KeyString("userdatabase.db", false)));
+			Assert.Equal(1, delete.ExecuteNonQuery());
+		}
+
+		// The new version: the same bundled data with another version name and code.
+		string newVersion = Path.Combine(persistent, "new-version");
+		Directory.CreateDirectory(newVersion);
+		string bundled = Environment.GetEnvironmentVariable("UNITY_STREAMING_ASSETS");
+		foreach (string file in Directory.GetFiles(bundled)) {
+			File.Copy(file, Path.Combine(newVersion, Path.GetFileName(file)));
+		}
+		File.WriteAllText(Path.Combine(newVersion, "android.txt"), "versionName=1.1\nversionCode=2\n");
+		Environment.SetEnvironmentVariable("UNITY_STREAMING_ASSETS", newVersion);
+
+		Engine.Reset();
+		ToolsUtil.isLoadingOver = false;
+		Scenes.RegisterAll();
+		BootToMainScreen();
+
+		Assert.Equal(20000 - 1234, Save().goldNumber);
+		Assert.Equal(32, MissionHelper.getMissionDataById(32).baseId);
+	}
+
+	[Fact]
+	public void ANewTeamGetsARandomName() {
+		BootToMainScreen();
+		string name = Text("TopData/TeamName");
+		Assert.Equal(name, Save().carTeamName);
+		Assert.Equal(1, PlayerPrefs.GetInt("teamNameCreate", 0));
+		Assert.Contains(new[] { "疾风", "雷霆", "闪电", "烈焰", "极速" }, first => name.StartsWith(first));
+		Assert.Contains(new[] { "车队", "战队", "飞车队" }, last => name.EndsWith(last));
+	}
+
+	void Rename(string typed) {
+		Tap("TopData/PlayerLevelButton");
+		Tap("PlayerMessage/RenameButton");
+		GameObject.Find("UI Root/Container/CarTeamRename/NameInput").GetComponent<UIInput>().value = typed;
+		Engine.Frame();
+		Tap("CarTeamRename/EnsureButton");
+	}
+
+	[Fact]
+	public void RenamingFiltersASensitiveWord() {
+		BootToMainScreen();
+		Rename("傻瓜车队");
+		Assert.Equal("**车队", Text("TopData/TeamName"));
+		Assert.Equal("**车队", Text("PlayerMessage/TeamName"));
+		Assert.Equal("**车队", Save().carTeamName);
+		Assert.False(MainScreenTopDataManager.instance.MainScreenObjs[4].activeSelf);
+	}
+
+	[Fact]
+	public void AnEmptyTeamNameKeepsTheOldOne() {
+		BootToMainScreen();
+		string name = Save().carTeamName;
+		Rename("");
+		Assert.Equal(name, Text("TopData/TeamName"));
+		Assert.Equal(name, Save().carTeamName);
+		Assert.False(MainScreenTopDataManager.instance.MainScreenObjs[4].activeSelf);
+	}
+
+	[Fact]
+	public void TheFirstTutorialShowsEachStepAndMovesOnWithEachClick() {
+		BootToMainScreen();
+		Assert.Equal("欢迎来到赛车世界！我是你的教练。", Text("NewPlayerGuide/GuideLabel"));
+		Tap("NewPlayerGuide/GuideButton");
+		Assert.Equal("先来一场比赛熟悉一下操作吧。", Text("NewPlayerGuide/GuideLabel"));
+		Tap("NewPlayerGuide/GuideButton");
+		Tap("NewPlayerGuide/GuideButton");
+		Assert.Null(GameObject.Find("NewPlayerGuide"));
+	}
+
+	[Fact]
+	public void TheStoryChatPagesThroughItsLines() {
+		BootToMainScreen();
+		Assert.Equal("新来的？听说你想在这条赛道上闯出名堂。", Text("Chat/ChatLabel"));
+		Tap("Chat/NextButton");
+		Assert.Equal("没错，我要成为最快的车手！", Text("Chat/ChatLabel"));
+		Assert.Equal("狂 飙", Text("Chat/RightName"));
+		Tap("Chat/NextButton");
+		Tap("Chat/NextButton");
+		Tap("Chat/NextButton");
+		Assert.Null(GameObject.Find("Chat"));
+	}
+}

@@ -1,0 +1,110 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>J7 shop, J8 VIP, J9 diamond-to-coin exchange, J13 level gift.</summary>
+public class ShopTest : GameTest {
+	public ShopTest() {
+		// activity switches that only the game server turns (no server in these tests)
+		ToolsUtil.isPopup = true;
+		ParamsUtil.rechargeActivity_Set_IsShow(false);
+		ParamsUtil.firstChargeDoubled_Set_State(false);
+		AndroidJavaObject.testPayResult = null;
+	}
+
+	static UserHelper Save() {
+		UserHelper user = new UserHelper();
+		user.initUserMessage();
+		return user;
+	}
+
+	[Fact]
+	public void ShopSellsCoinsForDiamondsAndCreditsOnlyPaidPacks() {
+		BootToMainScreen();
+		Tap("UI Root/Container/ShopButton");
+		Tap("ShopSlot0");                                  // 10000 coins for 100 diamonds, confirmed
+		Tap("GeneralButton(Clone)/EnsureButton");
+		Tap("Shop/DiamonTab");
+		Tap("ShopSlot3");                                  // 60 diamonds for 6 yuan: billing answers unpaid
+		Tap("ShopDiamonPackage(Clone)/BuyButton");
+		Assert.Equal(30000, Save().goldNumber);
+		Assert.Equal(1100, Save().diamondsNumber);
+		AndroidJavaObject.testPayResult = "0";
+		Tap("ShopDiamonPackage(Clone)/BuyButton");
+		Assert.Equal(1160, Save().diamondsNumber);
+		Assert.Equal(600, Save().rechargeMoney);
+
+		Tap("Shop/CloseButton");
+		Tap("UI Root/Container/ShopButton");
+		Tap("Shop/ActiveTab");
+		Assert.Equal(7, GameObject.Find("Shop/ActiveGrid").transform.childCount);
+		Tap("ShopSlot8");                                  // a gift pack: billing answers unpaid
+		Tap("ShopDiamonPackage(Clone)/BuyButton");
+		Assert.Equal(1160, Save().diamondsNumber);
+		Assert.Equal(30000, Save().goldNumber);
+	}
+
+	[Fact]
+	public void CoinPackWithoutEnoughDiamondsOffersDiamonds() {
+		BootToMainScreen();
+		Tap("UI Root/Container/ShopButton");
+		Tap("ShopSlot2");                                  // 100000 coins for 1000 of the 1200 diamonds
+		Tap("GeneralButton(Clone)/EnsureButton");
+		Tap("ShopSlot1");                                  // 500 diamonds more than the 200 left
+		Assert.Null(GameObject.Find("GeneralButton(Clone)"));
+		Assert.NotNull(GameObject.Find("ShopDiamonPackage(Clone)"));
+		Assert.Equal(120000, Save().goldNumber);
+		Assert.Equal(200, Save().diamondsNumber);
+	}
+
+	[Fact]
+	public void VipLevelFromRechargeGivesItsGift() {
+		BootToMainScreen();
+		Tap("UI Root/Container/ShopButton");
+		Tap("Shop/DiamonTab");
+		AndroidJavaObject.testPayResult = "0";
+		Tap("ShopSlot4");                                  // 300 diamonds for 30 yuan, paid: VIP 1
+		Tap("ShopDiamonPackage(Clone)/BuyButton");
+		Tap("Shop/VipTab");
+		Assert.Equal(string.Format(MyLocalization.getMessageByKey("VIPLEVEL", Language.chinese), 1), GameObject.Find("Vip/currentVipLevel").GetComponent<UILabel>().text);
+		Tap("Vip/GetGiftButton");                          // the VIP 0 gift, then the VIP 1 gift
+		Tap("Vip/GetGiftButton");
+		UserHelper user = Save();
+		Assert.Equal(2, user.getedVipGiftLevel);
+		Assert.Equal(21000, user.goldNumber);
+		Assert.Equal(1510, user.diamondsNumber);
+		Assert.True(GameObject.Find("Vip/VipGift").activeSelf);
+	}
+
+	[Fact]
+	public void VipGiftAboveTheVipLevelIsRefused() {
+		BootToMainScreen();
+		Tap("UI Root/Container/VipButton");
+		Tap("Vip/GetGiftButton");                          // VIP 0's gift
+		Tap("Vip/GetGiftButton");                          // VIP 1's: not reached
+		Assert.NotNull(GameObject.Find("GeneralNoticeFrame(Clone)"));
+		Assert.Equal(1, Save().getedVipGiftLevel);
+	}
+
+	[Fact]
+	public void DiamondsExchangeForCoins() {
+		BootToMainScreen();
+		GeneralUtil.generalNoCoinNotice(50000);            // as the car, refit and chest screens open it when coins run short
+		Engine.Frames(5);
+		Tap("NoCoinGeneralButton(Clone)/EnsureButton");    // 1000 diamonds for 1000000 coins
+		Assert.Equal(1020000, Save().goldNumber);
+		Assert.Equal(200, Save().diamondsNumber);
+		Assert.Null(GameObject.Find("NoCoinGeneralButton(Clone)"));
+	}
+
+	[Fact]
+	public void ExchangeWithoutEnoughDiamondsOffersDiamonds() {
+		BootToMainScreen();
+		GeneralUtil.generalNoCoinNotice(50000);
+		Tap("NoCoinGeneralButton(Clone)/EnsureButton");
+		GeneralUtil.generalNoCoinNotice(50000);
+		Tap("NoCoinGeneralButton(Clone)/EnsureButton");    // 200 diamonds left, 1000 needed
+		Assert.NotNull(GameObject.Find("ShopDiamonPackage(Clone)"));
+		Assert.Equal(1020000, Save().goldNumber);
+		Assert.Equal(200, Save().diamondsNumber);
+	}
+}
