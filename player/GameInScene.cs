@@ -1,12 +1,193 @@
 using UnityEngine;
 
 public static partial class Scenes {
-	/// <summary>A race scene: the road and its rules, the camera, the race UI.</summary>
+	/// <summary>
+	/// A race scene: the camera with the start countdown, the race UI, the car models, and last the
+	/// road (RoadInfo.Awake picks the mode's rules and builds the racers, so everything it reaches
+	/// must exist before it, as Awake runs in creation order).
+	/// </summary>
 	static void BuildGameIn() {
+		GameObject camera = Root("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioSource>();
+		Child(camera, "FengXian");
+		CameraController cameraController = camera.AddComponent<CameraController>();
+		cameraController.startAudio = RaceClips("Music/CountDown", 4);
+		cameraController.propAudio = RaceClips("Music/Prop", 2);
+		cameraController.BgGameInAudioClip = RaceClips("Music/GameIn", 2);
+
 		GameObject container = UiRoot("GameInUI Root");
+		GameObject uiCamera = Child(container, "Camera");
+		uiCamera.AddComponent<Camera>();
+		uiCamera.AddComponent<UICamera>();
+		uiCamera.AddComponent<SteerGravity>().enabled = false;
+		Child(container, "CarColliderEffect");
 		GameObject gameInMain = Child(container, "GameInMainUI");
-		gameInMain.AddComponent<GameInUI>();
+		// the start countdown 3, 2, 1, GO; its collider blocks taps until GO
+		GameObject countdown = Child(gameInMain, "Sprite");
+		countdown.AddComponent<BoxCollider>();
+		cameraController.startCameraNum = new GameObject[] {
+			Child(countdown, "3", false), Child(countdown, "2", false), Child(countdown, "1", false), Child(countdown, "GO", false)
+		};
+		GameInUI ui = gameInMain.AddComponent<GameInUI>();
+		ui.uiCamera = uiCamera.GetComponent<UICamera>();
+		ui.LeftTopObj = new GameObject[] {
+			Child(gameInMain, "Rank"), Child(gameInMain, "Time"), Child(gameInMain, "CheckPoint"), Child(gameInMain, "KO"), Child(gameInMain, "Coin")
+		};
+		CarRank rank = Child(ui.LeftTopObj[0], "CarRank").AddComponent<CarRank>();
+		rank.rankPlayerSprite = RaceSprite(rank.gameObject, "Player");
+		rank.rankPlayerSprite.gameObject.AddComponent<TweenScale>();
+		rank.rankTotalSprite = RaceSprite(rank.gameObject, "Total");
+		rank.rankTotalSprite.gameObject.AddComponent<TweenScale>();
+		GameInRunTime runTime = ui.LeftTopObj[1].AddComponent<GameInRunTime>();
+		runTime.runTimeSprite = RaceSprites(ui.LeftTopObj[1], "Digit", 6);
+		runTime.timeorCountDownTime = RaceSprites(ui.LeftTopObj[1], "Clock", 2);
+		ui.totalCheckPoints = RaceSprites(ui.LeftTopObj[2], "Total", 2);
+		ui.getedCheckPoint = RaceSprites(ui.LeftTopObj[2], "Geted", 2);
+		ui.totalKoNum = RaceSprites(ui.LeftTopObj[3], "Total", 2);
+		ui.getedKoNum = RaceSprites(ui.LeftTopObj[3], "Geted", 2);
+		ui.getCoinObj = ui.LeftTopObj[4];
+		ui.coinNumSprite = RaceSprites(ui.getCoinObj, "Coin", 6);
+		ui.getDiamonObj = Child(gameInMain, "Diamond");
+		ui.diamonSprite = RaceSprites(ui.getDiamonObj, "Digit", 3);
+		ui.integralObj = Child(gameInMain, "Integral");
+		ui.integralSprite = RaceSprites(ui.integralObj, "Digit", 6);
+		ui.worldChampionNameObj = Child(gameInMain, "WorldChampionName");
+		ui.worldChampionName = RaceSprites(ui.worldChampionNameObj, "Name", 3);
+		ui.driftDistanceObj = Child(gameInMain, "DriftDistance");
+		ui.driftDistance = RaceSprites(ui.driftDistanceObj, "Digit", 6);
+		ui.sprintTimeObj = Child(gameInMain, "SprintTime");
+		ui.sprintTime = RaceSprites(ui.sprintTimeObj, "Digit", 6);
+		// the nitro gauge: its background glows (a tween and a child) while there is nitro
+		GameObject nitro = Child(gameInMain, "Nitro");
+		ui.accBgGround = RaceSprite(nitro, "AccBg");
+		ui.accBgGround.gameObject.AddComponent<TweenColor>();
+		ui.accBgGround.gameObject.AddComponent<TweenScale>();
+		Child(ui.accBgGround.gameObject, "Glow");
+		ui.nitroAccSprite = RaceSprite(nitro, "Acc");
+		ui.nitroYellowSprite = RaceSprite(nitro, "Yellow");
+		ui.nitroWhiteSprite = RaceSprite(nitro, "White");
+		ui.maxNitroAccEffect = Child(nitro, "MaxEffect");
+		ui.carBrokenObj = Child(gameInMain, "CarBroken");
+		ui.carHp = RaceSprite(ui.carBrokenObj, "Hp");
+		ui.countDownTimeObj = Child(gameInMain, "CountDownTime");
+		ui.countDownTimeObj.AddComponent<GameInCountDown>().timeSprtie = RaceSprites(ui.countDownTimeObj, "Digit", 4);
+		ui.eliminateObj = Child(gameInMain, "Eliminate");
+		EliminateTime eliminate = ui.eliminateObj.AddComponent<EliminateTime>();
+		eliminate.timeSprite = RaceSprite(ui.eliminateObj, "Time");
+		eliminate.timeSprite.spriteName = "";
+		eliminate.timeSprite.gameObject.AddComponent<Animator>();
+		eliminate.runtimeAnimatorController = new RuntimeAnimatorController[5];
+		for (int i = 0; i < 5; i++) {
+			eliminate.runtimeAnimatorController[i] = Resources.Load<RuntimeAnimatorController>("Animator/EliminateTime" + (i + 1));
+		}
+		ui.passLevelDescript = Child(gameInMain, "PassLevelDescript").AddComponent<UILabel>();
+		// the steer buttons (touch control) and the drift button (tilt control)
+		ui.leftButton = Child(gameInMain, "LeftButton");
+		ui.leftButton.AddComponent<SteerButton>().nLRBtn = -1;
+		ui.rightButton = Child(gameInMain, "RightButton");
+		ui.rightButton.AddComponent<SteerButton>().nLRBtn = 1;
+		ui.driftSprite = Child(gameInMain, "DriftButton");
+		ui.driftSprite.AddComponent<DriftBtn>();
+		RaceButton(gameInMain, "AccelButton", gameInMain, "OnClickAccelButton");
+		RaceButton(gameInMain, "PauseButton", gameInMain, "OnClickPause");
+		ui.stopObj = BuildPause(container, ui, uiCamera);
 		BuildGameOverScreens(container, gameInMain);
+
+		BuildAllCars();
+		RoadInfo road = Root("RoadInfo").AddComponent<RoadInfo>();
+		road.m_roadCfg = RoadOf(Engine.LoadedScene);
+	}
+
+	/// <summary>The pause dialog that the pause button opens: settings and going on.</summary>
+	static GameObject BuildPause(GameObject container, GameInUI ui, GameObject uiCamera) {
+		GameObject stop = Child(container, "GameInSet", false);
+		GameInSet set = stop.AddComponent<GameInSet>();
+		set.leftButton = ui.leftButton;
+		set.rightButton = ui.rightButton;
+		set.driftSprite = ui.driftSprite.AddComponent<UIButton>();
+		set.uiCamera = uiCamera.GetComponent<UICamera>();
+		set.continueGame = RaceButton(stop, "ContinueButton", stop, "OnClickCloseButton");
+		return stop;
+	}
+
+	/// <summary>
+	/// The car models the racers are copied from: the level screen brings the main screen's set
+	/// along as GameInAllCars; a race started on its own makes one, a model per car (a model's
+	/// layout is a blank one the engine would load).
+	/// </summary>
+	static void BuildAllCars() {
+		GameObject cars = GameObject.Find(ToolsUtil.GAMEIN_ALLCARS);
+		if (cars == null) {
+			cars = Root(ToolsUtil.GAMEIN_ALLCARS);
+		}
+		if (CarData._carDataList == null || CarData._carDataList.Count == 0) {
+			CarData.getBaseCarDataList();
+		}
+		foreach (CarData car in CarData._carDataList) {
+			if (cars.transform.Find(car.carName) == null) {
+				GameObject model = (GameObject)Object.Instantiate(Resources.Load("AllCars/" + car.carName));
+				model.name = car.carName;
+				model.transform.parent = cars.transform;
+			}
+		}
+	}
+
+	/// <summary>The track of a race scene; "GameIn" plays the chosen level's track.</summary>
+	static RoadInfo.LevelCfg RoadOf(string scene) {
+		if (scene == "GameIn") {
+			int track = LevelEnsure.levelData != null ? LevelEnsure.levelData.trackId : 1;
+			scene = track >= 1 && track <= 6 ? RaceScenes[track] : RaceScenes[1];
+		}
+		switch (scene) {
+			case ToolsUtil.MAPHUANGYUAN: return RoadInfo.LevelCfg.TYPE_HUANGYUAN;
+			case ToolsUtil.MAPKUANGYEDUSHI: return RoadInfo.LevelCfg.TYPE_KUANGYEDUSHI;
+			case ToolsUtil.MAPBALI: return RoadInfo.LevelCfg.TYPE_BALI;
+			case ToolsUtil.MAPZHONGGUOFENG: return RoadInfo.LevelCfg.TYPE_ZHONGGUOFENG;
+			case ToolsUtil.MAPTAIHU: return RoadInfo.LevelCfg.TYPE_TaiHu;
+			default: return RoadInfo.LevelCfg.Type_HUAGONGCHANG;
+		}
+	}
+
+	/// <summary>
+	/// The layouts of the race pop-ups that the scripts fill in: their digit sprites
+	/// (DestroySelf.pointSprite: one for an added time or a place, four digits and the points mark
+	/// for added points).
+	/// </summary>
+	static void RegisterRacePrefabs() {
+		Engine.RegisterPrefab("GameInProp/PassCheckPoint", p => p.AddComponent<DestroySelf>().pointSprite = RaceSprites(p, "Digit", 1));
+		Engine.RegisterPrefab("GameInProp/EliminateNotice", p => p.AddComponent<DestroySelf>().pointSprite = RaceSprites(p, "Place", 1));
+		Engine.RegisterPrefab("GameInProp/AddPointObject", p => p.AddComponent<DestroySelf>().pointSprite = RaceSprites(p, "Digit", 5));
+	}
+
+	static UISprite RaceSprite(GameObject parent, string name) {
+		return Child(parent, name).AddComponent<UISprite>();
+	}
+
+	static UISprite[] RaceSprites(GameObject parent, string name, int count) {
+		UISprite[] sprites = new UISprite[count];
+		for (int i = 0; i < count; i++) {
+			sprites[i] = RaceSprite(parent, name + i);
+		}
+		return sprites;
+	}
+
+	/// <summary>A button that sends its tap to a handler of the target.</summary>
+	static GameObject RaceButton(GameObject parent, string name, GameObject target, string handler) {
+		GameObject go = Child(parent, name);
+		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = handler;
+		return go;
+	}
+
+	static AudioClip[] RaceClips(string path, int count) {
+		AudioClip[] clips = new AudioClip[count];
+		for (int i = 0; i < count; i++) {
+			clips[i] = Resources.Load<AudioClip>(path + i);
+		}
+		return clips;
 	}
 
 	/// <summary>The result screens that a finished race opens (J24).</summary>

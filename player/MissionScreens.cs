@@ -25,8 +25,7 @@ public static partial class Scenes {
 		MsDialogAt(top, 3, mission);
 		MsDialogAt(top, 7, quit);
 		MsDialogAt(top, 10, sevenDay);
-		MsButton(container, "SetButton", top.gameObject, "OnClickSetButton");
-		GameObject missionButton = MsButton(container, "MissionButton", top.gameObject, "MissionButton");
+		GameObject missionButton = MsButton(top.gameObject, "MissionButton", top.gameObject, "MissionButton");
 		// lit while a mission's reward waits to be claimed
 		container.GetComponent<MainScreenObjManager>().missionRedSprite = Child(missionButton, "RedPoint").AddComponent<UISprite>();
 		// Shown by MainScreenTopButtonManager while the server has the event open.

@@ -42,6 +42,9 @@ public static partial class Scenes {
 		// the confirm dialog that unlocking a level opens (GeneralUtil.GeneralNoticeButton)
 		ModeDialogButton("GeneralObj/GeneralButton", "EnsureButton", "OnClickEnsureButton");
 		ModeDialogButton("GeneralObj/GeneralButton", "CloseButton", "OnCloseButton");
+		// the try-drive offer that closing the luxury pack opens during a race
+		ModeDialogButton("TryDrive/TryDriveObj", "TryDriveButton", "OnClickTryDrive");
+		ModeDialogButton("TryDrive/TryDriveObj", "TryDriveCloseButton", "OnClickCloseButton");
 		return manager;
 	}
 

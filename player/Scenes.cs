@@ -30,6 +30,7 @@ public static partial class Scenes {
 		foreach (string race in RaceScenes) {
 			Engine.RegisterScene(race, BuildGameIn);
 		}
+		RegisterRacePrefabs();
 	}
 
 	/// <summary>The first scene: the glyph preload that then loads the cover.</summary>

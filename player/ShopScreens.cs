@@ -9,8 +9,10 @@ public static partial class Scenes {
 	/// </summary>
 	static partial void BuildShopScreens(GameObject container) {
 		MainScreenTopDataManager top = container.transform.Find("TopData").GetComponent<MainScreenTopDataManager>();
+		// the VIP page opens over the shop; made after it, it updates after it, so Back closes the VIP page first
+		top.shopObj = BuildShopDialog(container);
 		GameObject vip = BuildVipDialog(container);
-		top.shopObj = BuildShopDialog(container, vip);
+		top.shopObj.GetComponent<MainScreenShopManager>().VIPObj = vip;
 		// VIPButton opens MainScreenObjs[9] (SevenDayButton [10], the rest 0-8 belong to the other screens)
 		GameObject[] objs = top.MainScreenObjs;
 		if (objs == null || objs.Length < 11) {
@@ -20,12 +22,15 @@ public static partial class Scenes {
 		objs[9] = vip;
 		ShopMessageButton(container, "ShopButton", top.gameObject, "ShopButton");
 		ShopMessageButton(container, "VipButton", top.gameObject, "VIPButton");
+		// the top bar's "+" beside the coins and the diamonds: the shop on that tab
+		ShopMessageButton(top.gameObject, "CoinShopButton", top.gameObject, "CoinShopButton");
+		ShopMessageButton(top.gameObject, "DaimonShopButton", top.gameObject, "DaimonShopButton");
 		BuildLevelGiftDialog(container);
 		BuildShopPrefabs();
 	}
 
 	/// <summary>The shop: coin, diamond and gift-pack grids filled from ShopDataTable, tabs, pay-way toggles.</summary>
-	static GameObject BuildShopDialog(GameObject container, GameObject vip) {
+	static GameObject BuildShopDialog(GameObject container) {
 		GameObject shop = Child(container, "Shop", false);
 		MainScreenShopManager manager = shop.AddComponent<MainScreenShopManager>();
 		manager.coinGrid = Child(shop, "CoinGrid").AddComponent<UIGrid>();
@@ -36,7 +41,6 @@ public static partial class Scenes {
 		manager.daimonToggle = ShopTab(shop, "DiamonTab", 1, "OnClickDaimonButton");
 		ShopTab(shop, "ActiveTab", 1, "OnClickActicveButton");
 		manager.VIPToggle = ShopTab(shop, "VipTab", 1, "OnClickVipButton");
-		manager.VIPObj = vip;
 		manager.shortMessageToggle = ShopTab(shop, "ShortMessageTab", 2, "OnClickShortMessage");
 		manager.weChatToggle = ShopTab(shop, "WeChatTab", 2, "OnClickWeChatButton");
 		ShopMessageButton(shop, "CloseButton", shop, "OnClickCloseButton");

@@ -30,6 +30,7 @@ public class VipManager : DialogParent
 
     void OnEnable()
     {
+        base.OnEnable();
         GeneralUtil.isButtonClick = true;
         if (MainScreenTopButtonManager.instance != null && MainScreenTopButtonManager.instance.effectCamera != null)
         {

@@ -192,6 +192,8 @@ public class WorldChampionHall : MonoBehaviour {
         }
         _levelData.updateDataMessage();
         LevelEnsure.levelData = _levelData;
+        // Every tier races with the car CarId names; only the high tier had looked it up.
+        userCarData = UserCarData.getUserCarDataById(PlayerPrefs.GetInt("CarId", 0).ToString());
         LevelEnsure._userCarData = userCarData;
         loadingObj = GameObject.Instantiate(Resources.Load("Loading/LoadingUIRoot")) as GameObject;
         switch (_levelData.trackId)

@@ -22,6 +22,8 @@ public abstract class GameTest : IDisposable {
 		Engine.Reset();
 		Engine.RethrowErrors = false;
 		ToolsUtil.isLoadingOver = false;
+		GeneralUtil.isButtonClick = false;
+		GeneralUtil.dialog_Level = 0;
 		Scenes.RegisterAll();
 	}
 

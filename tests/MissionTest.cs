@@ -36,10 +36,10 @@ public class MissionTest : GameTest {
 		BootToMainScreen();
 		// an hour and five minutes of play since the boot
 		GeneralUtil.onLineTimeForMission = DateTime.Now.AddMinutes(-65);
-		Tap(Container + "MissionButton");
+		Tap(Container + "TopData/MissionButton");
 		Tap(Container + "Mission/MissionCloseButton");
-		Assert.True(Find("MissionButton/RedPoint").activeSelf);
-		Tap(Container + "MissionButton");
+		Assert.True(Find("TopData/MissionButton/RedPoint").activeSelf);
+		Tap(Container + "TopData/MissionButton");
 		GameObject row = Find("Mission/MissionGrid").transform.GetChild(0).gameObject;
 		Assert.Equal("在线10分钟", Text(row, "Descript"));
 		Assert.Equal("10/10", Text(row, "Length"));
@@ -59,12 +59,12 @@ public class MissionTest : GameTest {
 		Assert.True(row.transform.Find("Finished").gameObject.activeSelf);
 		Assert.Equal(GeneralData.STATE_FINSH, MissionHelper.getMissionDataById(1).missionState);
 		Tap(Container + "Mission/MissionCloseButton");
-		Assert.False(Find("MissionButton/RedPoint").activeSelf);
+		Assert.False(Find("TopData/MissionButton/RedPoint").activeSelf);
 
 		// the boot of the next day
 		PlayerPrefs.SetString("missionDayTimeDataBaseName", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
 		MissionHelper.resetEveryDayMission();
-		Tap(Container + "MissionButton");
+		Tap(Container + "TopData/MissionButton");
 		row = Find("Mission/MissionGrid").transform.GetChild(0).gameObject;
 		Assert.Equal("0/10", Text(row, "Length"));
 		Assert.True(row.transform.Find("Doing").gameObject.activeSelf);
@@ -73,7 +73,7 @@ public class MissionTest : GameTest {
 	[Fact]
 	public void UnfinishedMissionsHaveNoClaimButton() {
 		BootToMainScreen();
-		Tap(Container + "MissionButton");
+		Tap(Container + "TopData/MissionButton");
 		Assert.Null(Scenes.FindTappable("GetMissionButton"));
 		Tap(Container + "Mission/AchieveMissionTab");
 		Assert.Equal("累计赢得1场比赛", Text(Find("Mission/MissionGrid").transform.GetChild(0).gameObject, "Descript"));
@@ -117,7 +117,7 @@ public class MissionTest : GameTest {
 	public void SettingsSwitchMusicSoundSteeringAndVibration() {
 		BootToMainScreen();
 		Assert.NotNull(GameObject.FindGameObjectWithTag("BgMusic"));
-		Tap(Container + "SetButton");
+		Tap(Container + "TopData/SetButton");
 		Assert.True(Find("Set/MusicToggle").GetComponent<UIToggle>().value);
 		Assert.True(Find("Set/ControlToggle").GetComponent<UIToggle>().value);
 		Tap(Container + "Set/MusicToggle", 2);
@@ -131,7 +131,7 @@ public class MissionTest : GameTest {
 		Assert.Equal(2, PlayerPrefs.GetInt("CarControl", 1));
 		Assert.Equal(1, PlayerPrefs.GetInt("Shake", 0));
 		Tap(Container + "Set/SetCloseButton", 2);
-		Tap(Container + "SetButton", 2);
+		Tap(Container + "TopData/SetButton", 2);
 		Assert.False(Find("Set/MusicToggle").GetComponent<UIToggle>().value);
 		Tap(Container + "Set/MusicToggle", 2);
 		Assert.Equal(0, PlayerPrefs.GetInt("Music", 1));
@@ -139,11 +139,42 @@ public class MissionTest : GameTest {
 	}
 
 	[Fact]
+	public void TheRacePauseDialogShowsTheSettingsAndBackResumes() {
+		PlayerPrefs.SetInt("Guide", 3);
+		PlayerPrefs.SetInt("Music", 1);
+		PlayerPrefs.SetInt("CarControl", 2);
+		GeneralUtil.isButtonClick = false;
+		BootToMainScreen();
+		// the first career level, as the level screen starts it
+		LevelEnsure.levelData = LevelDataHelper.getLevelDataList(0, "CommonLevelDataTable")[0];
+		LevelEnsure.gameMode = 0;
+		LevelEnsure._userCarData = UserCarData.getUserCarDataById(PlayerPrefs.GetInt("CarId", 0).ToString());
+		Engine.LoadScene(Scenes.RaceScenes[LevelEnsure.levelData.trackId]);
+		for (int i = 0; i < 600 && !CameraController.g_pMainCamera.isCountTimeOver(); i++) {
+			Engine.Frame();
+		}
+		GameInUI ui = GameInUI.instance;
+		// tilt steering: no steer buttons, the drift button
+		Assert.False(ui.leftButton.activeSelf);
+		Assert.True(ui.driftSprite.activeSelf);
+		Back();
+		GameInSet set = ui.stopObj.GetComponent<GameInSet>();
+		Assert.True(set.gameObject.activeSelf);
+		Assert.False(set.musicToggle.gameObject.activeSelf);
+		Assert.True(set.soundToggle.gameObject.activeSelf);
+		Assert.False(set.controlToggle.gameObject.activeSelf);
+		Back();
+		Assert.False(set.gameObject.activeSelf);
+		Assert.False(GeneralUtil.isButtonClick);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void BackClosesTheTopDialogThenAsksToQuit() {
-		// a player past the tutorial (its overlay takes the Back key)
+		// a player past the tutorial (its overlay takes the Back key), in a fresh start of the app
 		PlayerPrefs.SetInt("Guide", 3);
 		BootToMainScreen();
-		Tap(Container + "SetButton");
+		Tap(Container + "TopData/SetButton");
 		Back();
 		Assert.False(Find("Set").activeSelf);
 		Assert.False(Find("Quit").activeSelf);

@@ -70,6 +70,7 @@ public class ShopTest : GameTest {
 		Tap("Vip/GetGiftButton");
 		UserHelper user = Save();
 		Assert.Equal(2, user.getedVipGiftLevel);
+		Assert.Equal(1, user.vipLevel);
 		Assert.Equal(21000, user.goldNumber);
 		Assert.Equal(1510, user.diamondsNumber);
 		Assert.True(GameObject.Find("Vip/VipGift").activeSelf);
@@ -78,33 +79,82 @@ public class ShopTest : GameTest {
 	[Fact]
 	public void VipGiftAboveTheVipLevelIsRefused() {
 		BootToMainScreen();
-		Tap("UI Root/Container/VipButton");
+		Tap("UI Root/Container/ShopButton");
+		Tap("Shop/VipTab");
 		Tap("Vip/GetGiftButton");                          // VIP 0's gift
 		Tap("Vip/GetGiftButton");                          // VIP 1's: not reached
 		Assert.NotNull(GameObject.Find("GeneralNoticeFrame(Clone)"));
 		Assert.Equal(1, Save().getedVipGiftLevel);
+		Back();                                            // Back closes the top dialog: the notice, VIP 0's gift, the VIP page
+		Back();
+		Back();
+		Assert.Null(GameObject.Find("GeneralNoticeFrame(Clone)"));
+		Assert.Null(GameObject.Find("UI Root/Container/Vip"));
+		Assert.NotNull(GameObject.Find("UI Root/Container/Shop"));
+	}
+
+	static void Back() {
+		Input.hostKeysDown.Add(KeyCode.Escape);
+		Engine.Frames(5);
+	}
+
+	/// <summary>Buys the i8 for 5000 of the 20000 coins and asks for the Vulcano (20000): coins run short.</summary>
+	void RunShortOfCoinsForACar() {
+		PlayerPrefs.SetInt("Guide", 3);
+		BootToMainScreen();
+		Tap("RightButton");
+		Tap("BuyCarButton");
+		Tap("GeneralButton(Clone)/EnsureButton");
+		Tap("RightButton");
 	}
 
 	[Fact]
 	public void DiamondsExchangeForCoins() {
-		BootToMainScreen();
-		GeneralUtil.generalNoCoinNotice(50000);            // as the car, refit and chest screens open it when coins run short
-		Engine.Frames(5);
+		RunShortOfCoinsForACar();
+		Tap("BuyCarButton");
 		Tap("NoCoinGeneralButton(Clone)/EnsureButton");    // 1000 diamonds for 1000000 coins
-		Assert.Equal(1020000, Save().goldNumber);
+		Assert.Equal(1015000, Save().goldNumber);
 		Assert.Equal(200, Save().diamondsNumber);
 		Assert.Null(GameObject.Find("NoCoinGeneralButton(Clone)"));
 	}
 
 	[Fact]
 	public void ExchangeWithoutEnoughDiamondsOffersDiamonds() {
-		BootToMainScreen();
-		GeneralUtil.generalNoCoinNotice(50000);
-		Tap("NoCoinGeneralButton(Clone)/EnsureButton");
-		GeneralUtil.generalNoCoinNotice(50000);
-		Tap("NoCoinGeneralButton(Clone)/EnsureButton");    // 200 diamonds left, 1000 needed
+		RunShortOfCoinsForACar();
+		UserHelper user = Save();
+		user.diamondsNumber = 500;
+		user.saveUserMessage(false);
+		Tap("BuyCarButton");
+		Tap("NoCoinGeneralButton(Clone)/EnsureButton");    // 1000 needed
 		Assert.NotNull(GameObject.Find("ShopDiamonPackage(Clone)"));
-		Assert.Equal(1020000, Save().goldNumber);
-		Assert.Equal(200, Save().diamondsNumber);
+		Assert.Equal(15000, Save().goldNumber);
+		Assert.Equal(500, Save().diamondsNumber);
+	}
+
+	[Fact]
+	public void LevelGiftGivesItsRewardAtItsLevel() {
+		BootToMainScreen();
+		Tap("WareHouseButton");
+		Tap("LevelGiftTab");
+		Tap("LevelGiftButton(Clone)");                     // the level-1 gift: its box opens, then its dialog
+		Engine.Frames(60);
+		Tap("LevelGift/GetRewardButton");
+		UserHelper user = Save();
+		Assert.Equal(21000, user.goldNumber);
+		Assert.Equal(1210, user.diamondsNumber);
+		Assert.Equal(5, LevelPackageData.getUserLevelPackageDataById(0).needLevel);   // the next gift in its place
+	}
+
+	[Fact]
+	public void LevelGiftAboveThePlayerLevelStaysShut() {
+		BootToMainScreen();
+		Tap("WareHouseButton");
+		Tap("LevelGiftTab");
+		Engine.Tap(WareHouseManager.instance.levelGiftGrid.transform.GetChild(1).gameObject);   // the level-2 gift
+		Engine.Frames(30);
+		Tap("LevelGift/GetRewardButton");
+		Assert.Null(GameObject.Find("UI Root/Container/LevelGift"));
+		Assert.Equal(20000, Save().goldNumber);
+		Assert.Equal(2, LevelPackageData.getUserLevelPackageDataById(1).needLevel);
 	}
 }

@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 namespace UnityEngine {
 	public static class Engine {
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		static readonly Dictionary<string, Action<GameObject>> prefabLayouts = new Dictionary<string, Action<GameObject>>();
 		static readonly List<GameObject> roots = new List<GameObject>();   // root objects in creation order (prefab assets too, flagged)
 		static readonly List<Routine> routines = new List<Routine>();
 		static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
@@ -36,6 +37,13 @@ namespace UnityEngine {
 		// ---------------------------------------------------------------- host API
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
+
+		// the layout (children, components, fields) of the prefab asset at a Resources path, as the engine would load it:
+		// applied to the placeholder prefab that Resources.Load makes for that path
+		public static void RegisterPrefab(string resourcePath, Action<GameObject> layout) {
+			prefabLayouts[resourcePath] = layout;
+			Resources.Forget(resourcePath);
+		}
 
 		// what Application.LoadLevel does: now when called outside a frame, at the end of the frame when called inside one
 		// (or after the current load when called while a scene loads)
@@ -114,6 +122,7 @@ namespace UnityEngine {
 			}
 			roots.Clear();
 			scenes.Clear();
+			prefabLayouts.Clear();
 			routines.Clear();
 			pendingDestroys.Clear();
 			asyncLoads.Clear();
@@ -238,6 +247,14 @@ namespace UnityEngine {
 			GameObject go = new GameObject(name);
 			go.m_IsAsset = true;
 			go.m_Placeholder = true;
+			return go;
+		}
+
+		// the placeholder prefab of a Resources path, laid out as registered for that path
+		internal static GameObject MakePrefab(string name, string resourcePath) {
+			GameObject go = MakePrefab(name);
+			Action<GameObject> layout;
+			if (prefabLayouts.TryGetValue(resourcePath, out layout)) layout(go);
 			return go;
 		}
 

@@ -65,9 +65,9 @@ namespace UnityEngine {
 			} else if (type == typeof(Object)) {
 				asset = file != null ? new TextAsset { name = name, m_Bytes = File.ReadAllBytes(file) } : Load(path, TypeOf(path));
 			} else if (type == typeof(GameObject)) {
-				asset = Engine.MakePrefab(name);
+				asset = Engine.MakePrefab(name, path);
 			} else if (typeof(Component).IsAssignableFrom(type)) {
-				GameObject prefab = Engine.MakePrefab(name);
+				GameObject prefab = Engine.MakePrefab(name, path);
 				asset = prefab.GetComponent(type);
 			} else if (!type.IsAbstract) {
 				asset = (Object)Activator.CreateInstance(type, true);
@@ -78,5 +78,11 @@ namespace UnityEngine {
 		}
 
 		internal static void Reset() { cache.Clear(); }
+
+		// drops the loaded assets of a path, so the next Load makes them anew
+		internal static void Forget(string path) {
+			foreach (string key in new List<string>(cache.Keys))
+				if (key.EndsWith(":" + path)) cache.Remove(key);
+		}
 	}
 }

@@ -1,0 +1,134 @@
+using UnityEngine;
+
+public static partial class Scenes {
+	/// <summary>
+	/// The server screens of the main screen: daily sign-in (J12), the world championship with its ranking
+	/// and points shop (J20) and the team championship (J21). The exchange-code panel (J2) is the profile's.
+	/// </summary>
+	static partial void BuildChampionScreens(GameObject container) {
+		BuildChampSignIn(container);
+		BuildChampWorld(container);
+		BuildChampTeam(container);
+	}
+
+	/// <summary>The sign-in button (SignMainCtrl) and the month panel (SignBtnMgr) with one SigninBtn a day.</summary>
+	static void BuildChampSignIn(GameObject container) {
+		Child(container, "SignButton").AddComponent<SignMainCtrl>();
+		GameObject panel = Child(container, "SignIn");
+		SignBtnMgr manager = panel.AddComponent<SignBtnMgr>();
+		// SignBtnMgr.Awake hides singinObj and OnClickCloseButton hides the manager's own object: one panel.
+		manager.singinObj = panel;
+		manager.pScrollBar = Child(panel, "ScrollBar").AddComponent<UIScrollBar>();
+		ChampButton(panel, "SignCloseButton", panel, "OnClickCloseButton");
+		for (int day = 1; day <= 31; day++) {
+			GameObject dayObj = Child(panel, "SignDay" + day);
+			SigninBtn button = dayObj.AddComponent<SigninBtn>();
+			button.signObjsState = new GameObject[] { Child(dayObj, "Signed"), Child(dayObj, "Signing"), Child(dayObj, "ToSign") };
+			Child(dayObj, "label_name").AddComponent<UILabel>();
+			Child(dayObj, "label_cnt").AddComponent<UILabel>();
+		}
+	}
+
+	/// <summary>
+	/// The world championship in GameModeSelectManager.worldChampionObj: the hall with its three tiers, the
+	/// ranking, the points shop and the rules, and the rank and shop slot prefabs the screens instantiate.
+	/// </summary>
+	static void BuildChampWorld(GameObject container) {
+		// The mode screen (BuildModeScreens) makes the panel; its insides are built here.
+		GameObject world = container.GetComponentsInChildren<GameModeSelectManager>(true)[0].worldChampionObj;
+		WorldChampionManager manager = world.AddComponent<WorldChampionManager>();
+
+		GameObject hallObj = Child(world, "ChampionHall");
+		manager.championHall = hallObj;
+		WorldChampionHall hall = hallObj.AddComponent<WorldChampionHall>();
+		string[] tiers = { "Low", "Mid", "High" };
+		string[] handlers = { "OnClickLowButton", "OnClickLMidButton", "OnClickHeighButton" };
+		hall.onLinePlayerNum = new UILabel[3];
+		hall.canUseNum = new UILabel[3];
+		hall.activityNoOpen = new UISprite[3];
+		hall.joinSprite = new UISprite[3];
+		for (int i = 0; i < 3; i++) {
+			GameObject tier = Child(hallObj, tiers[i]);
+			hall.onLinePlayerNum[i] = Child(Child(tier, "Online"), "OnlineNum").AddComponent<UILabel>();
+			hall.canUseNum[i] = Child(tier, "CanUseNum").AddComponent<UILabel>();
+			hall.activityNoOpen[i] = Child(tier, "NoOpen").AddComponent<UISprite>();
+			hall.joinSprite[i] = ChampButton(tier, tiers[i] + "Button", hallObj, handlers[i]).AddComponent<UISprite>();
+		}
+		ChampButton(world, "RankButton", world, "OnClickRankButton");
+		ChampButton(world, "IntegralShopButton", world, "OnClickIntegralShopButton");
+		ChampButton(world, "RuleButton", world, "OnClickRuleButton");
+
+		manager.rankObj = Child(world, "Rank", false);
+		WorldChampionRank rank = manager.rankObj.AddComponent<WorldChampionRank>();
+		rank.rankGrid = Child(manager.rankObj, "RankGrid").AddComponent<UIGrid>();
+		ChampButton(manager.rankObj, "CloseButton", manager.rankObj, "OnClickCloseButton");
+		GameObject rankSlot = Resources.Load("GameModeSelect/RankSlot") as GameObject;
+		// The slot's reward button (the loaded layout's blank child) sends OnClickGetReward to its slot.
+		GameObject rewardButton = rankSlot.GetComponent<WorldChampionRankSlot>().myRewardButton.gameObject;
+		rewardButton.name = "RewardButton";
+		UIButtonMessage reward = rewardButton.GetComponent<UIButtonMessage>();
+		reward.target = rankSlot;
+		reward.functionName = "OnClickGetReward";
+
+		manager.integralShopObj = Child(world, "IntegralShop", false);
+		IntegralShop shop = manager.integralShopObj.AddComponent<IntegralShop>();
+		shop.integralGrid = Child(manager.integralShopObj, "IntegralGrid").AddComponent<UIGrid>();
+		shop.haveIntegral = Child(manager.integralShopObj, "HaveIntegral").AddComponent<UILabel>();
+		ChampButton(manager.integralShopObj, "CloseButton", manager.integralShopObj, "OnClickCloseButton");
+		IntegralShopSlot shopSlot = (Resources.Load("Shop/IntegralShopSlot") as GameObject).GetComponent<IntegralShopSlot>();
+		if (shopSlot.interalGoodsSprite == null) {
+			shopSlot.interalGoodsSprite = new UISprite[] {
+				Child(shopSlot.gameObject, "TokenSprite").AddComponent<UISprite>(),
+				Child(shopSlot.gameObject, "GoodsSprite").AddComponent<UISprite>()
+			};
+		}
+
+		manager.ruleObj = Child(world, "Rule", false);
+		manager.ruleObj.AddComponent<WorldChampionRule>();
+	}
+
+	/// <summary>
+	/// The team championship beside the mode menu (its slots set GameModeSelectManager's depth): the list
+	/// (CarTeamChampionshipManager fills its grid from the CarTeamObject prefab) and the rank screen that a
+	/// running or finished event opens.
+	/// </summary>
+	static void BuildChampTeam(GameObject container) {
+		GameObject modeRoot = container.GetComponentsInChildren<GameModeSelectManager>(true)[0].gameObject;
+		GameObject team = Child(modeRoot, "CarTeamChampionship", false);
+		CarTeamChampionshipManager manager = team.AddComponent<CarTeamChampionshipManager>();
+		manager.carTeamChampionObj = Child(team, "CarTeamList");
+		manager.carTeamGrid = Child(manager.carTeamChampionObj, "CarTeamGrid").AddComponent<UIGrid>();
+
+		manager.carTeamChampionRankObj = Child(team, "CarTeamRank", false);
+		CarTeamChampionRank rank = manager.carTeamChampionRankObj.AddComponent<CarTeamChampionRank>();
+		rank.dialog = new string[] { string.Empty };
+		rank.timeSprites = ChampSprites(rank.gameObject, "Time", 6);
+		rank.currentDanSprite = ChampSprites(rank.gameObject, "Dan", 3);
+		ChampButton(rank.gameObject, "JoinButton", rank.gameObject, "JoinChampion");
+		ChampButton(rank.gameObject, "CloseButton", rank.gameObject, "OnClickCloseButton");
+
+		GameObject slotPrefab = Resources.Load("GameModeSelect/CarTeamObject") as GameObject;
+		CarTeamChampionshipSlot slot = slotPrefab.GetComponent<CarTeamChampionshipSlot>();
+		if (slot.timeSprites == null) {
+			slot.timeSprites = ChampSprites(slotPrefab, "Time", 6);
+			slot.canUseCarName = ChampSprites(slotPrefab, "CarName", 2);
+		}
+	}
+
+	static UISprite[] ChampSprites(GameObject parent, string name, int count) {
+		UISprite[] sprites = new UISprite[count];
+		for (int i = 0; i < count; i++) {
+			sprites[i] = Child(parent, name + i).AddComponent<UISprite>();
+		}
+		return sprites;
+	}
+
+	/// <summary>A child that sends function to target when tapped, as an NGUI button with a UIButtonMessage.</summary>
+	static GameObject ChampButton(GameObject parent, string name, GameObject target, string function) {
+		GameObject go = Child(parent, name);
+		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = function;
+		return go;
+	}
+}

@@ -1,0 +1,168 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Base of the tests that reach the game server: the stand-in (stubs/GameServer, built beside the tests)
+/// runs on a free local port for the test, with GAME_SERVER_URL pointing at it.
+/// </summary>
+public abstract class ServerGameTest : GameTest {
+	readonly Process server;
+
+	protected ServerGameTest() {
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameServer.exe") + "\" " + port);
+		start.UseShellExecute = false;
+		start.RedirectStandardOutput = true;
+		server = Process.Start(start);
+		string ready = server.StandardOutput.ReadLine();
+		if (ready == null || !ready.StartsWith("GameServer listening")) {
+			server.Kill();
+			throw new InvalidOperationException("the game server did not start: " + ready);
+		}
+		server.StandardOutput.ReadToEndAsync();   // its request log, read so that it never blocks
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+		MainScreenSelectCar.isFirstStart = true;
+		SignInControl.g_fnSignToday = null;
+	}
+
+	public override void Dispose() {
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		// the init's activity flags, back as a game without the server has them
+		ToolsUtil.activityMessageControl(new int[] { 19, 20, 21, 22, 24, 25, 26, 27, 28, 29, 30, 31 }, new bool[12], new string[12][], new DateTime[12], new DateTime[12]);
+		ToolsUtil.isPopup = true;
+		if (!server.HasExited) {
+			server.Kill();
+		}
+		server.Dispose();
+		base.Dispose();
+	}
+
+	/// <summary>Boots as a player past the tutorial: the main screen's first Start then sends the init (mid 3).</summary>
+	protected void BootPastTutorial() {
+		PlayerPrefs.SetInt("Guide", 3);
+		BootToMainScreen();
+	}
+
+	/// <summary>Settings, activation code, and the code typed into its input.</summary>
+	protected void EnterCode(string code) {
+		Tap("TopData/SetButton", 1);
+		Tap("ActiveCodeButton", 1);
+		MainScreenTopDataManager.instance.exchangeCodeInput.value = code;
+	}
+
+	protected static UserHelper Save() {
+		UserHelper user = new UserHelper();
+		user.initUserMessage();
+		return user;
+	}
+
+	protected static GameObject Find(string name) {
+		foreach (GameObject go in Engine.SceneObjects(true)) {
+			if (go.name == name) {
+				return go;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>What the game shows as toasts (the Android stand-in prints them) while the action runs.</summary>
+	protected static string Toasts(Action action) {
+		TextWriter console = Console.Out;
+		StringWriter seen = new StringWriter();
+		Console.SetOut(seen);
+		try {
+			action();
+		} finally {
+			Console.SetOut(console);
+		}
+		return seen.ToString();
+	}
+}
+
+/// <summary>J27 init sync and saves, J12 daily sign-in, J2 exchange codes, against the game-server stand-in.</summary>
+public class ServerTest : ServerGameTest {
+	[Fact]
+	public void InitOnANewInstallRestoresTheSavedBalancesAndCars() {
+		BootPastTutorial();
+		Assert.True(ParamsUtil.championshipsActivity_State());   // activity 25 of the init's list
+		EnterCode("STARTER");
+		Tap("ActiveCode/ExchangeButton");                                    // car 2 and 1000 gold: the car saved (mid 4), the balances (mid 1)
+		int gold = Save().goldNumber, diamonds = Save().diamondsNumber;
+
+		string secondInstall = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(secondInstall);
+		try {
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", secondInstall);
+			Engine.Reset();
+			Scenes.RegisterAll();
+			ToolsUtil.isLoadingOver = false;
+			MainScreenSelectCar.isFirstStart = true;
+			BootPastTutorial();
+			Assert.Equal(20000 + gold, Save().goldNumber);
+			Assert.Equal(diamonds * 2, Save().diamondsNumber);
+			Assert.False(UserCarData.getUserCarDataById("2").isLocked);
+		} finally {
+			Engine.Reset();
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", persistent);
+			Directory.Delete(secondInstall, true);
+		}
+	}
+
+	[Fact]
+	public void SignInGivesTheDaysRewardOnce() {
+		BootPastTutorial();
+		Tap("SignButton");
+		Tap("SignDay1");
+		Assert.Equal(21000, Save().goldNumber);                   // day 1 of settings.txt: 1000 gold
+		Assert.True(Find("SignDay1").transform.FindChild("Signed").gameObject.activeSelf);
+		Tap("SignCloseButton");
+		Assert.False(Find("SignIn").activeSelf);
+		Tap("SignButton");
+		Assert.True(Find("SignIn").activeSelf);
+		Tap("SignDay2");                                          // tomorrow's day cannot be signed today
+		Assert.Equal(21000, Save().goldNumber);
+	}
+
+	[Fact]
+	public void ASecondSignInOnOneDayIsRefused() {
+		BootPastTutorial();
+		Tap("SignButton");
+		SignInControl.getSignInfoFromServer("1");                 // today signed from elsewhere; this panel still offers day 1
+		Engine.Frames(5);
+		Tap("SignDay1");
+		Assert.Equal(20000, Save().goldNumber);
+		Assert.True(Find("SignDay1").transform.FindChild("Signing").gameObject.activeSelf);
+		Assert.Null(SignInControl.g_fnSignToday);                 // the refusal released the button
+	}
+
+	[Fact]
+	public void AnExchangeCodeCreditsItsGiftsOnce() {
+		BootToMainScreen();
+		int diamonds = Save().diamondsNumber;
+		EnterCode("WELCOME");
+		Tap("ActiveCode/ExchangeButton");
+		Assert.Equal(25000, Save().goldNumber);
+		Assert.Equal(diamonds + 50, Save().diamondsNumber);
+		Assert.Contains(Scenes.ScreenText(), line => line.Contains("x5000"));
+		string toasts = Toasts(() => Tap("ActiveCode/ExchangeButton"));
+		Assert.Contains("兑换码已使用", toasts);
+		Assert.Equal(25000, Save().goldNumber);
+	}
+
+	[Fact]
+	public void AnUnknownCodeIsRefused() {
+		BootToMainScreen();
+		EnterCode("NOSUCHCODE");
+		string toasts = Toasts(() => Tap("ActiveCode/ExchangeButton"));
+		Assert.Contains("兑换码无效", toasts);
+		Assert.Equal(20000, Save().goldNumber);
+	}
+}
