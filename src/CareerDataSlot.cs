@@ -249,9 +249,9 @@ public class CareerDataSlot : MonoBehaviour
             if (mode.Equals(0))
             {
                 if(isChapter){
-                    if (LevelChapter != 10)
+                    if (LevelChapter * 6 < careerModeDataList.Count)
                     {
-                        // Buying a chapter unlocks it and moves the stored chapter on; the 10th
+                        // Buying a chapter unlocks it and moves the stored chapter on; the last
                         // chapter has no next entry, so null is passed.
                         LevelDataHelper.updateLevelChapterState(LevelChapter, careerModeDataList[LevelChapter * 6], mode, 1);
                         int chapter = LevelChapter + 1;

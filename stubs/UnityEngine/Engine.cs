@@ -138,6 +138,7 @@ namespace UnityEngine {
 			Time.Reset();
 			Input.Reset();
 			Resources.Reset();
+			Random.Reset();
 		}
 
 		// OnApplicationQuit on all, then stop

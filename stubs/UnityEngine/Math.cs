@@ -363,6 +363,9 @@ public struct RaycastHit {
 public sealed class Random {
     static System.Random s_Rnd = new System.Random();
 
+    // a host reset starts the same sequence again, so a test runs the same way each time
+    internal static void Reset() { s_Rnd = new System.Random(1); }
+
     // [0, 1], both ends included.
     public static float value { get { return (float)(s_Rnd.Next(0, int.MaxValue) / (double)(int.MaxValue - 1)); } }
 
