@@ -175,49 +175,4 @@ public static partial class Scenes {
 		Button(getWayObj, "TradingHallButton", getWayObj, "OnClickTradingHall");
 		return refit;
 	}
-
-	/// <summary>An object with a widget of this type.</summary>
-	static T Widget<T>(GameObject parent, string name, bool active = true) where T : Component {
-		return Child(parent, name, active).AddComponent<T>();
-	}
-
-	static T[] Widgets<T>(GameObject parent, string name, int count) where T : Component {
-		T[] widgets = new T[count];
-		for (int i = 0; i < count; i++) {
-			widgets[i] = Widget<T>(parent, name + i);
-		}
-		return widgets;
-	}
-
-	/// <summary>A button whose tap calls function on target (on itself when target is null).</summary>
-	static UIButton Button(GameObject parent, string name, GameObject target, string function) {
-		GameObject go = Child(parent, name);
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = function;
-		return go.AddComponent<UIButton>();
-	}
-
-	/// <summary>Blank objects under a prefab (a layout the engine would load), for an array its script indexes.</summary>
-	static T[] Blanks<T>(GameObject prefab, string name, int count) where T : Object {
-		T[] blanks = new T[count];
-		for (int i = 0; i < count; i++) {
-			GameObject go = prefab.transform.FindChild(name + i).gameObject;
-			blanks[i] = typeof(T) == typeof(GameObject) ? (T)(Object)go : (T)(Object)go.GetComponent(typeof(T));
-		}
-		return blanks;
-	}
-
-	/// <summary>A button on a dialog prefab whose tap calls function on the dialog's own script.</summary>
-	static void DialogButton(string prefabPath, string name, string function) {
-		GameObject prefab = (GameObject)Resources.Load(prefabPath);
-		for (int i = 0; i < prefab.transform.childCount; i++) {
-			if (prefab.transform.GetChild(i).name == name) {
-				return;
-			}
-		}
-		UIButtonMessage message = prefab.transform.FindChild(name).gameObject.AddComponent<UIButtonMessage>();
-		message.target = prefab;
-		message.functionName = function;
-	}
 }

@@ -19,7 +19,7 @@ public static partial class Scenes {
 		// SignBtnMgr.Awake hides singinObj and OnClickCloseButton hides the manager's own object: one panel.
 		manager.singinObj = panel;
 		manager.pScrollBar = Child(panel, "ScrollBar").AddComponent<UIScrollBar>();
-		ChampButton(panel, "SignCloseButton", panel, "OnClickCloseButton");
+		MessageButton(panel, "SignCloseButton", panel, "OnClickCloseButton");
 		for (int day = 1; day <= 31; day++) {
 			GameObject dayObj = Child(panel, "SignDay" + day);
 			SigninBtn button = dayObj.AddComponent<SigninBtn>();
@@ -52,16 +52,16 @@ public static partial class Scenes {
 			hall.onLinePlayerNum[i] = Child(Child(tier, "Online"), "OnlineNum").AddComponent<UILabel>();
 			hall.canUseNum[i] = Child(tier, "CanUseNum").AddComponent<UILabel>();
 			hall.activityNoOpen[i] = Child(tier, "NoOpen").AddComponent<UISprite>();
-			hall.joinSprite[i] = ChampButton(tier, tiers[i] + "Button", hallObj, handlers[i]).AddComponent<UISprite>();
+			hall.joinSprite[i] = MessageButton(tier, tiers[i] + "Button", hallObj, handlers[i]).AddComponent<UISprite>();
 		}
-		ChampButton(world, "RankButton", world, "OnClickRankButton");
-		ChampButton(world, "IntegralShopButton", world, "OnClickIntegralShopButton");
-		ChampButton(world, "RuleButton", world, "OnClickRuleButton");
+		MessageButton(world, "RankButton", world, "OnClickRankButton");
+		MessageButton(world, "IntegralShopButton", world, "OnClickIntegralShopButton");
+		MessageButton(world, "RuleButton", world, "OnClickRuleButton");
 
 		manager.rankObj = Child(world, "Rank", false);
 		WorldChampionRank rank = manager.rankObj.AddComponent<WorldChampionRank>();
 		rank.rankGrid = Child(manager.rankObj, "RankGrid").AddComponent<UIGrid>();
-		ChampButton(manager.rankObj, "CloseButton", manager.rankObj, "OnClickCloseButton");
+		MessageButton(manager.rankObj, "CloseButton", manager.rankObj, "OnClickCloseButton");
 		GameObject rankSlot = Resources.Load("GameModeSelect/RankSlot") as GameObject;
 		// The slot's reward button (the loaded layout's blank child) sends OnClickGetReward to its slot.
 		GameObject rewardButton = rankSlot.GetComponent<WorldChampionRankSlot>().myRewardButton.gameObject;
@@ -74,7 +74,7 @@ public static partial class Scenes {
 		IntegralShop shop = manager.integralShopObj.AddComponent<IntegralShop>();
 		shop.integralGrid = Child(manager.integralShopObj, "IntegralGrid").AddComponent<UIGrid>();
 		shop.haveIntegral = Child(manager.integralShopObj, "HaveIntegral").AddComponent<UILabel>();
-		ChampButton(manager.integralShopObj, "CloseButton", manager.integralShopObj, "OnClickCloseButton");
+		MessageButton(manager.integralShopObj, "CloseButton", manager.integralShopObj, "OnClickCloseButton");
 		IntegralShopSlot shopSlot = (Resources.Load("Shop/IntegralShopSlot") as GameObject).GetComponent<IntegralShopSlot>();
 		if (shopSlot.interalGoodsSprite == null) {
 			shopSlot.interalGoodsSprite = new UISprite[] {
@@ -102,33 +102,16 @@ public static partial class Scenes {
 		manager.carTeamChampionRankObj = Child(team, "CarTeamRank", false);
 		CarTeamChampionRank rank = manager.carTeamChampionRankObj.AddComponent<CarTeamChampionRank>();
 		rank.dialog = new string[] { string.Empty };
-		rank.timeSprites = ChampSprites(rank.gameObject, "Time", 6);
-		rank.currentDanSprite = ChampSprites(rank.gameObject, "Dan", 3);
-		ChampButton(rank.gameObject, "JoinButton", rank.gameObject, "JoinChampion");
-		ChampButton(rank.gameObject, "CloseButton", rank.gameObject, "OnClickCloseButton");
+		rank.timeSprites = Widgets<UISprite>(rank.gameObject, "Time", 6);
+		rank.currentDanSprite = Widgets<UISprite>(rank.gameObject, "Dan", 3);
+		MessageButton(rank.gameObject, "JoinButton", rank.gameObject, "JoinChampion");
+		MessageButton(rank.gameObject, "CloseButton", rank.gameObject, "OnClickCloseButton");
 
 		GameObject slotPrefab = Resources.Load("GameModeSelect/CarTeamObject") as GameObject;
 		CarTeamChampionshipSlot slot = slotPrefab.GetComponent<CarTeamChampionshipSlot>();
 		if (slot.timeSprites == null) {
-			slot.timeSprites = ChampSprites(slotPrefab, "Time", 6);
-			slot.canUseCarName = ChampSprites(slotPrefab, "CarName", 2);
+			slot.timeSprites = Widgets<UISprite>(slotPrefab, "Time", 6);
+			slot.canUseCarName = Widgets<UISprite>(slotPrefab, "CarName", 2);
 		}
-	}
-
-	static UISprite[] ChampSprites(GameObject parent, string name, int count) {
-		UISprite[] sprites = new UISprite[count];
-		for (int i = 0; i < count; i++) {
-			sprites[i] = Child(parent, name + i).AddComponent<UISprite>();
-		}
-		return sprites;
-	}
-
-	/// <summary>A child that sends function to target when tapped, as an NGUI button with a UIButtonMessage.</summary>
-	static GameObject ChampButton(GameObject parent, string name, GameObject target, string function) {
-		GameObject go = Child(parent, name);
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = function;
-		return go;
 	}
 }

@@ -36,46 +36,46 @@ public static partial class Scenes {
 			Child(gameInMain, "Rank"), Child(gameInMain, "Time"), Child(gameInMain, "CheckPoint"), Child(gameInMain, "KO"), Child(gameInMain, "Coin")
 		};
 		CarRank rank = Child(ui.LeftTopObj[0], "CarRank").AddComponent<CarRank>();
-		rank.rankPlayerSprite = RaceSprite(rank.gameObject, "Player");
+		rank.rankPlayerSprite = Widget<UISprite>(rank.gameObject, "Player");
 		rank.rankPlayerSprite.gameObject.AddComponent<TweenScale>();
-		rank.rankTotalSprite = RaceSprite(rank.gameObject, "Total");
+		rank.rankTotalSprite = Widget<UISprite>(rank.gameObject, "Total");
 		rank.rankTotalSprite.gameObject.AddComponent<TweenScale>();
 		GameInRunTime runTime = ui.LeftTopObj[1].AddComponent<GameInRunTime>();
-		runTime.runTimeSprite = RaceSprites(ui.LeftTopObj[1], "Digit", 6);
-		runTime.timeorCountDownTime = RaceSprites(ui.LeftTopObj[1], "Clock", 2);
-		ui.totalCheckPoints = RaceSprites(ui.LeftTopObj[2], "Total", 2);
-		ui.getedCheckPoint = RaceSprites(ui.LeftTopObj[2], "Geted", 2);
-		ui.totalKoNum = RaceSprites(ui.LeftTopObj[3], "Total", 2);
-		ui.getedKoNum = RaceSprites(ui.LeftTopObj[3], "Geted", 2);
+		runTime.runTimeSprite = Widgets<UISprite>(ui.LeftTopObj[1], "Digit", 6);
+		runTime.timeorCountDownTime = Widgets<UISprite>(ui.LeftTopObj[1], "Clock", 2);
+		ui.totalCheckPoints = Widgets<UISprite>(ui.LeftTopObj[2], "Total", 2);
+		ui.getedCheckPoint = Widgets<UISprite>(ui.LeftTopObj[2], "Geted", 2);
+		ui.totalKoNum = Widgets<UISprite>(ui.LeftTopObj[3], "Total", 2);
+		ui.getedKoNum = Widgets<UISprite>(ui.LeftTopObj[3], "Geted", 2);
 		ui.getCoinObj = ui.LeftTopObj[4];
-		ui.coinNumSprite = RaceSprites(ui.getCoinObj, "Coin", 6);
+		ui.coinNumSprite = Widgets<UISprite>(ui.getCoinObj, "Coin", 6);
 		ui.getDiamonObj = Child(gameInMain, "Diamond");
-		ui.diamonSprite = RaceSprites(ui.getDiamonObj, "Digit", 3);
+		ui.diamonSprite = Widgets<UISprite>(ui.getDiamonObj, "Digit", 3);
 		ui.integralObj = Child(gameInMain, "Integral");
-		ui.integralSprite = RaceSprites(ui.integralObj, "Digit", 6);
+		ui.integralSprite = Widgets<UISprite>(ui.integralObj, "Digit", 6);
 		ui.worldChampionNameObj = Child(gameInMain, "WorldChampionName");
-		ui.worldChampionName = RaceSprites(ui.worldChampionNameObj, "Name", 3);
+		ui.worldChampionName = Widgets<UISprite>(ui.worldChampionNameObj, "Name", 3);
 		ui.driftDistanceObj = Child(gameInMain, "DriftDistance");
-		ui.driftDistance = RaceSprites(ui.driftDistanceObj, "Digit", 6);
+		ui.driftDistance = Widgets<UISprite>(ui.driftDistanceObj, "Digit", 6);
 		ui.sprintTimeObj = Child(gameInMain, "SprintTime");
-		ui.sprintTime = RaceSprites(ui.sprintTimeObj, "Digit", 6);
+		ui.sprintTime = Widgets<UISprite>(ui.sprintTimeObj, "Digit", 6);
 		// the nitro gauge: its background glows (a tween and a child) while there is nitro
 		GameObject nitro = Child(gameInMain, "Nitro");
-		ui.accBgGround = RaceSprite(nitro, "AccBg");
+		ui.accBgGround = Widget<UISprite>(nitro, "AccBg");
 		ui.accBgGround.gameObject.AddComponent<TweenColor>();
 		ui.accBgGround.gameObject.AddComponent<TweenScale>();
 		Child(ui.accBgGround.gameObject, "Glow");
-		ui.nitroAccSprite = RaceSprite(nitro, "Acc");
-		ui.nitroYellowSprite = RaceSprite(nitro, "Yellow");
-		ui.nitroWhiteSprite = RaceSprite(nitro, "White");
+		ui.nitroAccSprite = Widget<UISprite>(nitro, "Acc");
+		ui.nitroYellowSprite = Widget<UISprite>(nitro, "Yellow");
+		ui.nitroWhiteSprite = Widget<UISprite>(nitro, "White");
 		ui.maxNitroAccEffect = Child(nitro, "MaxEffect");
 		ui.carBrokenObj = Child(gameInMain, "CarBroken");
-		ui.carHp = RaceSprite(ui.carBrokenObj, "Hp");
+		ui.carHp = Widget<UISprite>(ui.carBrokenObj, "Hp");
 		ui.countDownTimeObj = Child(gameInMain, "CountDownTime");
-		ui.countDownTimeObj.AddComponent<GameInCountDown>().timeSprtie = RaceSprites(ui.countDownTimeObj, "Digit", 4);
+		ui.countDownTimeObj.AddComponent<GameInCountDown>().timeSprtie = Widgets<UISprite>(ui.countDownTimeObj, "Digit", 4);
 		ui.eliminateObj = Child(gameInMain, "Eliminate");
 		EliminateTime eliminate = ui.eliminateObj.AddComponent<EliminateTime>();
-		eliminate.timeSprite = RaceSprite(ui.eliminateObj, "Time");
+		eliminate.timeSprite = Widget<UISprite>(ui.eliminateObj, "Time");
 		eliminate.timeSprite.spriteName = "";
 		eliminate.timeSprite.gameObject.AddComponent<Animator>();
 		eliminate.runtimeAnimatorController = new RuntimeAnimatorController[5];
@@ -90,8 +90,8 @@ public static partial class Scenes {
 		ui.rightButton.AddComponent<SteerButton>().nLRBtn = 1;
 		ui.driftSprite = Child(gameInMain, "DriftButton");
 		ui.driftSprite.AddComponent<DriftBtn>();
-		RaceButton(gameInMain, "AccelButton", gameInMain, "OnClickAccelButton");
-		RaceButton(gameInMain, "PauseButton", gameInMain, "OnClickPause");
+		MessageButton(gameInMain, "AccelButton", gameInMain, "OnClickAccelButton");
+		MessageButton(gameInMain, "PauseButton", gameInMain, "OnClickPause");
 		ui.stopObj = BuildPause(container, ui, uiCamera);
 		BuildGameOverScreens(container, gameInMain);
 
@@ -108,7 +108,7 @@ public static partial class Scenes {
 		set.rightButton = ui.rightButton;
 		set.driftSprite = ui.driftSprite.AddComponent<UIButton>();
 		set.uiCamera = uiCamera.GetComponent<UICamera>();
-		set.continueGame = RaceButton(stop, "ContinueButton", stop, "OnClickCloseButton");
+		set.continueGame = MessageButton(stop, "ContinueButton", stop, "OnClickCloseButton");
 		return stop;
 	}
 
@@ -156,30 +156,9 @@ public static partial class Scenes {
 	/// for added points).
 	/// </summary>
 	static void RegisterRacePrefabs() {
-		Engine.RegisterPrefab("GameInProp/PassCheckPoint", p => p.AddComponent<DestroySelf>().pointSprite = RaceSprites(p, "Digit", 1));
-		Engine.RegisterPrefab("GameInProp/EliminateNotice", p => p.AddComponent<DestroySelf>().pointSprite = RaceSprites(p, "Place", 1));
-		Engine.RegisterPrefab("GameInProp/AddPointObject", p => p.AddComponent<DestroySelf>().pointSprite = RaceSprites(p, "Digit", 5));
-	}
-
-	static UISprite RaceSprite(GameObject parent, string name) {
-		return Child(parent, name).AddComponent<UISprite>();
-	}
-
-	static UISprite[] RaceSprites(GameObject parent, string name, int count) {
-		UISprite[] sprites = new UISprite[count];
-		for (int i = 0; i < count; i++) {
-			sprites[i] = RaceSprite(parent, name + i);
-		}
-		return sprites;
-	}
-
-	/// <summary>A button that sends its tap to a handler of the target.</summary>
-	static GameObject RaceButton(GameObject parent, string name, GameObject target, string handler) {
-		GameObject go = Child(parent, name);
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = handler;
-		return go;
+		Engine.RegisterPrefab("GameInProp/PassCheckPoint", p => p.AddComponent<DestroySelf>().pointSprite = Widgets<UISprite>(p, "Digit", 1));
+		Engine.RegisterPrefab("GameInProp/EliminateNotice", p => p.AddComponent<DestroySelf>().pointSprite = Widgets<UISprite>(p, "Place", 1));
+		Engine.RegisterPrefab("GameInProp/AddPointObject", p => p.AddComponent<DestroySelf>().pointSprite = Widgets<UISprite>(p, "Digit", 5));
 	}
 
 	static AudioClip[] RaceClips(string path, int count) {

@@ -8,8 +8,8 @@ public static partial class Scenes {
 	static void BuildGameModeSelect() {
 		GameObject container = UiRoot("UI Root");
 		GameModeTop top = Child(container, "GameModeTop").AddComponent<GameModeTop>();
-		top.coinNumLabel = ModeWidget<UILabel>(top.gameObject, "CoinNumLabel");
-		top.diamonNumLabel = ModeWidget<UILabel>(top.gameObject, "DiamonNumLabel");
+		top.coinNumLabel = Widget<UILabel>(top.gameObject, "CoinNumLabel");
+		top.diamonNumLabel = Widget<UILabel>(top.gameObject, "DiamonNumLabel");
 		BuildModeSelection(container, true);
 	}
 }

@@ -18,33 +18,33 @@ public static partial class Scenes {
 		win.winTopSprite = Child(gameOver, "WinTop", false);
 		win.winSprite = Child(win.winTopSprite, "WinSprite");
 		win.loseSprite = Child(win.winTopSprite, "LoseSprite", false);
-		ResultButton(win.loseSprite, "LoseContinueButton", gameOver, "OnClickContinueButton");
+		Button(win.loseSprite, "LoseContinueButton", gameOver, "OnClickContinueButton");
 		win.strackRewardObj = ResultRow(win.winTopSprite, "TrackReward");
-		win.strackReward = ResultSprites(win.strackRewardObj, "Digit", 6);
-		win.strackCoinOrIntegral = new UISprite[] { ResultSprite(win.strackRewardObj, "Coin"), ResultSprite(win.strackRewardObj, "Integral") };
+		win.strackReward = Widgets<UISprite>(win.strackRewardObj, "Digit", 6);
+		win.strackCoinOrIntegral = new UISprite[] { Widget<UISprite>(win.strackRewardObj, "Coin"), Widget<UISprite>(win.strackRewardObj, "Integral") };
 		win.strackCoinOrIntegral[1].gameObject.SetActive(false);
 		win.performanceRewardObj = ResultRow(win.winTopSprite, "PerformanceReward");
 		win.twoRewardLabel = win.performanceRewardObj.transform.GetChild(0).GetComponent<UILabel>();
-		win.twoRewardTokenSprite = ResultSprite(win.performanceRewardObj, "Token");
-		win.performanceReward = ResultSprites(win.performanceRewardObj, "Digit", 6);
+		win.twoRewardTokenSprite = Widget<UISprite>(win.performanceRewardObj, "Token");
+		win.performanceReward = Widgets<UISprite>(win.performanceRewardObj, "Digit", 6);
 		win.addRewardObj = ResultRow(win.winTopSprite, "AddReward");
-		win.addReward = ResultSprites(win.addRewardObj, "Digit", 6);
-		win.addCoinOrIntegral = new UISprite[] { ResultSprite(win.addRewardObj, "Coin"), ResultSprite(win.addRewardObj, "Integral") };
+		win.addReward = Widgets<UISprite>(win.addRewardObj, "Digit", 6);
+		win.addCoinOrIntegral = new UISprite[] { Widget<UISprite>(win.addRewardObj, "Coin"), Widget<UISprite>(win.addRewardObj, "Integral") };
 		win.addCoinOrIntegral[1].gameObject.SetActive(false);
 		win.totalRewardObj = ResultRow(win.winTopSprite, "TotalReward");
-		win.totalReward = ResultSprites(win.totalRewardObj, "Digit", 6);
-		win.totalCoinOrintegral = new UISprite[] { ResultSprite(win.totalRewardObj, "Coin"), ResultSprite(win.totalRewardObj, "Integral") };
+		win.totalReward = Widgets<UISprite>(win.totalRewardObj, "Digit", 6);
+		win.totalCoinOrintegral = new UISprite[] { Widget<UISprite>(win.totalRewardObj, "Coin"), Widget<UISprite>(win.totalRewardObj, "Integral") };
 		win.totalCoinOrintegral[1].gameObject.SetActive(false);
 		win.totalDiamonObj = Child(win.winTopSprite, "TotalDiamond", false);
-		win.totalDiamonNumSprite = ResultSprites(win.totalDiamonObj, "Digit", 4);
-		win.continueChallengeButton = ResultButton(win.winTopSprite, "ContinueChallengeButton", gameOver, "ContinueChallenge").GetComponent<UIButton>();
-		win.backButton = ResultButton(win.winTopSprite, "ResultBackButton", gameOver, "BackToMainScreen").GetComponent<UIButton>();
+		win.totalDiamonNumSprite = Widgets<UISprite>(win.totalDiamonObj, "Digit", 4);
+		win.continueChallengeButton = Button(win.winTopSprite, "ContinueChallengeButton", gameOver, "ContinueChallenge");
+		win.backButton = Button(win.winTopSprite, "ResultBackButton", gameOver, "BackToMainScreen");
 
 		win.selectCardObj = Child(gameOver, "SelectCard", false);
 		WinGameOverReward cards = win.selectCardObj.AddComponent<WinGameOverReward>();
 		cards.cardGrid = Child(win.selectCardObj, "CardGrid").AddComponent<UIGrid>();
 		cards.turnCardNumLabel = Child(win.selectCardObj, "TurnCardNum").AddComponent<UILabel>();
-		cards.continueButton = ResultButton(win.selectCardObj, "CardContinueButton", gameOver, "SetWinGameOverReward").GetComponent<UIButton>();
+		cards.continueButton = Button(win.selectCardObj, "CardContinueButton", gameOver, "SetWinGameOverReward");
 		// a dealt card: face down (its back shown) until a tap turns it
 		GameObject card = (GameObject)Resources.Load("WinGameOVer/SelectRewardSlot");
 		if (card.transform.childCount == 0) {
@@ -57,16 +57,16 @@ public static partial class Scenes {
 		GameOverFail fail = win.failureTopSprite.AddComponent<GameOverFail>();
 		fail.carIcon = Child(win.failureTopSprite, "CarIcon");
 		fail.carPowerLabel = Child(win.failureTopSprite, "CarPower").AddComponent<UILabel>();
-		fail.strongButton = ResultButton(win.failureTopSprite, "StrongButton", win.failureTopSprite, "StrongCar").GetComponent<UIButton>();
-		ResultButton(win.failureTopSprite, "AgainButton", gameOver, "AgainOneTime");
-		ResultButton(win.failureTopSprite, "FailBackButton", gameOver, "BackToMainScreen");
+		fail.strongButton = Button(win.failureTopSprite, "StrongButton", win.failureTopSprite, "StrongCar");
+		Button(win.failureTopSprite, "AgainButton", gameOver, "AgainOneTime");
+		Button(win.failureTopSprite, "FailBackButton", gameOver, "BackToMainScreen");
 
 		GameObject coinOver = Child(container, "CoinChallengeGameOver", false);
-		coinOver.AddComponent<CoinChallengeGameOver>().timeSprite = ResultSprites(coinOver, "Time", 6);
-		ResultButton(coinOver, "CoinOverContinueButton", coinOver, "OnClickContinueButton");
+		coinOver.AddComponent<CoinChallengeGameOver>().timeSprite = Widgets<UISprite>(coinOver, "Time", 6);
+		Button(coinOver, "CoinOverContinueButton", coinOver, "OnClickContinueButton");
 		GameObject timeOver = Child(container, "GameOverUI", false);
-		timeOver.AddComponent<GameOverUI>().timeSprite = ResultSprites(timeOver, "Time", 6);
-		ResultButton(timeOver, "TimeOverContinueButton", timeOver, "OnClickContinueButton");
+		timeOver.AddComponent<GameOverUI>().timeSprite = Widgets<UISprite>(timeOver, "Time", 6);
+		Button(timeOver, "TimeOverContinueButton", timeOver, "OnClickContinueButton");
 	}
 
 	/// <summary>A reward row; its first child is the row's title, as WinGameOverUI relabels it.</summary>
@@ -74,27 +74,5 @@ public static partial class Scenes {
 		GameObject row = Child(parent, name);
 		Child(row, "Title").AddComponent<UILabel>();
 		return row;
-	}
-
-	static UISprite ResultSprite(GameObject parent, string name) {
-		return Child(parent, name).AddComponent<UISprite>();
-	}
-
-	static UISprite[] ResultSprites(GameObject parent, string name, int count) {
-		UISprite[] sprites = new UISprite[count];
-		for (int i = 0; i < count; i++) {
-			sprites[i] = ResultSprite(parent, name + i);
-		}
-		return sprites;
-	}
-
-	/// <summary>A button whose tap calls function on the target's script.</summary>
-	static GameObject ResultButton(GameObject parent, string name, GameObject target, string function) {
-		GameObject go = Child(parent, name);
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = function;
-		go.AddComponent<UIButton>();
-		return go;
 	}
 }

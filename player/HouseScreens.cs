@@ -10,9 +10,9 @@ public static partial class Scenes {
 	static partial void BuildHouseScreens(GameObject container) {
 		MainScreenTopButtonManager top = container.transform.Find("TopButtons").GetComponent<MainScreenTopButtonManager>();
 		top.wareHouse = BuildWareHouse(container);
-		HouseButton(top.gameObject, "WareHouseButton", top.gameObject, "OnClickWareHouse");
+		Button(top.gameObject, "WareHouseButton", top.gameObject, "OnClickWareHouse");
 		top.tradingHall = BuildTradingHall(container);
-		HouseButton(container.transform.Find("DownButtons").gameObject, "TradingHallButton", top.gameObject, "OnClickTradingHall");
+		Button(container.transform.Find("DownButtons").gameObject, "TradingHallButton", top.gameObject, "OnClickTradingHall");
 		BuildPartHouse(container);
 		HouseSlotLayouts();
 	}
@@ -21,10 +21,10 @@ public static partial class Scenes {
 	static GameObject BuildWareHouse(GameObject container) {
 		GameObject wareHouse = Child(container, "WareHouse", false);
 		WareHouseManager manager = wareHouse.AddComponent<WareHouseManager>();
-		manager.partGrid = HouseWidget<UIGrid>(wareHouse, "PartGrid");
-		manager.componentGrid = HouseWidget<UIGrid>(wareHouse, "ComponentGrid");
-		manager.levelGiftGrid = HouseWidget<UIGrid>(wareHouse, "LevelGiftGrid");
-		manager.totalNumLabel = HouseWidget<UILabel>(wareHouse, "TotalNumLabel");
+		manager.partGrid = Widget<UIGrid>(wareHouse, "PartGrid");
+		manager.componentGrid = Widget<UIGrid>(wareHouse, "ComponentGrid");
+		manager.levelGiftGrid = Widget<UIGrid>(wareHouse, "LevelGiftGrid");
+		manager.totalNumLabel = Widget<UILabel>(wareHouse, "TotalNumLabel");
 		manager.allTopToggles = Child(wareHouse, "TopToggles");
 		manager.allToggle = HouseToggle(manager.allTopToggles, "AllToggle", wareHouse, "OnClickAllToggle");
 		manager.engineToggle = HouseToggle(manager.allTopToggles, "EngineToggle", wareHouse, "OnClickEngineToggle");
@@ -34,8 +34,8 @@ public static partial class Scenes {
 		manager.componentToggle = HouseToggle(wareHouse, "ComponentTab", wareHouse, "OnClickComponentButton");
 		HouseToggle(wareHouse, "PartTab", wareHouse, "OnClickPartButton");
 		HouseToggle(wareHouse, "LevelGiftTab", wareHouse, "OnClickLevelGiftButton");
-		HouseButton(wareHouse, "AddPackButton", wareHouse, "OnClickAddPackButton");
-		HouseButton(wareHouse, "CloseButton", wareHouse, "OnClickCloseButton");
+		Button(wareHouse, "AddPackButton", wareHouse, "OnClickAddPackButton");
+		Button(wareHouse, "CloseButton", wareHouse, "OnClickCloseButton");
 		// levelGiftObj, the dialog that a level gift box opens, is the shop screens' level gift
 		manager.boxEffect = Child(wareHouse, "BoxEffect");
 		return wareHouse;
@@ -60,20 +60,20 @@ public static partial class Scenes {
 			Child(slotObj, "Empty");
 			Child(slotObj, "Equipped");
 			MainScreenEquipMentSlot slot = slotObj.AddComponent<MainScreenEquipMentSlot>();
-			slot.starSprite = HouseWidgets<UISprite>(slotObj, "Star", 5);
-			slot.componentStarColorSprite = HouseWidgets<UISprite>(slotObj, "StarColor", 13);
+			slot.starSprite = Widgets<UISprite>(slotObj, "Star", 5);
+			slot.componentStarColorSprite = Widgets<UISprite>(slotObj, "StarColor", 13);
 			manager.equipmentObj[i] = slotObj;
 		}
 		// the score is drawn as four digits
 		manager.equipmentScoreObj = Child(partRefit, "EquipmentScore");
-		manager.equipmentScore = HouseWidgets<UISprite>(manager.equipmentScoreObj, "Digit", 4);
+		manager.equipmentScore = Widgets<UISprite>(manager.equipmentScoreObj, "Digit", 4);
 
 		GameObject partHouse = Child(parent, "PartHouse", false);
 		partHouse.AddComponent<ComponentHourseObj>();
-		manager.partGrid = HouseWidget<UIGrid>(partHouse, "HousePartGrid");
-		manager.componentGrid = HouseWidget<UIGrid>(partHouse, "HouseComponentGrid");
-		manager.textureGrid = HouseWidget<UIGrid>(partHouse, "HouseTextureGrid");
-		manager.totalNumLabel = HouseWidget<UILabel>(partHouse, "HouseTotalNumLabel");
+		manager.partGrid = Widget<UIGrid>(partHouse, "HousePartGrid");
+		manager.componentGrid = Widget<UIGrid>(partHouse, "HouseComponentGrid");
+		manager.textureGrid = Widget<UIGrid>(partHouse, "HouseTextureGrid");
+		manager.totalNumLabel = Widget<UILabel>(partHouse, "HouseTotalNumLabel");
 		manager.allTopToggles = Child(partHouse, "HouseTopToggles");
 		manager.allToggle = HouseToggle(manager.allTopToggles, "HouseAllToggle", partRefit, "OnClickAllToggle");
 		manager.engineToggle = HouseToggle(manager.allTopToggles, "HouseEngineToggle", partRefit, "OnClickEngineToggle");
@@ -82,18 +82,18 @@ public static partial class Scenes {
 		manager.nitroToggle = HouseToggle(manager.allTopToggles, "HouseNitroToggle", partRefit, "NitroToggle");
 		manager.componentToggle = HouseToggle(partHouse, "HouseComponentTab", partRefit, "OnClickComponentButton");
 		manager.partToggle = HouseToggle(partHouse, "HousePartTab", partRefit, "OnClickPartButton");
-		HouseButton(partHouse, "HouseAddPackButton", partRefit, "OnClickAddPackButton");
-		HouseButton(partHouse, "BatchSaleButton", partRefit, "OnClickBatchSale");
+		Button(partHouse, "HouseAddPackButton", partRefit, "OnClickAddPackButton");
+		Button(partHouse, "BatchSaleButton", partRefit, "OnClickBatchSale");
 		manager.batchSaleObj = Child(partHouse, "BatchSale", false);
-		manager.batchSaleGrid = HouseWidget<UIGrid>(manager.batchSaleObj, "BatchSaleGrid");
-		HouseButton(manager.batchSaleObj, "BatchEnsureButton", partRefit, "EnsureBatchSaleResult");
-		HouseButton(manager.batchSaleObj, "BatchCloseButton", partRefit, "CloseBatchButton");
+		manager.batchSaleGrid = Widget<UIGrid>(manager.batchSaleObj, "BatchSaleGrid");
+		Button(manager.batchSaleObj, "BatchEnsureButton", partRefit, "EnsureBatchSaleResult");
+		Button(manager.batchSaleObj, "BatchCloseButton", partRefit, "CloseBatchButton");
 
 		if (refit != null) {
 			refit.partRefitObj = partRefit;
 			refit.partHouseObj = partHouse;
-			HouseButton(refit.gameObject, "PartRefitButton", refit.gameObject, "OnClickPartRefitButton");
-			HouseButton(partRefit, "PartHouseButton", refit.gameObject, "OnClickPartHouseButton");
+			Button(refit.gameObject, "PartRefitButton", refit.gameObject, "OnClickPartRefitButton");
+			Button(partRefit, "PartHouseButton", refit.gameObject, "OnClickPartHouseButton");
 		}
 	}
 
@@ -108,45 +108,45 @@ public static partial class Scenes {
 
 		GameObject first = Child(wharfObj, "WharfFirstObject");
 		wharf.wharfFirstObj = first;
-		HouseButton(first, "NormalContainerButton", wharfObj, "OnClickNormalContainer");
-		HouseButton(first, "HighContainerButton", wharfObj, "OnClickHighContainer");
-		HouseButton(first, "TimeContainerButton", wharfObj, "OnClickTimeContainer");
+		Button(first, "NormalContainerButton", wharfObj, "OnClickNormalContainer");
+		Button(first, "HighContainerButton", wharfObj, "OnClickHighContainer");
+		Button(first, "TimeContainerButton", wharfObj, "OnClickTimeContainer");
 		// one of each per chest, in the order of the chest table
-		wharf.buyOneContainerPriceLabel = HouseWidgets<UILabel>(first, "BuyOnePrice", 3);
-		wharf.buyTenContainerPriceLabel = HouseWidgets<UILabel>(first, "BuyTenPrice", 3);
-		wharf.buyOneTokenId = HouseWidgets<UISprite>(first, "BuyOneToken", 3);
-		wharf.buyTenTokenId = HouseWidgets<UISprite>(first, "BuyTenToken", 3);
-		wharf.tokenSprite = HouseWidgets<UISprite>(first, "Token", 3);
-		wharf.useLimiteLabel = HouseWidgets<UILabel>(first, "UseLimite", 3);
+		wharf.buyOneContainerPriceLabel = Widgets<UILabel>(first, "BuyOnePrice", 3);
+		wharf.buyTenContainerPriceLabel = Widgets<UILabel>(first, "BuyTenPrice", 3);
+		wharf.buyOneTokenId = Widgets<UISprite>(first, "BuyOneToken", 3);
+		wharf.buyTenTokenId = Widgets<UISprite>(first, "BuyTenToken", 3);
+		wharf.tokenSprite = Widgets<UISprite>(first, "Token", 3);
+		wharf.useLimiteLabel = Widgets<UILabel>(first, "UseLimite", 3);
 
 		GameObject second = Child(wharfObj, "WharfSecondObject", false);
 		wharf.wharfSecondObj = second;
 		WharfRewardCard rewardCard = second.AddComponent<WharfRewardCard>();
 		GameObject rewardPanel = Child(second, "RewardPanel");
 		rewardPanel.AddComponent<UIPanel>();
-		rewardCard.wharfGrid = HouseWidget<UIGrid>(rewardPanel, "RewardGrid");
-		rewardCard.tokenSprite = HouseWidgets<UISprite>(second, "Token", 2);
-		rewardCard.priceLabel = HouseWidgets<UILabel>(second, "Price", 2);
-		HouseButton(second, "BuyOneButton", wharfObj, "OnClickBuyOneContainer");
-		HouseButton(second, "BuyTenButton", wharfObj, "OnClickBuyTenContainer");
-		HouseButton(second, "SecondCloseButton", wharfObj, "OnClickCloseSecondButton");
+		rewardCard.wharfGrid = Widget<UIGrid>(rewardPanel, "RewardGrid");
+		rewardCard.tokenSprite = Widgets<UISprite>(second, "Token", 2);
+		rewardCard.priceLabel = Widgets<UILabel>(second, "Price", 2);
+		Button(second, "BuyOneButton", wharfObj, "OnClickBuyOneContainer");
+		Button(second, "BuyTenButton", wharfObj, "OnClickBuyTenContainer");
+		Button(second, "SecondCloseButton", wharfObj, "OnClickCloseSecondButton");
 
 		GameObject third = Child(wharfObj, "WharfThirdObject", false);
 		wharf.wharfThirdObj = third;
 		wharf.boxParent = Child(third, "BoxParent");
-		wharf.openBoxButton = HouseButton(third, "OpenBoxButton", wharfObj, "OpenContainer");
+		wharf.openBoxButton = Button(third, "OpenBoxButton", wharfObj, "OpenContainer");
 		wharf.openBoxButton.gameObject.AddComponent<BoxCollider>();
 
 		GameObject fourth = Child(wharfObj, "WharfFourthObject", false);
 		wharf.wharfFourthObj = fourth;
 		WharfLockCard lockCard = fourth.AddComponent<WharfLockCard>();
-		lockCard.luckCardGrid = HouseWidget<UIGrid>(fourth, "LuckCardGrid");
+		lockCard.luckCardGrid = Widget<UIGrid>(fourth, "LuckCardGrid");
 		lockCard.forthObj = Child(fourth, "SingleCard");
 		lockCard.buttonObj = Child(fourth, "CardButtons");
-		lockCard.priceLabel = HouseWidget<UILabel>(lockCard.buttonObj, "AgainPrice");
-		lockCard.tokenSprite = HouseWidget<UISprite>(lockCard.buttonObj, "AgainToken");
-		HouseButton(lockCard.buttonObj, "BuyAgainButton", fourth, "OnClickBuyAgain");
-		HouseButton(lockCard.buttonObj, "ContinueButton", wharfObj, "OnClickContinue");
+		lockCard.priceLabel = Widget<UILabel>(lockCard.buttonObj, "AgainPrice");
+		lockCard.tokenSprite = Widget<UISprite>(lockCard.buttonObj, "AgainToken");
+		Button(lockCard.buttonObj, "BuyAgainButton", fourth, "OnClickBuyAgain");
+		Button(lockCard.buttonObj, "ContinueButton", wharfObj, "OnClickContinue");
 		return tradingHall;
 	}
 
@@ -158,22 +158,22 @@ public static partial class Scenes {
 		GameObject partSlot = (GameObject)Resources.Load("MainScreenPrefabs/MainScreenCarPartPrefab/PartSlot");
 		MainScreenPartHouseSlot part = partSlot.GetComponent<MainScreenPartHouseSlot>();
 		if (part.starSprites == null) {
-			part.starSprites = HouseBlanks<UISprite>(partSlot, "Star", 5);
+			part.starSprites = Blanks<UISprite>(partSlot, "Star", 5);
 		}
-		HouseLayoutButton(partSlot, "SelectButton", "OnClickSelect");
+		LayoutButton(partSlot, "SelectButton", "OnClickSelect");
 		GameObject componentSlot = (GameObject)Resources.Load("MainScreenPrefabs/MainScreenCarPartPrefab/ComponentSlot");
 		MainScreenComponentHouseSlot component = componentSlot.GetComponent<MainScreenComponentHouseSlot>();
 		if (component.starSprites == null) {
-			component.starSprites = HouseBlanks<UISprite>(componentSlot, "Star", 5);
+			component.starSprites = Blanks<UISprite>(componentSlot, "Star", 5);
 		}
 		if (componentSlot.GetComponent<UIButtonMessage>().functionName == null) {
 			componentSlot.GetComponent<UIButtonMessage>().functionName = "OnClickComponent";
 		}
-		HouseLayoutButton(componentSlot, "SelectButton", "OnClickSelect");
+		LayoutButton(componentSlot, "SelectButton", "OnClickSelect");
 		GameObject batchSlot = (GameObject)Resources.Load("MainScreenPrefabs/MainScreenCarPartPrefab/BatchComponentSlot");
 		MainScreenBatchSlot batch = batchSlot.GetComponent<MainScreenBatchSlot>();
 		if (batch.starSprites == null) {
-			batch.starSprites = HouseBlanks<UISprite>(batchSlot, "Star", 5);
+			batch.starSprites = Blanks<UISprite>(batchSlot, "Star", 5);
 		}
 		GameObject card = (GameObject)Resources.Load("Wharf/WharfLockCard");
 		MeshRenderer cardBack = card.GetComponent<WharfLockCardSlot>().bgCardSprite.GetComponent<MeshRenderer>();
@@ -182,50 +182,8 @@ public static partial class Scenes {
 		}
 	}
 
-	static T HouseWidget<T>(GameObject parent, string name) where T : Component {
-		return Child(parent, name).AddComponent<T>();
-	}
-
-	static T[] HouseWidgets<T>(GameObject parent, string name, int count) where T : Component {
-		T[] widgets = new T[count];
-		for (int i = 0; i < count; i++) {
-			widgets[i] = HouseWidget<T>(parent, name + i);
-		}
-		return widgets;
-	}
-
-	/// <summary>A button whose tap calls function on target.</summary>
-	static UIButton HouseButton(GameObject parent, string name, GameObject target, string function) {
-		GameObject go = Child(parent, name);
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = function;
-		return go.AddComponent<UIButton>();
-	}
-
-	/// <summary>A toggle whose tap calls function on target.</summary>
+	/// <summary>A toggle that is also an NGUI UIButton, whose tap calls function on target.</summary>
 	static UIToggle HouseToggle(GameObject parent, string name, GameObject target, string function) {
-		return HouseButton(parent, name, target, function).gameObject.AddComponent<UIToggle>();
-	}
-
-	/// <summary>Blank objects under a layout, for an array its script indexes.</summary>
-	static T[] HouseBlanks<T>(GameObject layout, string name, int count) where T : Component {
-		T[] blanks = new T[count];
-		for (int i = 0; i < count; i++) {
-			blanks[i] = layout.transform.FindChild(name + i).GetComponent<T>();
-		}
-		return blanks;
-	}
-
-	/// <summary>A button on a layout whose tap calls function on the layout's own script.</summary>
-	static void HouseLayoutButton(GameObject layout, string name, string function) {
-		foreach (Transform child in layout.transform) {
-			if (child.name == name) {
-				return;
-			}
-		}
-		UIButtonMessage message = layout.transform.FindChild(name).gameObject.AddComponent<UIButtonMessage>();
-		message.target = layout;
-		message.functionName = function;
+		return Button(parent, name, target, function).gameObject.AddComponent<UIToggle>();
 	}
 }

@@ -19,22 +19,20 @@ public static partial class Scenes {
 		GameObject set = MsBuildSetDialog(container);
 		GameObject quit = Child(container, "Quit", false);
 		quit.AddComponent<QuitGame>();
-		MsButton(quit, "QuitEnsureButton", top.gameObject, "QuitGame");
-		MsButton(quit, "QuitCancelButton", quit, "OnClickCloseButton");
+		MessageButton(quit, "QuitEnsureButton", top.gameObject, "QuitGame");
+		MessageButton(quit, "QuitCancelButton", quit, "OnClickCloseButton");
 		MsDialogAt(top, 0, set);
 		MsDialogAt(top, 3, mission);
 		MsDialogAt(top, 7, quit);
 		MsDialogAt(top, 10, sevenDay);
-		GameObject missionButton = MsButton(top.gameObject, "MissionButton", top.gameObject, "MissionButton");
+		GameObject missionButton = MessageButton(top.gameObject, "MissionButton", top.gameObject, "MissionButton");
 		// lit while a mission's reward waits to be claimed
 		container.GetComponent<MainScreenObjManager>().missionRedSprite = Child(missionButton, "RedPoint").AddComponent<UISprite>();
 		// Shown by MainScreenTopButtonManager while the server has the event open.
 		if (topButtons.sevenDayButton == null) {
 			topButtons.sevenDayButton = Child(topButtons.gameObject, "SevenDayButton", false).AddComponent<UIButton>();
 		}
-		UIButtonMessage sevenDayMessage = topButtons.sevenDayButton.gameObject.AddComponent<UIButtonMessage>();
-		sevenDayMessage.target = top.gameObject;
-		sevenDayMessage.functionName = "SevenDayButton";
+		ButtonMessage(topButtons.sevenDayButton.gameObject, top.gameObject, "SevenDayButton");
 		if (topButtons.leftObjList == null) {
 			topButtons.leftObjList = new GameObject[] { topButtons.sevenDayButton.gameObject };
 		}
@@ -43,7 +41,7 @@ public static partial class Scenes {
 		MainScreenDownButtonManager down = container.transform.Find("DownButtons").GetComponent<MainScreenDownButtonManager>();
 		down.noticeLabel = Child(down.gameObject, "NoticeLabel").AddComponent<UILabel>();
 		down.noticeLabel.transform.localPosition = new Vector3(-721, 6, 0);
-		GameObject banner = MsButton(down.gameObject, "AdvertisementButton", down.gameObject, "OnClickAdvertisementButton");
+		GameObject banner = MessageButton(down.gameObject, "AdvertisementButton", down.gameObject, "OnClickAdvertisementButton");
 		banner.AddComponent<UISprite>().spriteName = "car_xuanche_tuiguang0";
 		down.advertisementButton = banner.AddComponent<UIButton>();
 	}
@@ -52,14 +50,14 @@ public static partial class Scenes {
 		GameObject dialog = Child(container, "Mission", false);
 		MainScreenMissionManager manager = dialog.AddComponent<MainScreenMissionManager>();
 		manager.missionGrid = Child(dialog, "MissionGrid").AddComponent<UIGrid>();
-		manager.missionDayToggle = MsTab(dialog, "DayMissionTab", "OnClickDayMission");
-		manager.achievementToggle = MsTab(dialog, "AchieveMissionTab", "OnClickAchieveMission");
-		manager.activeToggle = MsTab(dialog, "ActiveMissionTab", "OnClickActiveMission");
+		manager.missionDayToggle = Tab(dialog, "DayMissionTab", 1, "OnClickDayMission");
+		manager.achievementToggle = Tab(dialog, "AchieveMissionTab", 1, "OnClickAchieveMission");
+		manager.activeToggle = Tab(dialog, "ActiveMissionTab", 1, "OnClickActiveMission");
 		manager.getRewardSprite = new UISprite[] {
 			Child(manager.missionDayToggle.gameObject, "RedPoint").AddComponent<UISprite>(),
 			Child(manager.achievementToggle.gameObject, "RedPoint").AddComponent<UISprite>(),
 		};
-		MsButton(dialog, "MissionCloseButton", dialog, "OnClickCloseButton");
+		MessageButton(dialog, "MissionCloseButton", dialog, "OnClickCloseButton");
 
 		GameObject slot = Resources.Load("MainScreenPrefabs/MainScreenMissionPrefab/MissionPrefab") as GameObject;
 		if (slot != msMissionSlotPrefab) {
@@ -71,15 +69,15 @@ public static partial class Scenes {
 			// Doing, done (the claim button), finished.
 			s.missionStateSprites = new GameObject[] {
 				Child(slot, "Doing"),
-				MsButton(slot, "GetMissionButton", slot, "OnClickGetMissionButton"),
+				MessageButton(slot, "GetMissionButton", slot, "OnClickGetMissionButton"),
 				Child(slot, "Finished"),
 			};
 			s.rewardTypeSprites = new UISprite[2];
 			for (int i = 0; i < 2; i++) {
 				s.rewardTypeSprites[i] = Child(slot, "Reward" + i).AddComponent<UISprite>();
 			}
-			s.rewardCoinNumSprites = MsDigits(s.rewardTypeSprites[0].gameObject);
-			s.rewardDiamonNumSprites = MsDigits(s.rewardTypeSprites[1].gameObject);
+			s.rewardCoinNumSprites = Widgets<UISprite>(s.rewardTypeSprites[0].gameObject, "Digit", 4);
+			s.rewardDiamonNumSprites = Widgets<UISprite>(s.rewardTypeSprites[1].gameObject, "Digit", 4);
 		}
 		return dialog;
 	}
@@ -92,10 +90,10 @@ public static partial class Scenes {
 		manager.sevenMissionGrid = Child(dialog, "SevenMissionGrid").AddComponent<UIGrid>();
 		string[] days = { "One", "Two", "Three", "Four", "Five", "Six", "Seven" };
 		for (int i = 0; i < days.Length; i++) {
-			GameObject tab = MsButton(manager.sevenDayGrid.gameObject, "Day" + (i + 1), dialog, "OnClickDay" + days[i] + "Button");
+			GameObject tab = MessageButton(manager.sevenDayGrid.gameObject, "Day" + (i + 1), dialog, "OnClickDay" + days[i] + "Button");
 			tab.AddComponent<SevenDaySlot>().dayNum = i;
 		}
-		MsButton(dialog, "SevenDayCloseButton", dialog, "OnClickCloseButton");
+		MessageButton(dialog, "SevenDayCloseButton", dialog, "OnClickCloseButton");
 
 		GameObject task = Resources.Load("SevenDayMission/SevenDayTaskSlot") as GameObject;
 		if (task != msSevenDayTaskPrefab) {
@@ -108,7 +106,7 @@ public static partial class Scenes {
 			s.missionStateObj = new GameObject[] {
 				Child(task, "NotStart"),
 				Child(task, "OnGoing"),
-				MsButton(task, "GetButton", task, "OnClickGetButton"),
+				MessageButton(task, "GetButton", task, "OnClickGetButton"),
 				Child(task, "Received"),
 				Child(task, "Passed"),
 			};
@@ -137,11 +135,11 @@ public static partial class Scenes {
 	static GameObject MsBuildSetDialog(GameObject container) {
 		GameObject dialog = Child(container, "Set", false);
 		MainScreenSet set = dialog.AddComponent<MainScreenSet>();
-		set.musicToggle = MsToggle(dialog, "MusicToggle", "OnClickMusicToggle");
-		set.soundToggle = MsToggle(dialog, "SoundToggle", "OnClickSoundToggle");
-		set.controlToggle = MsToggle(dialog, "ControlToggle", "ChangeControl");
-		set.shakeToggle = MsToggle(dialog, "ShakeToggle", "OnShakeToggle");
-		MsButton(dialog, "SetCloseButton", dialog, "OnClickCloseButton");
+		set.musicToggle = Toggle(dialog, "MusicToggle", dialog, "OnClickMusicToggle");
+		set.soundToggle = Toggle(dialog, "SoundToggle", dialog, "OnClickSoundToggle");
+		set.controlToggle = Toggle(dialog, "ControlToggle", dialog, "ChangeControl");
+		set.shakeToggle = Toggle(dialog, "ShakeToggle", dialog, "OnShakeToggle");
+		MessageButton(dialog, "SetCloseButton", dialog, "OnClickCloseButton");
 		return dialog;
 	}
 
@@ -153,35 +151,5 @@ public static partial class Scenes {
 			System.Array.Resize(ref top.MainScreenObjs, index + 1);
 		}
 		top.MainScreenObjs[index] = dialog;
-	}
-
-	/// <summary>A child whose tap sends functionName to target, as a UIButtonMessage does.</summary>
-	static GameObject MsButton(GameObject parent, string name, GameObject target, string functionName) {
-		GameObject go = Child(parent, name);
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = functionName;
-		return go;
-	}
-
-	/// <summary>A toggle whose tap also calls the dialog's handler (the toggle's onChange).</summary>
-	static UIToggle MsToggle(GameObject dialog, string name, string functionName) {
-		return MsButton(dialog, name, dialog, functionName).AddComponent<UIToggle>();
-	}
-
-	/// <summary>A tab of a group of toggles.</summary>
-	static UIToggle MsTab(GameObject dialog, string name, string functionName) {
-		UIToggle toggle = MsToggle(dialog, name, functionName);
-		toggle.group = 1;
-		return toggle;
-	}
-
-	/// <summary>Four digit sprites under a reward icon.</summary>
-	static UISprite[] MsDigits(GameObject icon) {
-		UISprite[] digits = new UISprite[4];
-		for (int i = 0; i < digits.Length; i++) {
-			digits[i] = Child(icon, "Digit" + i).AddComponent<UISprite>();
-		}
-		return digits;
 	}
 }

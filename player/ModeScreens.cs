@@ -21,14 +21,14 @@ public static partial class Scenes {
 		GameModeSelectManager manager = root.AddComponent<GameModeSelectManager>();
 		// depth 1 to 4 of the mode menu (ModeNum - 1 indexes it)
 		manager.gameModeObjs = new GameObject[4];
-		manager.backButton = ModeButton(root, "ModeBackButton", root, "OnClickBackButton");
+		manager.backButton = Button(root, "ModeBackButton", root, "OnClickBackButton");
 		manager.backButton.gameObject.AddComponent<UIPlayTween>();
 
 		GameObject modeSelect = Child(root, "ModeSelect", active);
 		manager.modeSelectObj = modeSelect;
-		ModeButton(modeSelect, "CareerButton", root, "OnClickCareerButton");
-		ModeButton(modeSelect, "CoinChallengeButton", root, "OnClickCoinChallengeButton");
-		ModeButton(modeSelect, "WorldChampionButton", root, "OnClickWorldChampionButton");
+		Button(modeSelect, "CareerButton", root, "OnClickCareerButton");
+		Button(modeSelect, "CoinChallengeButton", root, "OnClickCoinChallengeButton");
+		Button(modeSelect, "WorldChampionButton", root, "OnClickWorldChampionButton");
 
 		manager.careerObj = BuildCareer(root);
 		manager.CoinChallengeObj = BuildDayInvite(root);
@@ -40,11 +40,11 @@ public static partial class Scenes {
 		BuildSelectCar(manager);
 
 		// the confirm dialog that unlocking a level opens (GeneralUtil.GeneralNoticeButton)
-		ModeDialogButton("GeneralObj/GeneralButton", "EnsureButton", "OnClickEnsureButton");
-		ModeDialogButton("GeneralObj/GeneralButton", "CloseButton", "OnCloseButton");
+		DialogButton("GeneralObj/GeneralButton", "EnsureButton", "OnClickEnsureButton");
+		DialogButton("GeneralObj/GeneralButton", "CloseButton", "OnCloseButton");
 		// the try-drive offer that closing the luxury pack opens during a race
-		ModeDialogButton("TryDrive/TryDriveObj", "TryDriveButton", "OnClickTryDrive");
-		ModeDialogButton("TryDrive/TryDriveObj", "TryDriveCloseButton", "OnClickCloseButton");
+		DialogButton("TryDrive/TryDriveObj", "TryDriveButton", "OnClickTryDrive");
+		DialogButton("TryDrive/TryDriveObj", "TryDriveCloseButton", "OnClickCloseButton");
 		return manager;
 	}
 
@@ -70,28 +70,28 @@ public static partial class Scenes {
 				GameObject slot = Child(chapter, "Level" + l);
 				slot.transform.localPosition = new Vector3(150 * l, 0, 0);
 				slot.AddComponent<CareerDataSlot>();
-				ModeButtonMessage(slot, null, "OnClickSlot");
+				ButtonMessage(slot, null, "OnClickSlot");
 			}
 			list.lockChapterObj = Child(chapter, "LockChapter");
 			GameObject modes = Child(chapter, "ModeToggle");
 			list.expertToggle = modes.AddComponent<UIToggle>();
-			ModeButton(modes, "NormalModeButton", chapter, "OnClickNormalModeButton");
-			ModeButton(modes, "ExpertModeButton", chapter, "OnClickExpertModeButton");
+			Button(modes, "NormalModeButton", chapter, "OnClickNormalModeButton");
+			Button(modes, "ExpertModeButton", chapter, "OnClickExpertModeButton");
 			list.normalPoint = Child(chapter, "NormalPoint");
 			list.expertPoint = Child(chapter, "ExpertPoint");
 			list.effectObj = Child(chapter, "Effect");
 			data.signObj[c - 1] = Child(career, "Sign" + c);
 		}
-		data.leftButton = ModeButton(career, "CareerLeftButton", career, "OnClickLeftButton");
+		data.leftButton = Button(career, "CareerLeftButton", career, "OnClickLeftButton");
 		data.leftButton.gameObject.AddComponent<BoxCollider>();
-		data.rightButton = ModeButton(career, "CareerRightButton", career, "OnClickRightButton");
+		data.rightButton = Button(career, "CareerRightButton", career, "OnClickRightButton");
 		data.rightButton.gameObject.AddComponent<BoxCollider>();
 		GameObject unLock = Child(career, "UnLockLevel", false);
 		data.unLockObj = unLock;
 		UnLockLevel unLockLevel = unLock.AddComponent<UnLockLevel>();
 		unLockLevel.careerGrid = data.careerGrid;
-		ModeButton(unLock, "UnLockEnsureButton", unLock, "OnEnsureButton");
-		ModeButton(unLock, "UnLockCloseButton", unLock, "OnCloseButton");
+		Button(unLock, "UnLockEnsureButton", unLock, "OnEnsureButton");
+		Button(unLock, "UnLockCloseButton", unLock, "OnCloseButton");
 		return career;
 	}
 
@@ -100,18 +100,18 @@ public static partial class Scenes {
 		GameObject invite = Child(root, "CoinChallenge", false);
 		DayInviteDataManager data = invite.AddComponent<DayInviteDataManager>();
 		data.DayInviteListObj = Child(invite, "DayInviteList");
-		data.dayInviteGrid = ModeWidget<UIGrid>(data.DayInviteListObj, "DayInviteGrid");
+		data.dayInviteGrid = Widget<UIGrid>(data.DayInviteListObj, "DayInviteGrid");
 		data.DayInviteDifficultObj = Child(invite, "DayInviteDifficult", false);
-		ModeButton(data.DayInviteDifficultObj, "DifficultButton", invite, "OnClickDifficultButton");
-		ModeButton(data.DayInviteDifficultObj, "DifficultBackButton", invite, "OnClickBackButton");
+		Button(data.DayInviteDifficultObj, "DifficultButton", invite, "OnClickDifficultButton");
+		Button(data.DayInviteDifficultObj, "DifficultBackButton", invite, "OnClickBackButton");
 
 		// the invitation card that DayInviteDataManager makes per level: tries pips, the art of modes 1-3
 		GameObject slotPrefab = (GameObject)Resources.Load("GameModeSelect/YaoQingSaiSlot");
 		DayInviteSlot slot = slotPrefab.GetComponent<DayInviteSlot>();
 		if (slot.canUseNum == null) {
-			slot.canUseNum = ModeBlanks<UISprite>(slotPrefab, "CanUseNum", 5);
+			slot.canUseNum = Blanks<UISprite>(slotPrefab, "CanUseNum", 5);
 			slot.textures = new Texture[] { new Texture { name = "ShangJin" }, new Texture { name = "CheShang" }, new Texture { name = "ZhiZaoShang" } };
-			ModeButtonMessage(slotPrefab, null, "OnClickButton");
+			ButtonMessage(slotPrefab, null, "OnClickButton");
 		}
 		return invite;
 	}
@@ -122,20 +122,20 @@ public static partial class Scenes {
 		LevelEnsure ensure = ensureObj.AddComponent<LevelEnsure>();
 		ensure.gameModeObj = new GameObject[] { manager.careerObj, manager.CoinChallengeObj, manager.worldChampionObj };
 		ensure.selectCarObj = manager.selectCarObj;
-		ensure.levelEnsureBackButton = ModeButton(ensureObj, "LevelEnsureBackButton", ensureObj, "OnClickBackButton");
+		ensure.levelEnsureBackButton = Button(ensureObj, "LevelEnsureBackButton", ensureObj, "OnClickBackButton");
 		ensure.levelEnsureBackButton.gameObject.AddComponent<UIPlayTween>();
-		ensure.sureButton = ModeButton(ensureObj, "SureButton", ensureObj, "OnClickEnsure").gameObject;
+		ensure.sureButton = Button(ensureObj, "SureButton", ensureObj, "OnClickEnsure").gameObject;
 		ensure.sureButton.AddComponent<BoxCollider>();
-		ModeButton(ensureObj, "SelectCarButton", ensureObj, "SelectCar");
-		ModeButton(ensureObj, "DifficultButton", ensureObj, "OnClickDifficultButton");
+		Button(ensureObj, "SelectCarButton", ensureObj, "SelectCar");
+		Button(ensureObj, "DifficultButton", ensureObj, "OnClickDifficultButton");
 		ensure.leaveNumObj = Child(ensureObj, "LeaveNum");
-		ensure.leaveNum = ModeWidgets<UISprite>(ensure.leaveNumObj, "LeaveNum", 5);
-		ensure.gameModeSprite = ModeWidgets<UISprite>(ensureObj, "GameModeSprite", 2);
-		ensure.rewardGrid = ModeWidget<UIGrid>(ensureObj, "RewardGrid");
-		ensure.trackNameLabel = ModeWidget<UILabel>(ensureObj, "TrackNameLabel");
-		ensure.gameModeLabel = ModeWidget<UILabel>(ensureObj, "GameModeLabel");
-		ensure.levelDescriptLabel = ModeWidget<UILabel>(ensureObj, "LevelDescriptLabel");
-		ensure.mapNameLabel = ModeWidget<UILabel>(ensureObj, "MapNameLabel");
+		ensure.leaveNum = Widgets<UISprite>(ensure.leaveNumObj, "LeaveNum", 5);
+		ensure.gameModeSprite = Widgets<UISprite>(ensureObj, "GameModeSprite", 2);
+		ensure.rewardGrid = Widget<UIGrid>(ensureObj, "RewardGrid");
+		ensure.trackNameLabel = Widget<UILabel>(ensureObj, "TrackNameLabel");
+		ensure.gameModeLabel = Widget<UILabel>(ensureObj, "GameModeLabel");
+		ensure.levelDescriptLabel = Widget<UILabel>(ensureObj, "LevelDescriptLabel");
+		ensure.mapNameLabel = Widget<UILabel>(ensureObj, "MapNameLabel");
 	}
 
 	/// <summary>The recommended cars of a level; a card (GameModeSelect/CarIconSprite) per car.</summary>
@@ -143,60 +143,12 @@ public static partial class Scenes {
 		GameObject selectObj = manager.selectCarObj;
 		GameModeSelectCar select = selectObj.AddComponent<GameModeSelectCar>();
 		select.levelEnsureObj = manager.levelEnsureObj;
-		select.carIconGrid = ModeWidget<UIGrid>(selectObj, "CarIconGrid");
-		ModeButton(selectObj, "SelectCarBackButton", selectObj, "OnClickBackButton");
+		select.carIconGrid = Widget<UIGrid>(selectObj, "CarIconGrid");
+		Button(selectObj, "SelectCarBackButton", selectObj, "OnClickBackButton");
 		GameObject cardPrefab = (GameObject)Resources.Load("GameModeSelect/CarIconSprite");
 		GameModeSelectCarSlot card = cardPrefab.GetComponent<GameModeSelectCarSlot>();
 		if (card.starSprites == null) {
-			card.starSprites = ModeBlanks<UISprite>(cardPrefab, "Star", 5);
+			card.starSprites = Blanks<UISprite>(cardPrefab, "Star", 5);
 		}
-	}
-
-	static T ModeWidget<T>(GameObject parent, string name, bool active = true) where T : Component {
-		return Child(parent, name, active).AddComponent<T>();
-	}
-
-	static T[] ModeWidgets<T>(GameObject parent, string name, int count) where T : Component {
-		T[] widgets = new T[count];
-		for (int i = 0; i < count; i++) {
-			widgets[i] = ModeWidget<T>(parent, name + i);
-		}
-		return widgets;
-	}
-
-	/// <summary>A button whose tap calls function on target (on itself when target is null).</summary>
-	static UIButton ModeButton(GameObject parent, string name, GameObject target, string function) {
-		GameObject go = Child(parent, name);
-		ModeButtonMessage(go, target, function);
-		return go.AddComponent<UIButton>();
-	}
-
-	static void ModeButtonMessage(GameObject go, GameObject target, string function) {
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = function;
-	}
-
-	/// <summary>Blank objects under a prefab (the layout the engine would load), for an array its script indexes.</summary>
-	static T[] ModeBlanks<T>(GameObject prefab, string name, int count) where T : Component {
-		T[] blanks = new T[count];
-		for (int i = 0; i < count; i++) {
-			blanks[i] = prefab.transform.FindChild(name + i).gameObject.GetComponent<T>();
-		}
-		return blanks;
-	}
-
-	/// <summary>A button on a dialog prefab whose tap calls function on the dialog's own script (made once).</summary>
-	static void ModeDialogButton(string prefabPath, string name, string function) {
-		GameObject prefab = (GameObject)Resources.Load(prefabPath);
-		for (int i = 0; i < prefab.transform.childCount; i++) {
-			if (prefab.transform.GetChild(i).name == name) {
-				return;
-			}
-		}
-		GameObject button = prefab.transform.FindChild(name).gameObject;
-		button.AddComponent<UIButtonMessage>();
-		button.GetComponent<UIButtonMessage>().target = prefab;
-		button.GetComponent<UIButtonMessage>().functionName = function;
 	}
 }

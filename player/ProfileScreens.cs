@@ -20,8 +20,8 @@ public static partial class Scenes {
 		top.playerLevelLabel = Child(topData, "LevelLabel").AddComponent<UILabel>();
 		top.playerName = Child(topData, "TeamName").AddComponent<UILabel>();
 		top.currentExpSprite = Child(topData, "ExpSprite").AddComponent<UISprite>();
-		ProfileButton(topData, "PlayerLevelButton", topData, "PlayerLevelButton");
-		ProfileButton(topData, "SetButton", topData, "OnClickSetButton");
+		MessageButton(topData, "PlayerLevelButton", topData, "PlayerLevelButton");
+		MessageButton(topData, "SetButton", topData, "OnClickSetButton");
 
 		GameObject[] panels = top.MainScreenObjs;
 		if (panels == null || panels.Length < topPanelNames.Length) {
@@ -41,9 +41,9 @@ public static partial class Scenes {
 		// The settings panel's about, more and activation-code buttons that Start places.
 		GameObject set = panels[0];
 		top.aboutAndMoreAndAcode = new GameObject[] {
-			ProfileButton(set, "AboutButton", topData, "AboutButton"),
-			ProfileButton(set, "MoreButton", topData, "MoreButton"),
-			ProfileButton(set, "ActiveCodeButton", topData, "ActiveCodeButton"),
+			MessageButton(set, "AboutButton", topData, "AboutButton"),
+			MessageButton(set, "MoreButton", topData, "MoreButton"),
+			MessageButton(set, "ActiveCodeButton", topData, "ActiveCodeButton"),
 		};
 		top.aboutLabel = Child(panels[8], "AboutLabel").AddComponent<UILabel>();
 		top.preferLabel = Child(panels[8], "PreferLabel").AddComponent<UILabel>();
@@ -52,7 +52,7 @@ public static partial class Scenes {
 		GameObject input = Child(Child(Child(panels[6], "jihuoma"), "shurukuang"), "Input");
 		top.exchangeCodeInput = input.AddComponent<UIInput>();
 		top.exchangeCodeInput.label = Child(input, "Label").AddComponent<UILabel>();
-		ProfileButton(panels[6], "ExchangeButton", topData, "onClickExchangeButton");
+		MessageButton(panels[6], "ExchangeButton", topData, "onClickExchangeButton");
 
 		BuildPlayerMessage(panels[1], panels[4], topData);
 		BuildChat(container);
@@ -69,9 +69,9 @@ public static partial class Scenes {
 		message.carTeamNameLabel = Child(messageObj, "TeamName").AddComponent<UILabel>();
 		message.expLabel = Child(messageObj, "ExpLabel").AddComponent<UILabel>();
 		message.idLabel = Child(messageObj, "IdLabel").AddComponent<UILabel>();
-		message.getIdButton = ProfileButton(messageObj, "GetIdButton", messageObj, "OnClickGetPlayerID").AddComponent<UIButton>();
-		ProfileButton(messageObj, "RenameButton", topData, "CarTeamButton");
-		ProfileButton(messageObj, "CloseButton", messageObj, "OnClickCloseButton");
+		message.getIdButton = MessageButton(messageObj, "GetIdButton", messageObj, "OnClickGetPlayerID").AddComponent<UIButton>();
+		MessageButton(messageObj, "RenameButton", topData, "CarTeamButton");
+		MessageButton(messageObj, "CloseButton", messageObj, "OnClickCloseButton");
 
 		CarTeamRename rename = renameObj.AddComponent<CarTeamRename>();
 		GameObject nameInput = Child(renameObj, "NameInput");
@@ -81,8 +81,8 @@ public static partial class Scenes {
 		onChange.target = topData;
 		onChange.functionName = "OnChangeText";
 		message.carTeamNameInput = rename.nameLabel;
-		ProfileButton(renameObj, "EnsureButton", messageObj, "OnClickTeamNameEnsure");
-		ProfileButton(renameObj, "CloseButton", renameObj, "OnClickCloseButton");
+		MessageButton(renameObj, "EnsureButton", messageObj, "OnClickTeamNameEnsure");
+		MessageButton(renameObj, "CloseButton", renameObj, "OnClickCloseButton");
 	}
 
 	/// <summary>The story chat shown on the main screen until the first race (tutorial state "Guide" 0); a tap on it shows the next line.</summary>
@@ -94,7 +94,7 @@ public static partial class Scenes {
 		chat.rightPeopleName = Child(chatObj, "RightName").AddComponent<UILabel>();
 		chat.leftIcon = Child(chatObj, "LeftIcon").AddComponent<UISprite>();
 		chat.rightIcon = Child(chatObj, "RightIcon", false).AddComponent<UISprite>();
-		ProfileButton(chatObj, "NextButton", chatObj, "OnClickDown");
+		MessageButton(chatObj, "NextButton", chatObj, "OnClickDown");
 	}
 
 	/// <summary>
@@ -113,18 +113,9 @@ public static partial class Scenes {
 		for (int i = 0; i < 5; i++) {
 			manager.newGuideBlackSprites[i] = Child(guide, "Black" + i, false).AddComponent<UISprite>();
 		}
-		GameObject button = ProfileButton(guide, "GuideButton", guide, "OnClickNextGuide");
+		GameObject button = MessageButton(guide, "GuideButton", guide, "OnClickNextGuide");
 		button.AddComponent<BoxCollider>();
 		manager.guideButton = button.AddComponent<UIButton>();
-	}
-
-	/// <summary>An NGUI button: a tap sends functionName to target.</summary>
-	static GameObject ProfileButton(GameObject parent, string name, GameObject target, string functionName) {
-		GameObject button = Child(parent, name);
-		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = functionName;
-		return button;
 	}
 }
 

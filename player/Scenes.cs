@@ -78,6 +78,82 @@ public static partial class Scenes {
 		return go;
 	}
 
+	/// <summary>An object with a widget (or other component) of this type.</summary>
+	static T Widget<T>(GameObject parent, string name, bool active = true) where T : Component {
+		return Child(parent, name, active).AddComponent<T>();
+	}
+
+	/// <summary>Objects "name0".."name(count-1)", each with a widget of this type.</summary>
+	static T[] Widgets<T>(GameObject parent, string name, int count) where T : Component {
+		T[] widgets = new T[count];
+		for (int i = 0; i < count; i++) {
+			widgets[i] = Widget<T>(parent, name + i);
+		}
+		return widgets;
+	}
+
+	/// <summary>A child whose tap sends function to target (to itself when target is null), as NGUI's UIButtonMessage does.</summary>
+	static GameObject MessageButton(GameObject parent, string name, GameObject target, string function) {
+		GameObject go = Child(parent, name);
+		ButtonMessage(go, target, function);
+		return go;
+	}
+
+	/// <summary>A MessageButton that is also an NGUI UIButton.</summary>
+	static UIButton Button(GameObject parent, string name, GameObject target, string function) {
+		return MessageButton(parent, name, target, function).AddComponent<UIButton>();
+	}
+
+	static void ButtonMessage(GameObject go, GameObject target, string function) {
+		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = function;
+	}
+
+	/// <summary>A toggle whose tap also calls function on target (the toggle's onChange).</summary>
+	static UIToggle Toggle(GameObject parent, string name, GameObject target, string function) {
+		return MessageButton(parent, name, target, function).AddComponent<UIToggle>();
+	}
+
+	/// <summary>A tab: a toggle of the group whose tap also calls function on its parent.</summary>
+	static UIToggle Tab(GameObject parent, string name, int group, string function) {
+		UIToggle toggle = Toggle(parent, name, parent, function);
+		toggle.group = group;
+		return toggle;
+	}
+
+	/// <summary>Blank objects under a prefab (a layout the engine would load), for an array its script indexes.</summary>
+	static T[] Blanks<T>(GameObject prefab, string name, int count) where T : UnityEngine.Object {
+		T[] blanks = new T[count];
+		for (int i = 0; i < count; i++) {
+			GameObject go = prefab.transform.FindChild(name + i).gameObject;
+			blanks[i] = typeof(T) == typeof(GameObject) ? (T)(UnityEngine.Object)go : (T)(UnityEngine.Object)go.GetComponent(typeof(T));
+		}
+		return blanks;
+	}
+
+	/// <summary>A direct child by name, without making one (Find makes blank children on placeholders).</summary>
+	static GameObject DirectChild(GameObject parent, string name) {
+		for (int i = 0; i < parent.transform.childCount; i++) {
+			if (parent.transform.GetChild(i).name == name) {
+				return parent.transform.GetChild(i).gameObject;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>A button on a layout (prefab) whose tap calls function on the layout's own script (made once).</summary>
+	static void LayoutButton(GameObject layout, string name, string function) {
+		if (DirectChild(layout, name) == null) {
+			ButtonMessage(layout.transform.FindChild(name).gameObject, layout, function);
+		}
+	}
+
+	/// <summary>A LayoutButton on the dialog prefab at prefabPath.</summary>
+	static void DialogButton(string prefabPath, string name, string function) {
+		LayoutButton((GameObject)Resources.Load(prefabPath), name, function);
+	}
+
 	/// <summary>An active object by path or name, as a tap would hit it.</summary>
 	public static GameObject FindTappable(string pathOrName) {
 		GameObject go = GameObject.Find(pathOrName);

@@ -20,11 +20,11 @@ public static partial class Scenes {
 			top.MainScreenObjs = objs;
 		}
 		objs[9] = vip;
-		ShopMessageButton(container, "ShopButton", top.gameObject, "ShopButton");
-		ShopMessageButton(container, "VipButton", top.gameObject, "VIPButton");
+		MessageButton(container, "ShopButton", top.gameObject, "ShopButton");
+		MessageButton(container, "VipButton", top.gameObject, "VIPButton");
 		// the top bar's "+" beside the coins and the diamonds: the shop on that tab
-		ShopMessageButton(top.gameObject, "CoinShopButton", top.gameObject, "CoinShopButton");
-		ShopMessageButton(top.gameObject, "DaimonShopButton", top.gameObject, "DaimonShopButton");
+		MessageButton(top.gameObject, "CoinShopButton", top.gameObject, "CoinShopButton");
+		MessageButton(top.gameObject, "DaimonShopButton", top.gameObject, "DaimonShopButton");
 		BuildLevelGiftDialog(container);
 		BuildShopPrefabs();
 	}
@@ -36,14 +36,14 @@ public static partial class Scenes {
 		manager.coinGrid = Child(shop, "CoinGrid").AddComponent<UIGrid>();
 		manager.daimonGrid = Child(shop, "DiamonGrid", false).AddComponent<UIGrid>();
 		manager.activeGrid = Child(shop, "ActiveGrid", false).AddComponent<UIGrid>();
-		manager.coinToggle = ShopTab(shop, "CoinTab", 1, "OnClickCoinButton");
+		manager.coinToggle = Tab(shop, "CoinTab", 1, "OnClickCoinButton");
 		manager.coinToggle.value = true;
-		manager.daimonToggle = ShopTab(shop, "DiamonTab", 1, "OnClickDaimonButton");
-		ShopTab(shop, "ActiveTab", 1, "OnClickActicveButton");
-		manager.VIPToggle = ShopTab(shop, "VipTab", 1, "OnClickVipButton");
-		manager.shortMessageToggle = ShopTab(shop, "ShortMessageTab", 2, "OnClickShortMessage");
-		manager.weChatToggle = ShopTab(shop, "WeChatTab", 2, "OnClickWeChatButton");
-		ShopMessageButton(shop, "CloseButton", shop, "OnClickCloseButton");
+		manager.daimonToggle = Tab(shop, "DiamonTab", 1, "OnClickDaimonButton");
+		Tab(shop, "ActiveTab", 1, "OnClickActicveButton");
+		manager.VIPToggle = Tab(shop, "VipTab", 1, "OnClickVipButton");
+		manager.shortMessageToggle = Tab(shop, "ShortMessageTab", 2, "OnClickShortMessage");
+		manager.weChatToggle = Tab(shop, "WeChatTab", 2, "OnClickWeChatButton");
+		MessageButton(shop, "CloseButton", shop, "OnClickCloseButton");
 		return shop;
 	}
 
@@ -65,13 +65,13 @@ public static partial class Scenes {
 		manager.currentVipPackGrid = Child(scrollView, "PackGrid").AddComponent<UIGrid>();
 		GameObject gift = Child(vip, "VipGift", false);
 		gift.AddComponent<VipGiftManager>().vipGiftGrid = Child(gift, "GiftGrid").AddComponent<UIGrid>();
-		ShopMessageButton(gift, "CloseButton", gift, "OnClickCloseButton");
+		MessageButton(gift, "CloseButton", gift, "OnClickCloseButton");
 		manager.vipGiftObj = gift;
-		ShopMessageButton(vip, "CurrentLevelTab", vip, "OnClickFirstToggleButton");
-		ShopMessageButton(vip, "NextLevelTab", vip, "OnClickSecondToggleButton");
-		ShopMessageButton(vip, "SecondLevelTab", vip, "OnClickThirdToggleButton");
-		ShopMessageButton(vip, "GetGiftButton", vip, "OnClickGetedVipGift");
-		ShopMessageButton(vip, "CloseButton", vip, "OnClickCloseButton");
+		MessageButton(vip, "CurrentLevelTab", vip, "OnClickFirstToggleButton");
+		MessageButton(vip, "NextLevelTab", vip, "OnClickSecondToggleButton");
+		MessageButton(vip, "SecondLevelTab", vip, "OnClickThirdToggleButton");
+		MessageButton(vip, "GetGiftButton", vip, "OnClickGetedVipGift");
+		MessageButton(vip, "CloseButton", vip, "OnClickCloseButton");
 		return vip;
 	}
 
@@ -83,7 +83,7 @@ public static partial class Scenes {
 		GameObject gift = Child(container, "LevelGift", false);
 		LevelGiftManager manager = gift.AddComponent<LevelGiftManager>();
 		manager.giftParent = Child(gift, "GiftParent");
-		ShopMessageButton(gift, "GetRewardButton", gift, "OnGetRewardButton");
+		MessageButton(gift, "GetRewardButton", gift, "OnGetRewardButton");
 		WareHouseManager[] houses = container.GetComponentsInChildren<WareHouseManager>(true);
 		if (houses.Length == 0) {
 			return;
@@ -92,8 +92,8 @@ public static partial class Scenes {
 		if (house.levelGiftObj == null) {
 			house.levelGiftObj = gift;
 		}
-		if (ShopFindChild(house.gameObject, "LevelGiftTab") == null) {
-			ShopMessageButton(house.gameObject, "LevelGiftTab", house.gameObject, "OnClickLevelGiftButton");
+		if (DirectChild(house.gameObject, "LevelGiftTab") == null) {
+			MessageButton(house.gameObject, "LevelGiftTab", house.gameObject, "OnClickLevelGiftButton");
 		}
 	}
 
@@ -168,35 +168,9 @@ public static partial class Scenes {
 	/// <summary>Pairs of (button name, root handler) on a prefab, each added once.</summary>
 	static void ShopPrefabButtons(GameObject prefab, params string[] namesAndHandlers) {
 		for (int i = 0; i + 1 < namesAndHandlers.Length; i += 2) {
-			if (ShopFindChild(prefab, namesAndHandlers[i]) == null) {
-				ShopMessageButton(prefab, namesAndHandlers[i], prefab, namesAndHandlers[i + 1]);
+			if (DirectChild(prefab, namesAndHandlers[i]) == null) {
+				MessageButton(prefab, namesAndHandlers[i], prefab, namesAndHandlers[i + 1]);
 			}
 		}
-	}
-
-	/// <summary>A child that sends the handler to the target when tapped, as NGUI's UIButtonMessage does.</summary>
-	static GameObject ShopMessageButton(GameObject parent, string name, GameObject target, string handler) {
-		GameObject go = Child(parent, name);
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = handler;
-		return go;
-	}
-
-	/// <summary>A tab: a toggle of the group that also sends the handler to its parent.</summary>
-	static UIToggle ShopTab(GameObject parent, string name, int group, string handler) {
-		UIToggle toggle = ShopMessageButton(parent, name, parent, handler).AddComponent<UIToggle>();
-		toggle.group = group;
-		return toggle;
-	}
-
-	/// <summary>A direct child by name, without making one (Find makes blank children on placeholders).</summary>
-	static GameObject ShopFindChild(GameObject parent, string name) {
-		for (int i = 0; i < parent.transform.childCount; i++) {
-			if (parent.transform.GetChild(i).name == name) {
-				return parent.transform.GetChild(i).gameObject;
-			}
-		}
-		return null;
 	}
 }

@@ -46,12 +46,14 @@ public class CareerDataList : MonoBehaviour
 			}
 		}
 
-		for(int i = 0; i < careerModeDataList.Count; i++){
+		// A repaint keeps the mode shown: expert mode paints from the expert list.
+		List<LevelData> shownList = mode == 1 ? careerExpertModeDataList : careerModeDataList;
+		for(int i = 0; i < shownList.Count; i++){
 			// levelSmallNum is used directly as a slot index, so data beyond the slot count is
 			// skipped rather than throwing.
-			if(careerModeDataList[i].LevelChapter == ChapterNum && careerModeDataList[i].levelSmallNum < careerObj.Count){
-				careerObj[careerModeDataList[i].levelSmallNum].GetComponent<CareerDataSlot>().
-					SetData(ChapterNum, mode, careerModeDataList[i]);
+			if(shownList[i].LevelChapter == ChapterNum && shownList[i].levelSmallNum < careerObj.Count){
+				careerObj[shownList[i].levelSmallNum].GetComponent<CareerDataSlot>().
+					SetData(ChapterNum, mode, shownList[i]);
 			}
 		}
 

@@ -229,7 +229,7 @@ public class CareerDataSlot : MonoBehaviour
                 }
                 break;
             case 1:
-                if (careerModeDataList[(LevelChapter - 1) * 6 + _careerData.levelSmallNum - 1].ExpertLevelState != 0)
+                if ((LevelChapter - 1) * 6 + _careerData.levelSmallNum > 0 && careerExpertDataList[(LevelChapter - 1) * 6 + _careerData.levelSmallNum - 1].ExpertLevelState != 0)
                 {
                     isChapter = false;
                 }
@@ -264,8 +264,7 @@ public class CareerDataSlot : MonoBehaviour
                     }
                 }
                 else{
-                    // A single buy marks this level passed and the next one current; for the last
-                    // level of a list this index runs past the end.
+                    // A single buy marks the level before this one passed and this one current.
                     careerModeDataList[(LevelChapter - 1) * 6 + _careerData.levelSmallNum - 1].LevelState = 1;
                     careerModeDataList[(LevelChapter - 1) * 6 + _careerData.levelSmallNum - 1].updateDataMessage();
                     careerModeDataList[(LevelChapter - 1) * 6 + _careerData.levelSmallNum].LevelState = 2;
@@ -276,9 +275,9 @@ public class CareerDataSlot : MonoBehaviour
             else if(mode == 1){
                 if (isChapter)
                 {
-                    if (LevelChapter != 10)
+                    if (LevelChapter * 6 < careerExpertDataList.Count)
                     {
-						LevelDataHelper.updateLevelChapterState(LevelChapter, careerExpertDataList[LevelChapter * 6 - 1], mode, 1);
+						LevelDataHelper.updateLevelChapterState(LevelChapter, careerExpertDataList[LevelChapter * 6], mode, 1);
 					}
                     else
                     {

@@ -225,9 +225,9 @@ public class GeneralManager : DialogParent
 			}
 			break;
 		case 1:
-			// Expert mode also reads careerModeDataList, not careerExpertDataList. The 10 and 2
-			// shown here are never checked or charged in OnClickEnsureButton.
-			if (careerModeDataList[(chapter - 1) * 6 + careerData.levelSmallNum - 1].ExpertLevelState == 0)
+			// Expert mode reads careerExpertDataList; level 1-1 has no level before it, so it buys
+			// the chapter. The 10 and 2 shown here are never checked or charged in OnClickEnsureButton.
+			if ((chapter - 1) * 6 + careerData.levelSmallNum == 0 || careerExpertDataList[(chapter - 1) * 6 + careerData.levelSmallNum - 1].ExpertLevelState == 0)
 			{
 				descriptLabel.text = string.Format(MyLocalization.getMessageByKey("UNLOCKCHAPTERLEVEL", Language.chinese), 10, diamondName);
 				isChapter = true;

@@ -67,6 +67,9 @@ public class LevelData {
     /// </summary>
     public int ExpertLevelState;
 
+    // The user table the progress is saved in; expert levels use ExpertLevelDataTable.
+    public string tableName = "CommonLevelDataTable";
+
     /// <summary>
     /// 规则描述
     /// </summary>
@@ -352,7 +355,7 @@ public class LevelData {
 
         string[] cols = new string[] {"getStarNum","LevelState","ExpertLevelState", "PassLevelNum", "canUseNum", "currentChampionDan", "currentWinPoint", "loseNum" };
         string[] values = new string[] { getStarNum.ToString(),LevelState.ToString(),ExpertLevelState.ToString(), PassLevelNum.ToString(), canUseNum.ToString(), currentChampionDan.ToString(), currentWinPoint.ToString(), loseNum.ToString()};
-        sql.UpdateEncryptValuesById("CommonLevelDataTable", cols, values, id.ToString());
+        sql.UpdateEncryptValuesById(tableName, cols, values, id.ToString());
         // The connection is opened and closed on every save.
         sql.CloseConnection();
     }
@@ -377,7 +380,7 @@ public class LevelData {
             this.canUseNum = maxCanUseNum;
             string[] cols = new string[] { "canUseDay", "canUseNum"};
             string[] values = new string[] { canUseDay.ToString(), canUseNum.ToString()};
-            sql.UpdateEncryptValuesById("CommonLevelDataTable", cols, values, id.ToString());
+            sql.UpdateEncryptValuesById(tableName, cols, values, id.ToString());
             sql.CloseConnection();
         }
     }

@@ -129,6 +129,7 @@ public class LevelDataHelper : MonoBehaviour {
 		_sqlhelper.CloseConnection();
 		for (int i = 0; i < resultlist.Count; i++) {
 			LevelData levelData = resultlist[i];
+			levelData.tableName = tableName;
 			levelData.initLevelDataMessage();
 		}
 
@@ -141,12 +142,13 @@ public class LevelDataHelper : MonoBehaviour {
 		if (gameMode == 1) {
 			key = "ExpertLevelState";
 		}
-		string sql = "update CommonLevelDataTable set " + key + "='" + ToolsUtil.MD5EncryptString(state.ToString(),ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "' where LevelChapter like '"+ToolsUtil.MD5EncryptString(levelChapterNumber.ToString (),ToolsUtil.getMD5KeyString("userdatabase.db", false))+"'";
+		string sql = "update " + (gameMode == 1 ? "ExpertLevelDataTable" : "CommonLevelDataTable") + " set " + key + "='" + ToolsUtil.MD5EncryptString(state.ToString(),ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "' where LevelChapter like '"+ToolsUtil.MD5EncryptString(levelChapterNumber.ToString (),ToolsUtil.getMD5KeyString("userdatabase.db", false))+"'";
 		sqlUserHelper.ExecuteNonQuery(sql);
-		//对应关卡开启
+		//对应关卡开启: a passed normal chapter opens its expert chapter
 		
 		string tempsql = "update ExpertLevelDataTable set ExpertLevelState='" + ToolsUtil.MD5EncryptString(2.ToString(),ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "' where LevelChapter like '"+ToolsUtil.MD5EncryptString(levelChapterNumber.ToString (),ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "' and LevelSmallNum like '"+ToolsUtil.MD5EncryptString("0",ToolsUtil.getMD5KeyString("userdatabase.db", false))+"'";
-		sqlUserHelper.ExecuteNonQuery(tempsql);
+		if (gameMode == 0)
+			sqlUserHelper.ExecuteNonQuery(tempsql);
 		sqlUserHelper.CloseConnection();
 		
 		// The in-memory object is updated as well, so cached lists match the database without a

@@ -359,12 +359,12 @@ public class WinGameOverUI : MonoBehaviour
             } else if (LevelEnsure.gameMode == 1) {
                 ToolsUtil.userEvent("1","challenge_expert_state",_levelData.LevelChapter.ToString()+"-"+_levelData.levelSmallNum.ToString(),"0");
                 //关卡通关状态+1
-                if (_levelData.id + 1 < careerLevelDataList.Count && LevelEnsure.levelData.LevelChapter == careerLevelDataList[_levelData.id + 1].LevelChapter) {
-                    if (careerLevelDataList [_levelData.id + 1].ExpertLevelState == 0) {
-                        careerLevelDataList [_levelData.id].ExpertLevelState = 1;
-                        careerLevelDataList [_levelData.id].updateDataMessage ();
-                        careerLevelDataList [_levelData.id + 1].ExpertLevelState = 2;
-                        careerLevelDataList [_levelData.id + 1].updateDataMessage ();
+                if (_levelData.id + 1 < careerExpertDataList.Count && LevelEnsure.levelData.LevelChapter == careerExpertDataList[_levelData.id + 1].LevelChapter) {
+                    if (careerExpertDataList [_levelData.id + 1].ExpertLevelState == 0) {
+                        careerExpertDataList [_levelData.id].ExpertLevelState = 1;
+                        careerExpertDataList [_levelData.id].updateDataMessage ();
+                        careerExpertDataList [_levelData.id + 1].ExpertLevelState = 2;
+                        careerExpertDataList [_levelData.id + 1].updateDataMessage ();
                     }
                 }
 

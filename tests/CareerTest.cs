@@ -118,6 +118,28 @@ public class CareerTest : GameTest {
 	}
 
 	[Fact]
+	public void J17_AnExpertChapterIsUnlockedInTheExpertTable() {
+		OpenModeMenu();
+		// normal chapter 1 won up to 2-1, which offers chapter 1's expert mode
+		var normal = LevelDataHelper.getLevelDataList(0);
+		for (int i = 0; i < 7; i++) {
+			normal[i].LevelState = i < 6 ? 1 : 2;
+			normal[i].updateDataMessage();
+		}
+		Tap("CareerButton");
+		Tap("Chapter1/ModeToggle/ExpertModeButton");
+		Tap("Chapter1/Level1");
+		Tap("EnsureButton");
+		// expert 1-1 to 1-6 passed and 2-1 open, saved in the expert table; the normal levels stay
+		var expert = LevelDataHelper.getExpertCareerLevelDataList();
+		Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 2, 0 }, expert.GetRange(0, 8).ConvertAll(l => l.ExpertLevelState).ToArray());
+		Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 2, 0 }, LevelDataHelper.getLevelDataList(0).GetRange(0, 8).ConvertAll(l => l.LevelState).ToArray());
+		Tap("Chapter1/Level1");
+		Assert.True(Active("LevelEnsure"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void J18_ARecommendedCarIsBoughtAndRacesTheLevel() {
 		OpenModeMenu();
 		Tap("CareerButton");
