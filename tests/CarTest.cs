@@ -14,12 +14,6 @@ public class CarTest : GameTest {
 		return UserCarData.getUserCarDataList()[index];
 	}
 
-	static UserHelper SavedUser() {
-		UserHelper user = new UserHelper();
-		user.initUserMessage();
-		return user;
-	}
-
 	static bool Shown(string path) {
 		GameObject go = GameObject.Find(path);
 		return go != null;

@@ -14,12 +14,6 @@ public class CareerTest : GameTest {
 		return GameObject.Find(path) != null;
 	}
 
-	static UserHelper SavedUser() {
-		UserHelper user = new UserHelper();
-		user.initUserMessage();
-		return user;
-	}
-
 	/// <summary>The recommended car cards of the level confirm, in order.</summary>
 	static GameObject Card(int i) {
 		return GameObject.Find("CarIconGrid").transform.GetChild(i).gameObject;
@@ -33,23 +27,8 @@ public class CareerTest : GameTest {
 
 	/// <summary>Steers toward the road a few waypoints ahead with the race's left and right buttons until the result shows.</summary>
 	static bool DriveToResult(int frames) {
-		PlayerController player = (PlayerController)RoadInfo.g_currentRoad.GetPlayer();
-		SteerButton left = GameInUI.instance.leftButton.GetComponent<SteerButton>();
-		SteerButton right = GameInUI.instance.rightButton.GetComponent<SteerButton>();
 		for (int f = 0; f < frames && !GameInUI.instance.gameOverObj.activeSelf; f++) {
-			int want = 0;
-			if (player.pCurrentBranch != null) {
-				RoadInfo.WPInfo[] branch = player.pCurrentBranch;
-				Vector3 ahead = player.transform.InverseTransformPoint(branch[(player.nCurrentWPIndexInBranch + 4) % branch.Length].position);
-				want = ahead.x > 0.3f ? 1 : (ahead.x < -0.3f ? -1 : 0);
-			}
-			if ((int)RacingUI.instance.nSteerValue != want) {
-				left.OnButtonnUp();
-				right.OnButtonnUp();
-				if (want != 0) {
-					(want < 0 ? left : right).OnButtonDown();
-				}
-			}
+			Steer();
 			Engine.Frame();
 		}
 		return GameInUI.instance.gameOverObj.activeSelf;

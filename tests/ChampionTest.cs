@@ -35,17 +35,17 @@ public class ChampionTest : ServerGameTest {
 		Assert.True(rank.gameObject.activeSelf);
 		Assert.Equal("1", rank.myRank.text);
 		Assert.Equal("12000", rank.myPoint.text);
-		int diamonds = Save().diamondsNumber;
+		int diamonds = SavedUser().diamondsNumber;
 		Tap("RewardButton");                                     // place 1: 100 diamonds and 20000 gold
-		Assert.Equal(40000, Save().goldNumber);
-		Assert.Equal(diamonds + 100, Save().diamondsNumber);
+		Assert.Equal(40000, SavedUser().goldNumber);
+		Assert.Equal(diamonds + 100, SavedUser().diamondsNumber);
 
 		Tap("IntegralShopButton");
 		IntegralShop shop = Find("IntegralShop").GetComponent<IntegralShop>();
 		Assert.True(shop.gameObject.activeSelf);
 		Assert.Equal("1.20万", shop.haveIntegral.text);
 		Tap("IntegralShopSlot0");                                // 5000 gold for 500 points
-		Assert.Equal(45000, Save().goldNumber);
+		Assert.Equal(45000, SavedUser().goldNumber);
 		Assert.Equal("1.15万", shop.haveIntegral.text);
 	}
 
@@ -63,9 +63,9 @@ public class ChampionTest : ServerGameTest {
 	public void TheShopRefusesAnItemAboveThePoints() {
 		OpenWorldChampionWith(600);
 		Tap("IntegralShopButton");
-		int diamonds = Save().diamondsNumber;
+		int diamonds = SavedUser().diamondsNumber;
 		Tap("IntegralShopSlot1");                                // 50 diamonds for 1000 points
-		Assert.Equal(diamonds, Save().diamondsNumber);
+		Assert.Equal(diamonds, SavedUser().diamondsNumber);
 		Assert.Contains(Scenes.ScreenText(), line => line.Contains(MyLocalization.getMessageByKey("NOENOUGHINTEGRAL", Language.chinese)));
 	}
 

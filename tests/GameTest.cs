@@ -51,6 +51,36 @@ public abstract class GameTest : IDisposable {
 		}
 	}
 
+	/// <summary>The player's save as the game reads it.</summary>
+	protected static UserHelper SavedUser() {
+		UserHelper user = new UserHelper();
+		user.initUserMessage();
+		return user;
+	}
+
+	/// <summary>
+	/// Presses the race's steer button toward the road a few waypoints ahead, or holds one
+	/// (-1 left, 1 right), as a player does before a frame.
+	/// </summary>
+	protected static void Steer(int hold = 0) {
+		PlayerController player = (PlayerController)RoadInfo.g_currentRoad.GetPlayer();
+		SteerButton left = GameInUI.instance.leftButton.GetComponent<SteerButton>();
+		SteerButton right = GameInUI.instance.rightButton.GetComponent<SteerButton>();
+		int want = hold;
+		if (hold == 0 && player.pCurrentBranch != null) {
+			RoadInfo.WPInfo[] branch = player.pCurrentBranch;
+			Vector3 ahead = player.transform.InverseTransformPoint(branch[(player.nCurrentWPIndexInBranch + 4) % branch.Length].position);
+			want = ahead.x > 0.3f ? 1 : (ahead.x < -0.3f ? -1 : 0);
+		}
+		if ((int)RacingUI.instance.nSteerValue != want) {
+			left.OnButtonnUp();
+			right.OnButtonnUp();
+			if (want != 0) {
+				(want < 0 ? left : right).OnButtonDown();
+			}
+		}
+	}
+
 	/// <summary>Taps the active object with this name or path and runs the frames after it.</summary>
 	protected void Tap(string pathOrName, int frames = 30) {
 		GameObject go = Scenes.FindTappable(pathOrName);

@@ -3,12 +3,6 @@ using Xunit;
 
 /// <summary>J5: part house and warehouse; J14: chest draws.</summary>
 public class HouseTest : GameTest {
-	static UserHelper Save() {
-		UserHelper user = new UserHelper();
-		user.initUserMessage();
-		return user;
-	}
-
 	static string Text(string path) {
 		return GameObject.Find(path).GetComponent<UILabel>().text;
 	}
@@ -17,7 +11,7 @@ public class HouseTest : GameTest {
 	public void WareHouseSellsAPartAndExpandsForDiamonds() {
 		BootToMainScreen();
 		Engine.Errors.Clear();
-		UserHelper before = Save();
+		UserHelper before = SavedUser();
 		int parts = PartData.getAllUserPartDataList().Count;
 		Tap("WareHouseButton");
 		Assert.Equal(parts + "/" + before.packMaterialCapacity, Text("WareHouse/TotalNumLabel"));
@@ -25,7 +19,7 @@ public class HouseTest : GameTest {
 		Tap("WareHouse/PartGrid/partSlotClon0");
 		Tap("EnsureButton");
 		Assert.Equal(parts - 1, PartData.getAllUserPartDataList().Count);
-		Assert.Equal(before.goldNumber + 100, Save().goldNumber);
+		Assert.Equal(before.goldNumber + 100, SavedUser().goldNumber);
 
 		Tap("WareHouse/ComponentTab");
 		Tap("WareHouse/TopToggles/EngineToggle");
@@ -36,8 +30,8 @@ public class HouseTest : GameTest {
 
 		Tap("WareHouse/AddPackButton");
 		Tap("EnsureButton");
-		Assert.Equal(before.diamondsNumber - 20, Save().diamondsNumber);
-		Assert.Equal(before.packMaterialCapacity + 10, Save().packMaterialCapacity);
+		Assert.Equal(before.diamondsNumber - 20, SavedUser().diamondsNumber);
+		Assert.Equal(before.packMaterialCapacity + 10, SavedUser().packMaterialCapacity);
 		Assert.Equal((parts - 1) + "/" + (before.packMaterialCapacity + 10), Text("WareHouse/TotalNumLabel"));
 		Assert.Empty(Engine.Errors);
 	}
@@ -46,7 +40,7 @@ public class HouseTest : GameTest {
 	public void PartHouseSellsSelectedComponentsAndKeepsTheExpansion() {
 		BootToMainScreen();
 		Engine.Errors.Clear();
-		UserHelper before = Save();
+		UserHelper before = SavedUser();
 		int components = ComponentData.getAllUserComponentDataList().Count;
 		Tap("RefitButton");
 		Tap("PartRefitButton");
@@ -60,12 +54,12 @@ public class HouseTest : GameTest {
 		Tap("BatchEnsureButton");
 		Assert.Equal(components - 2, ComponentData.getAllUserComponentDataList().Count);
 		// an engine (200) and a better engine (600)
-		Assert.Equal(before.goldNumber + 800, Save().goldNumber);
+		Assert.Equal(before.goldNumber + 800, SavedUser().goldNumber);
 
 		Tap("HouseAddPackButton");
 		Tap("EnsureButton");
-		Assert.Equal(before.diamondsNumber - 2, Save().diamondsNumber);
-		Assert.Equal(before.packComponentCapacity + 10, Save().packComponentCapacity);
+		Assert.Equal(before.diamondsNumber - 2, SavedUser().diamondsNumber);
+		Assert.Equal(before.packComponentCapacity + 10, SavedUser().packComponentCapacity);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -73,13 +67,13 @@ public class HouseTest : GameTest {
 	public void ExpansionWithoutEnoughDiamondsKeepsTheCapacity() {
 		BootToMainScreen();
 		Engine.Errors.Clear();
-		MainScreenTopDataManager.instance.UpDateDiamonLabel(-Save().diamondsNumber + 5, 0);
-		UserHelper before = Save();
+		MainScreenTopDataManager.instance.UpDateDiamonLabel(-SavedUser().diamondsNumber + 5, 0);
+		UserHelper before = SavedUser();
 		Tap("WareHouseButton");
 		Tap("WareHouse/AddPackButton");
 		Tap("EnsureButton");
-		Assert.Equal(5, Save().diamondsNumber);
-		Assert.Equal(before.packMaterialCapacity, Save().packMaterialCapacity);
+		Assert.Equal(5, SavedUser().diamondsNumber);
+		Assert.Equal(before.packMaterialCapacity, SavedUser().packMaterialCapacity);
 		// the diamond pack offer instead
 		Assert.True(GameObject.Find("ShopDiamonPackage(Clone)") != null);
 	}
@@ -88,13 +82,13 @@ public class HouseTest : GameTest {
 	public void ChestBoughtOpenedAndCardFlippedAddsThePart() {
 		BootToMainScreen();
 		Engine.Errors.Clear();
-		UserHelper before = Save();
+		UserHelper before = SavedUser();
 		int items = PartData.getAllUserPartDataList().Count + ComponentData.getAllUserComponentDataList().Count;
 		Tap("TradingHallButton");
 		Tap("NormalContainerButton");
 		Assert.Equal("1000", Text("WharfSecondObject/Price0"));
 		Tap("BuyOneButton");
-		Assert.Equal(before.goldNumber - 1000, Save().goldNumber);
+		Assert.Equal(before.goldNumber - 1000, SavedUser().goldNumber);
 		Tap("OpenBoxButton", 40);
 		Assert.True(GameObject.Find("WharfFourthObject") != null);
 		Tap("SingleCard/WharfLockCard");
@@ -107,11 +101,11 @@ public class HouseTest : GameTest {
 	public void TenChestsWithoutEnoughDiamondsAreNotBought() {
 		BootToMainScreen();
 		Engine.Errors.Clear();
-		MainScreenTopDataManager.instance.UpDateDiamonLabel(-Save().diamondsNumber + 5, 0);
+		MainScreenTopDataManager.instance.UpDateDiamonLabel(-SavedUser().diamondsNumber + 5, 0);
 		Tap("TradingHallButton");
 		Tap("HighContainerButton");
 		Tap("BuyTenButton");
-		Assert.Equal(5, Save().diamondsNumber);
+		Assert.Equal(5, SavedUser().diamondsNumber);
 		Assert.True(GameObject.Find("WharfSecondObject") != null);
 		Assert.True(GameObject.Find("WharfThirdObject") == null);
 		Assert.True(GameObject.Find("ShopDiamonPackage(Clone)") != null);

@@ -7,12 +7,6 @@ using Xunit;
 public class MissionTest : GameTest {
 	const string Container = "UI Root/Container/";
 
-	static UserHelper SavedUser() {
-		UserHelper user = new UserHelper();
-		user.initUserMessage();
-		return user;
-	}
-
 	/// <summary>An object of the main screen, active or not.</summary>
 	static GameObject Find(string path) {
 		return GameObject.Find("UI Root/Container").transform.Find(path).gameObject;

@@ -12,12 +12,6 @@ public class ProfileTest : GameTest {
 		return GameObject.Find("UI Root/Container/" + path).GetComponent<UILabel>().text;
 	}
 
-	static UserHelper Save() {
-		UserHelper user = new UserHelper();
-		user.initUserMessage();
-		return user;
-	}
-
 	[Fact]
 	public void TopBarShowsAndSavesCoinsAndDiamonds() {
 		BootToMainScreen();
@@ -29,14 +23,14 @@ public class ProfileTest : GameTest {
 
 		Assert.Equal("19500", Text("TopData/CoinLabel"));
 		Assert.Equal("1000", Text("TopData/DiamonLabel"));
-		Assert.Equal(19500, Save().goldNumber);
-		Assert.Equal(1000, Save().diamondsNumber);
+		Assert.Equal(19500, SavedUser().goldNumber);
+		Assert.Equal(1000, SavedUser().diamondsNumber);
 	}
 
 	[Fact]
 	public void ExpFromARaceRaisesTheLevelAndGrantsItsReward() {
 		BootToMainScreen();
-		UserHelper user = Save();
+		UserHelper user = SavedUser();
 		user.currentExp = 350;   // level 3 starts at 300 exp and rewards 1500 gold
 		user.saveUserMessage(false);
 		PlayerPrefs.SetInt("SceneOrder", 1);
@@ -46,8 +40,8 @@ public class ProfileTest : GameTest {
 
 		Assert.Equal("3", Text("TopData/LevelLabel"));
 		Assert.Equal("21500", Text("TopData/CoinLabel"));
-		Assert.Equal(3, Save().playerLevel);
-		Assert.Equal(21500, Save().goldNumber);
+		Assert.Equal(3, SavedUser().playerLevel);
+		Assert.Equal(21500, SavedUser().goldNumber);
 	}
 
 	[Fact]
@@ -93,7 +87,7 @@ public class ProfileTest : GameTest {
 		Scenes.RegisterAll();
 		BootToMainScreen();
 
-		Assert.Equal(20000 - 1234, Save().goldNumber);
+		Assert.Equal(20000 - 1234, SavedUser().goldNumber);
 		Assert.Equal(32, MissionHelper.getMissionDataById(32).baseId);
 	}
 
@@ -101,7 +95,7 @@ public class ProfileTest : GameTest {
 	public void ANewTeamGetsARandomName() {
 		BootToMainScreen();
 		string name = Text("TopData/TeamName");
-		Assert.Equal(name, Save().carTeamName);
+		Assert.Equal(name, SavedUser().carTeamName);
 		Assert.Equal(1, PlayerPrefs.GetInt("teamNameCreate", 0));
 		Assert.Contains(new[] { "疾风", "雷霆", "闪电", "烈焰", "极速" }, first => name.StartsWith(first));
 		Assert.Contains(new[] { "车队", "战队", "飞车队" }, last => name.EndsWith(last));
@@ -121,17 +115,17 @@ public class ProfileTest : GameTest {
 		Rename("傻瓜车队");
 		Assert.Equal("**车队", Text("TopData/TeamName"));
 		Assert.Equal("**车队", Text("PlayerMessage/TeamName"));
-		Assert.Equal("**车队", Save().carTeamName);
+		Assert.Equal("**车队", SavedUser().carTeamName);
 		Assert.False(MainScreenTopDataManager.instance.MainScreenObjs[4].activeSelf);
 	}
 
 	[Fact]
 	public void AnEmptyTeamNameKeepsTheOldOne() {
 		BootToMainScreen();
-		string name = Save().carTeamName;
+		string name = SavedUser().carTeamName;
 		Rename("");
 		Assert.Equal(name, Text("TopData/TeamName"));
-		Assert.Equal(name, Save().carTeamName);
+		Assert.Equal(name, SavedUser().carTeamName);
 		Assert.False(MainScreenTopDataManager.instance.MainScreenObjs[4].activeSelf);
 	}
 

@@ -40,25 +40,11 @@ public class RaceTest : GameTest {
 	/// (or holding one button), calling each before every frame, until the result screen shows.
 	/// </summary>
 	int Drive(int frames, System.Action<int> each = null, int hold = 0) {
-		SteerButton left = GameInUI.instance.leftButton.GetComponent<SteerButton>();
-		SteerButton right = GameInUI.instance.rightButton.GetComponent<SteerButton>();
 		for (int f = 0; f < frames; f++) {
 			if (GameInUI.instance.gameOverObj.activeSelf) {
 				return f;
 			}
-			int want = hold;
-			if (hold == 0 && player.pCurrentBranch != null) {
-				RoadInfo.WPInfo[] branch = player.pCurrentBranch;
-				Vector3 ahead = player.transform.InverseTransformPoint(branch[(player.nCurrentWPIndexInBranch + 4) % branch.Length].position);
-				want = ahead.x > 0.3f ? 1 : (ahead.x < -0.3f ? -1 : 0);
-			}
-			if ((int)RacingUI.instance.nSteerValue != want) {
-				left.OnButtonnUp();
-				right.OnButtonnUp();
-				if (want != 0) {
-					(want < 0 ? left : right).OnButtonDown();
-				}
-			}
+			Steer(hold);
 			if (each != null) {
 				each(f);
 			}

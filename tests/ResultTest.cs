@@ -32,12 +32,6 @@ public class ResultTest : GameTest {
 		Engine.Frames(2);
 	}
 
-	static UserHelper SavedUser() {
-		UserHelper user = new UserHelper();
-		user.initUserMessage();
-		return user;
-	}
-
 	static float MissionCount(int attribute) {
 		return MissionHelper.getMissionDataList().Find(m => m.missionattribute == attribute).currentTargetNum;
 	}

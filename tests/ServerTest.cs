@@ -58,12 +58,6 @@ public abstract class ServerGameTest : GameTest {
 		MainScreenTopDataManager.instance.exchangeCodeInput.value = code;
 	}
 
-	protected static UserHelper Save() {
-		UserHelper user = new UserHelper();
-		user.initUserMessage();
-		return user;
-	}
-
 	protected static GameObject Find(string name) {
 		foreach (GameObject go in Engine.SceneObjects(true)) {
 			if (go.name == name) {
@@ -95,7 +89,7 @@ public class ServerTest : ServerGameTest {
 		Assert.True(ParamsUtil.championshipsActivity_State());   // activity 25 of the init's list
 		EnterCode("STARTER");
 		Tap("ActiveCode/ExchangeButton");                                    // car 2 and 1000 gold: the car saved (mid 4), the balances (mid 1)
-		int gold = Save().goldNumber, diamonds = Save().diamondsNumber;
+		int gold = SavedUser().goldNumber, diamonds = SavedUser().diamondsNumber;
 
 		string secondInstall = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(secondInstall);
@@ -106,8 +100,8 @@ public class ServerTest : ServerGameTest {
 			ToolsUtil.isLoadingOver = false;
 			MainScreenSelectCar.isFirstStart = true;
 			BootPastTutorial();
-			Assert.Equal(20000 + gold, Save().goldNumber);
-			Assert.Equal(diamonds * 2, Save().diamondsNumber);
+			Assert.Equal(20000 + gold, SavedUser().goldNumber);
+			Assert.Equal(diamonds * 2, SavedUser().diamondsNumber);
 			Assert.False(UserCarData.getUserCarDataById("2").isLocked);
 		} finally {
 			Engine.Reset();
@@ -121,14 +115,14 @@ public class ServerTest : ServerGameTest {
 		BootPastTutorial();
 		Tap("SignButton");
 		Tap("SignDay1");
-		Assert.Equal(21000, Save().goldNumber);                   // day 1 of settings.txt: 1000 gold
+		Assert.Equal(21000, SavedUser().goldNumber);                   // day 1 of settings.txt: 1000 gold
 		Assert.True(Find("SignDay1").transform.FindChild("Signed").gameObject.activeSelf);
 		Tap("SignCloseButton");
 		Assert.False(Find("SignIn").activeSelf);
 		Tap("SignButton");
 		Assert.True(Find("SignIn").activeSelf);
 		Tap("SignDay2");                                          // tomorrow's day cannot be signed today
-		Assert.Equal(21000, Save().goldNumber);
+		Assert.Equal(21000, SavedUser().goldNumber);
 	}
 
 	[Fact]
@@ -138,7 +132,7 @@ public class ServerTest : ServerGameTest {
 		SignInControl.getSignInfoFromServer("1");                 // today signed from elsewhere; this panel still offers day 1
 		Engine.Frames(5);
 		Tap("SignDay1");
-		Assert.Equal(20000, Save().goldNumber);
+		Assert.Equal(20000, SavedUser().goldNumber);
 		Assert.True(Find("SignDay1").transform.FindChild("Signing").gameObject.activeSelf);
 		Assert.Null(SignInControl.g_fnSignToday);                 // the refusal released the button
 	}
@@ -146,15 +140,15 @@ public class ServerTest : ServerGameTest {
 	[Fact]
 	public void AnExchangeCodeCreditsItsGiftsOnce() {
 		BootToMainScreen();
-		int diamonds = Save().diamondsNumber;
+		int diamonds = SavedUser().diamondsNumber;
 		EnterCode("WELCOME");
 		Tap("ActiveCode/ExchangeButton");
-		Assert.Equal(25000, Save().goldNumber);
-		Assert.Equal(diamonds + 50, Save().diamondsNumber);
+		Assert.Equal(25000, SavedUser().goldNumber);
+		Assert.Equal(diamonds + 50, SavedUser().diamondsNumber);
 		Assert.Contains(Scenes.ScreenText(), line => line.Contains("x5000"));
 		string toasts = Toasts(() => Tap("ActiveCode/ExchangeButton"));
 		Assert.Contains("兑换码已使用", toasts);
-		Assert.Equal(25000, Save().goldNumber);
+		Assert.Equal(25000, SavedUser().goldNumber);
 	}
 
 	[Fact]
@@ -163,6 +157,6 @@ public class ServerTest : ServerGameTest {
 		EnterCode("NOSUCHCODE");
 		string toasts = Toasts(() => Tap("ActiveCode/ExchangeButton"));
 		Assert.Contains("兑换码无效", toasts);
-		Assert.Equal(20000, Save().goldNumber);
+		Assert.Equal(20000, SavedUser().goldNumber);
 	}
 }

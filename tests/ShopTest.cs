@@ -11,12 +11,6 @@ public class ShopTest : GameTest {
 		AndroidJavaObject.testPayResult = null;
 	}
 
-	static UserHelper Save() {
-		UserHelper user = new UserHelper();
-		user.initUserMessage();
-		return user;
-	}
-
 	[Fact]
 	public void ShopSellsCoinsForDiamondsAndCreditsOnlyPaidPacks() {
 		BootToMainScreen();
@@ -26,12 +20,12 @@ public class ShopTest : GameTest {
 		Tap("Shop/DiamonTab");
 		Tap("ShopSlot3");                                  // 60 diamonds for 6 yuan: billing answers unpaid
 		Tap("ShopDiamonPackage(Clone)/BuyButton");
-		Assert.Equal(30000, Save().goldNumber);
-		Assert.Equal(1100, Save().diamondsNumber);
+		Assert.Equal(30000, SavedUser().goldNumber);
+		Assert.Equal(1100, SavedUser().diamondsNumber);
 		AndroidJavaObject.testPayResult = "0";
 		Tap("ShopDiamonPackage(Clone)/BuyButton");
-		Assert.Equal(1160, Save().diamondsNumber);
-		Assert.Equal(600, Save().rechargeMoney);
+		Assert.Equal(1160, SavedUser().diamondsNumber);
+		Assert.Equal(600, SavedUser().rechargeMoney);
 
 		Tap("Shop/CloseButton");
 		Tap("UI Root/Container/ShopButton");
@@ -39,8 +33,8 @@ public class ShopTest : GameTest {
 		Assert.Equal(7, GameObject.Find("Shop/ActiveGrid").transform.childCount);
 		Tap("ShopSlot8");                                  // a gift pack: billing answers unpaid
 		Tap("ShopDiamonPackage(Clone)/BuyButton");
-		Assert.Equal(1160, Save().diamondsNumber);
-		Assert.Equal(30000, Save().goldNumber);
+		Assert.Equal(1160, SavedUser().diamondsNumber);
+		Assert.Equal(30000, SavedUser().goldNumber);
 	}
 
 	[Fact]
@@ -52,8 +46,8 @@ public class ShopTest : GameTest {
 		Tap("ShopSlot1");                                  // 500 diamonds more than the 200 left
 		Assert.Null(GameObject.Find("GeneralButton(Clone)"));
 		Assert.NotNull(GameObject.Find("ShopDiamonPackage(Clone)"));
-		Assert.Equal(120000, Save().goldNumber);
-		Assert.Equal(200, Save().diamondsNumber);
+		Assert.Equal(120000, SavedUser().goldNumber);
+		Assert.Equal(200, SavedUser().diamondsNumber);
 	}
 
 	[Fact]
@@ -68,7 +62,7 @@ public class ShopTest : GameTest {
 		Assert.Equal(string.Format(MyLocalization.getMessageByKey("VIPLEVEL", Language.chinese), 1), GameObject.Find("Vip/currentVipLevel").GetComponent<UILabel>().text);
 		Tap("Vip/GetGiftButton");                          // the VIP 0 gift, then the VIP 1 gift
 		Tap("Vip/GetGiftButton");
-		UserHelper user = Save();
+		UserHelper user = SavedUser();
 		Assert.Equal(2, user.getedVipGiftLevel);
 		Assert.Equal(1, user.vipLevel);
 		Assert.Equal(21000, user.goldNumber);
@@ -84,7 +78,7 @@ public class ShopTest : GameTest {
 		Tap("Vip/GetGiftButton");                          // VIP 0's gift
 		Tap("Vip/GetGiftButton");                          // VIP 1's: not reached
 		Assert.NotNull(GameObject.Find("GeneralNoticeFrame(Clone)"));
-		Assert.Equal(1, Save().getedVipGiftLevel);
+		Assert.Equal(1, SavedUser().getedVipGiftLevel);
 		Back();                                            // Back closes the top dialog: the notice, VIP 0's gift, the VIP page
 		Back();
 		Back();
@@ -113,22 +107,22 @@ public class ShopTest : GameTest {
 		RunShortOfCoinsForACar();
 		Tap("BuyCarButton");
 		Tap("NoCoinGeneralButton(Clone)/EnsureButton");    // 1000 diamonds for 1000000 coins
-		Assert.Equal(1015000, Save().goldNumber);
-		Assert.Equal(200, Save().diamondsNumber);
+		Assert.Equal(1015000, SavedUser().goldNumber);
+		Assert.Equal(200, SavedUser().diamondsNumber);
 		Assert.Null(GameObject.Find("NoCoinGeneralButton(Clone)"));
 	}
 
 	[Fact]
 	public void ExchangeWithoutEnoughDiamondsOffersDiamonds() {
 		RunShortOfCoinsForACar();
-		UserHelper user = Save();
+		UserHelper user = SavedUser();
 		user.diamondsNumber = 500;
 		user.saveUserMessage(false);
 		Tap("BuyCarButton");
 		Tap("NoCoinGeneralButton(Clone)/EnsureButton");    // 1000 needed
 		Assert.NotNull(GameObject.Find("ShopDiamonPackage(Clone)"));
-		Assert.Equal(15000, Save().goldNumber);
-		Assert.Equal(500, Save().diamondsNumber);
+		Assert.Equal(15000, SavedUser().goldNumber);
+		Assert.Equal(500, SavedUser().diamondsNumber);
 	}
 
 	[Fact]
@@ -139,7 +133,7 @@ public class ShopTest : GameTest {
 		Tap("LevelGiftButton(Clone)");                     // the level-1 gift: its box opens, then its dialog
 		Engine.Frames(60);
 		Tap("LevelGift/GetRewardButton");
-		UserHelper user = Save();
+		UserHelper user = SavedUser();
 		Assert.Equal(21000, user.goldNumber);
 		Assert.Equal(1210, user.diamondsNumber);
 		Assert.Equal(5, LevelPackageData.getUserLevelPackageDataById(0).needLevel);   // the next gift in its place
@@ -154,7 +148,7 @@ public class ShopTest : GameTest {
 		Engine.Frames(30);
 		Tap("LevelGift/GetRewardButton");
 		Assert.Null(GameObject.Find("UI Root/Container/LevelGift"));
-		Assert.Equal(20000, Save().goldNumber);
+		Assert.Equal(20000, SavedUser().goldNumber);
 		Assert.Equal(2, LevelPackageData.getUserLevelPackageDataById(1).needLevel);
 	}
 }
