@@ -124,8 +124,11 @@ public class SevenDayMissionSlot : MonoBehaviour {
 		sevenDayMissionData.setReceiveState();
 		missionStateObj[3].SetActive(true);
 		GeneralUtil.PreferFrame(exchangeDataMessageList,1);
-		// Uses the static SevenDaySlot.instance, which is the last slot enabled, not necessarily
-		// this mission's day.
-		SevenDaySlot.instance.UpdateSevenDayMissionState(sevenDayMissionData.dayOrder);
+		// The tab of this mission's day is updated, not the last tab enabled.
+		foreach (SevenDaySlot daySlot in SevenDayManager.instance.sevenDayGrid.GetComponentsInChildren<SevenDaySlot>()) {
+			if (daySlot.dayNum == sevenDayMissionData.dayOrder) {
+				daySlot.UpdateSevenDayMissionState(daySlot.dayNum);
+			}
+		}
 	}
 }

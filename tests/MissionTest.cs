@@ -98,6 +98,7 @@ public class MissionTest : GameTest {
 		Assert.Contains(Scenes.ScreenText(), line => line.EndsWith("金币+1000"));
 		Assert.True(row.transform.Find("Received").gameObject.activeSelf);
 		Assert.False(row.transform.Find("GetButton").gameObject.activeSelf);
+		Assert.False(Find("SevenDay/DayGrid/Day1/redPoint").activeSelf);
 
 		Back();
 		Tap(Container + "SevenDay/DayGrid/Day2");
