@@ -79,8 +79,8 @@ public class JsonManagerHelper : MonoBehaviour
 		//添加DataRow
 		DataRow datarow = returntable.NewRow ();
 		foreach (KeyValuePair<string, JSONNode> item in jsonDictionary) {
-			// Values are stored as JSON text via ToString, so strings keep their quotes unless the
-			// row parser removes them.
+			// Values are stored as their ToString text: a plain value as it is, an array or object
+			// as JSON.
 			datarow [item.Key] = item.Value.ToString ();
 		}
 		returntable.Rows.Add (datarow);
