@@ -57,8 +57,7 @@ public static partial class Scenes {
 
 	/// <summary>Makes a root object of the scene being built.</summary>
 	public static GameObject Root(string name) {
-		GameObject go = new GameObject(name);
-		return go;
+		return new GameObject(name);
 	}
 
 	/// <summary>Makes "name/Container", the parent that the scripts put their dialogs under.</summary>
