@@ -83,13 +83,13 @@ public static partial class Scenes {
 			eliminate.runtimeAnimatorController[i] = Resources.Load<RuntimeAnimatorController>("Animator/EliminateTime" + (i + 1));
 		}
 		ui.passLevelDescript = Child(gameInMain, "PassLevelDescript").AddComponent<UILabel>();
-		// the steer buttons (touch control) and the drift button (tilt control)
+		// the steer buttons (touch control) and the drift button (tilt control), each held by a press
 		ui.leftButton = Child(gameInMain, "LeftButton");
-		ui.leftButton.AddComponent<SteerButton>().nLRBtn = -1;
+		PressButton(ui.leftButton.AddComponent<SteerButton>()).nLRBtn = -1;
 		ui.rightButton = Child(gameInMain, "RightButton");
-		ui.rightButton.AddComponent<SteerButton>().nLRBtn = 1;
+		PressButton(ui.rightButton.AddComponent<SteerButton>()).nLRBtn = 1;
 		ui.driftSprite = Child(gameInMain, "DriftButton");
-		ui.driftSprite.AddComponent<DriftBtn>();
+		PressButton(ui.driftSprite.AddComponent<DriftBtn>());
 		MessageButton(gameInMain, "AccelButton", gameInMain, "OnClickAccelButton");
 		MessageButton(gameInMain, "PauseButton", gameInMain, "OnClickPause");
 		ui.stopObj = BuildPause(container, ui, uiCamera);
@@ -98,6 +98,14 @@ public static partial class Scenes {
 		BuildAllCars();
 		RoadInfo road = Root("RoadInfo").AddComponent<RoadInfo>();
 		road.m_roadCfg = RoadOf(Engine.LoadedScene);
+	}
+
+	/// <summary>An event trigger on the button's object: a press calls its OnButtonDown, the release its OnButtonnUp.</summary>
+	static T PressButton<T>(T button) where T : MonoBehaviour {
+		UIEventTrigger trigger = button.gameObject.AddComponent<UIEventTrigger>();
+		trigger.onPress.Add(new EventDelegate(button, "OnButtonDown"));
+		trigger.onRelease.Add(new EventDelegate(button, "OnButtonnUp"));
+		return button;
 	}
 
 	/// <summary>The pause dialog that the pause button opens: settings and going on.</summary>
@@ -167,6 +175,18 @@ public static partial class Scenes {
 			clips[i] = Resources.Load<AudioClip>(path + i);
 		}
 		return clips;
+	}
+
+	/// <summary>What the race camera shows of the player's kart (rank as the HUD shows it, clock, where it drives), or null off a race.</summary>
+	static string RaceView() {
+		RoadInfo road = RoadInfo.g_currentRoad;
+		if (road == null || road.GetPlayer() == null) {
+			return null;
+		}
+		int rank, count;
+		road.GetPlayerRankIndex(out rank, out count);
+		Transform kart = road.GetPlayer().transform;
+		return string.Format("race: rank {0}/{1}, time {2:0.0}, kart at ({3:0}, {4:0}) heading {5:0}", rank, count, road.GetTime(), kart.position.x, kart.position.z, kart.eulerAngles.y);
 	}
 
 	/// <summary>The result screens that a finished race opens (J24).</summary>

@@ -7,8 +7,10 @@ using UnityEngine;
 /// The start: does the host's part of Unity. It points the streaming-assets and persistent-data
 /// folders at this program's folder (unless the environment already does), registers the scenes,
 /// loads the first one and runs the player loop. Each line of standard input is a tap on the
-/// object named (a name or a path such as "UI Root/Container/StartButton"), or "back" for the
-/// Back key; after each, the labels that the active screen shows are printed.
+/// object named (a name or a path such as "UI Root/Container/StartButton", "name#2" for the second
+/// of that name), "press NAME" or "release NAME" to hold and let go of it, "type TEXT" for what the
+/// keyboard hands to the input field tapped last, or "back" for the Back key; after each, the
+/// labels that the active screen shows are printed. The program ends when the game quits.
 /// </summary>
 public static class Program {
 	const int FramesPerStep = 60;
@@ -28,8 +30,9 @@ public static class Program {
 		} while (DateTime.Now < coverEnd);
 		PrintScreen();
 
+		UIInput field = null;
 		string line;
-		while ((line = Console.ReadLine()) != null) {
+		while (!Engine.HasQuit && (line = Console.ReadLine()) != null) {
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) {
 				continue;
@@ -41,18 +44,36 @@ public static class Program {
 				Engine.Frames(int.Parse(line.Substring(5)));
 				PrintScreen();
 				continue;
-			} else {
-				GameObject target = Scenes.FindTappable(line);
-				if (target == null) {
-					Console.WriteLine("  (no active object '" + line + "')");
+			} else if (line == "type" || line.StartsWith("type ")) {
+				if (field == null) {
+					Console.WriteLine("  (no input field tapped)");
 					continue;
 				}
-				Engine.Tap(target);
+				field.value = line.Substring(4).Trim();
+			} else {
+				bool press = line.StartsWith("press "), release = line.StartsWith("release ");
+				string name = press || release ? line.Substring(line.IndexOf(' ') + 1) : line;
+				GameObject target = Scenes.FindTappable(name);
+				if (target == null) {
+					Console.WriteLine("  (no active object '" + name + "')");
+					continue;
+				}
+				if (press || release) {
+					Engine.Press(target, press);
+				} else {
+					UIInput[] inputs = target.GetComponentsInChildren<UIInput>();
+					field = inputs.Length > 0 ? inputs[0] : field;
+					Engine.Tap(target);
+				}
 			}
 			Engine.Frames(FramesPerStep);
 			PrintScreen();
 		}
-		Engine.Quit();
+		if (Engine.HasQuit) {
+			Console.WriteLine("(the game quit)");
+		} else {
+			Engine.Quit();
+		}
 		return 0;
 	}
 

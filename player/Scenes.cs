@@ -153,23 +153,32 @@ public static partial class Scenes {
 		LayoutButton((GameObject)Resources.Load(prefabPath), name, function);
 	}
 
-	/// <summary>An active object by path or name, as a tap would hit it.</summary>
+	/// <summary>An active object by path or name, as a tap would hit it; "name#n" is the n-th active object of that name.</summary>
 	public static GameObject FindTappable(string pathOrName) {
-		GameObject go = GameObject.Find(pathOrName);
-		if (go != null) {
-			return go;
+		int hash = pathOrName.LastIndexOf('#'), nth = 1;
+		if (hash > 0 && int.TryParse(pathOrName.Substring(hash + 1), out nth)) {
+			pathOrName = pathOrName.Substring(0, hash);
+		} else {
+			nth = 1;
+			GameObject go = GameObject.Find(pathOrName);
+			if (go != null) {
+				return go;
+			}
 		}
 		foreach (GameObject each in Engine.SceneObjects(false)) {
-			if (each.name == pathOrName) {
+			if (each.name == pathOrName && --nth == 0) {
 				return each;
 			}
 		}
 		return null;
 	}
 
-	/// <summary>The text of every label on an active object, as "path: text".</summary>
+	/// <summary>The text of every label on an active object, as "path: text", after the race view in a race.</summary>
 	public static List<string> ScreenText() {
 		List<string> lines = new List<string>();
+		if (RaceView() != null) {
+			lines.Add(RaceView());
+		}
 		foreach (GameObject go in Engine.SceneObjects(false)) {
 			if (go.transform.parent != null) {
 				continue;

@@ -60,12 +60,12 @@ public abstract class GameTest : IDisposable {
 
 	/// <summary>
 	/// Presses the race's steer button toward the road a few waypoints ahead, or holds one
-	/// (-1 left, 1 right), as a player does before a frame.
+	/// (-1 left, 1 right), as a player does before a frame; the other is released.
 	/// </summary>
 	protected static void Steer(int hold = 0) {
 		PlayerController player = (PlayerController)RoadInfo.g_currentRoad.GetPlayer();
-		SteerButton left = GameInUI.instance.leftButton.GetComponent<SteerButton>();
-		SteerButton right = GameInUI.instance.rightButton.GetComponent<SteerButton>();
+		GameObject left = GameInUI.instance.leftButton;
+		GameObject right = GameInUI.instance.rightButton;
 		int want = hold;
 		if (hold == 0 && player.pCurrentBranch != null) {
 			RoadInfo.WPInfo[] branch = player.pCurrentBranch;
@@ -73,10 +73,10 @@ public abstract class GameTest : IDisposable {
 			want = ahead.x > 0.3f ? 1 : (ahead.x < -0.3f ? -1 : 0);
 		}
 		if ((int)RacingUI.instance.nSteerValue != want) {
-			left.OnButtonnUp();
-			right.OnButtonnUp();
+			Engine.Press(left, false);
+			Engine.Press(right, false);
 			if (want != 0) {
-				(want < 0 ? left : right).OnButtonDown();
+				Engine.Press(want < 0 ? left : right, true);
 			}
 		}
 	}

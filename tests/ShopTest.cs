@@ -144,8 +144,7 @@ public class ShopTest : GameTest {
 		BootToMainScreen();
 		Tap("WareHouseButton");
 		Tap("LevelGiftTab");
-		Engine.Tap(WareHouseManager.instance.levelGiftGrid.transform.GetChild(1).gameObject);   // the level-2 gift
-		Engine.Frames(30);
+		Tap("LevelGiftButton(Clone)#2");                   // the level-2 gift
 		Tap("LevelGift/GetRewardButton");
 		Assert.Null(GameObject.Find("UI Root/Container/LevelGift"));
 		Assert.Equal(20000, SavedUser().goldNumber);

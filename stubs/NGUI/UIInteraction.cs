@@ -1,4 +1,4 @@
-// NGUI stand-in: click receivers (UIEventListener, UIButtonMessage, UIButton, UIToggle), UIInput and UICamera. A tap arrives as the message "OnClick" sent to the tapped GameObject, as NGUI's UICamera sends it.
+// NGUI stand-in: click receivers (UIEventListener, UIButtonMessage, UIButton, UIToggle), the press receiver UIEventTrigger with its EventDelegate, UIInput and UICamera. A tap arrives as the message "OnClick" sent to the tapped GameObject, a press and its release as "OnPress" (true, then false), as NGUI's UICamera sends them.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -38,6 +38,34 @@ public class UIButtonMessage : MonoBehaviour {
 		}
 		GameObject go = (mTarget == null) ? gameObject : mTarget;
 		go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+public class UIEventTrigger : MonoBehaviour {
+	public List<EventDelegate> onPress = new List<EventDelegate>();
+	public List<EventDelegate> onRelease = new List<EventDelegate>();
+
+	protected void OnPress(bool pressed) {
+		EventDelegate.Execute(pressed ? onPress : onRelease);
+	}
+}
+
+// A method without parameters on a script, as the inspector names it.
+public class EventDelegate {
+	MonoBehaviour mTarget;
+	string mMethodName;
+
+	public EventDelegate(MonoBehaviour target, string methodName) {
+		mTarget = target;
+		mMethodName = methodName;
+	}
+
+	public static void Execute(List<EventDelegate> list) {
+		foreach (EventDelegate del in list.ToArray()) {
+			if (del.mTarget != null) {
+				Engine.SendTo(del.mTarget, del.mMethodName, null);
+			}
+		}
 	}
 }
 

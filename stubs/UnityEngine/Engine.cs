@@ -111,6 +111,9 @@ namespace UnityEngine {
 		// an NGUI tap on the object
 		public static void Tap(GameObject go) { go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
 
+		// an NGUI press (true) or release (false) on the object
+		public static void Press(GameObject go, bool pressed) { go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver); }
+
 		// destroy everything, clear scenes, time and input (for tests)
 		public static void Reset() {
 			bool rethrow = RethrowErrors;
