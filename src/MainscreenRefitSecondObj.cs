@@ -25,8 +25,8 @@ public class MainscreenRefitSecondObj : MonoBehaviour
 	public UISprite[] rotattionSprites;
 	/// <summary>
 	/// componentStrongLevel indexes the per-level arrays componentStrongTokenID,
-	/// componentStrongConsume, materialIds and materialNumbers, so each must have an entry at the
-	/// current level.
+	/// componentStrongConsume, materialIds and materialNumbers; at the top level, their length, the
+	/// price and materials are not read.
 	/// </summary>
 	public void OnSetSecondComponentData (ComponentData _componentData)
 	{
@@ -121,6 +121,7 @@ public class MainscreenRefitSecondObj : MonoBehaviour
 
 		// Token 100003 is priced in gold and 100002 in diamonds; any other id leaves the previous
 		// price on screen.
+		if (componentData.componentStrongLevel < componentData.materialNumbers.Length) {
 		switch(componentData.componentStrongTokenID[componentData.componentStrongLevel])
 		{
 			case 100003:
@@ -141,6 +142,7 @@ public class MainscreenRefitSecondObj : MonoBehaviour
 			int number=componentData.materialNumbers[componentData.componentStrongLevel][i];
 			partSpriteButton [i].GetComponent<ComponentUpNeedPart> ().SetPartData (PartData.getBasePartDataById (partId),number);
 			}
+		}
 		
 			if (GeneralUtil.isCanEquipBest (componentData.componentType, componentData)) {
 				canEquipBestSprite.gameObject.SetActive (true);

@@ -70,6 +70,13 @@ public class CarTest : GameTest {
 		Assert.Equal(1, ComponentData.getUserComponentDataById(engineId).componentStrongLevel);
 		Assert.Equal(18500, SavedUser().goldNumber);
 		Assert.Equal("Lv.1", GameObject.Find("RefitSecond/CurrentLevel").GetComponent<UILabel>().text);
+		// the top level's missing part is bought where to get it
+		Tap("NeedPart0");
+		Tap("BuyPartButton");
+		Tap("EnsureButton");
+		Tap("LevelUpButton");
+		Assert.Equal("Lv.2", GameObject.Find("RefitSecond/CurrentLevel").GetComponent<UILabel>().text);
+		Assert.False(Shown("RefitSecond/nextLevel"));
 		Assert.Empty(Engine.Errors);
 
 		Tap("StrikeButton");
