@@ -442,6 +442,8 @@ public class MainScreenPartHouseManager : MonoBehaviour {
             }
         }
         batchSaleObj.SetActive(false);
+        isRefresh = true;
+        ShowHouseSlot();
     }
     
 

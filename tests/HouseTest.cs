@@ -55,6 +55,8 @@ public class HouseTest : GameTest {
 		Assert.Equal(components - 2, ComponentData.getAllUserComponentDataList().Count);
 		// an engine (200) and a better engine (600)
 		Assert.Equal(before.goldNumber + 800, SavedUser().goldNumber);
+		Assert.Equal(components - 2, GameObject.Find("HouseComponentGrid").transform.childCount);
+		Assert.Equal((components - 2) + "/" + before.packComponentCapacity, Text("PartHouse/HouseTotalNumLabel"));
 
 		Tap("HouseAddPackButton");
 		Tap("EnsureButton");
