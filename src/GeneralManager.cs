@@ -226,7 +226,7 @@ public class GeneralManager : DialogParent
 			break;
 		case 1:
 			// Expert mode reads careerExpertDataList; level 1-1 has no level before it, so it buys
-			// the chapter. The 10 and 2 shown here are never checked or charged in OnClickEnsureButton.
+			// the chapter. OnClickEnsureButton charges the 10 and 2 shown here.
 			if ((chapter - 1) * 6 + careerData.levelSmallNum == 0 || careerExpertDataList[(chapter - 1) * 6 + careerData.levelSmallNum - 1].ExpertLevelState == 0)
 			{
 				descriptLabel.text = string.Format(MyLocalization.getMessageByKey("UNLOCKCHAPTERLEVEL", Language.chinese), 10, diamondName);
@@ -411,13 +411,15 @@ public class GeneralManager : DialogParent
 			}
 			else if (mode == 1)
 			{
-				if (isChapter)
+				int cost = isChapter ? 10 : 2;
+				if (MainScreenTopDataManager.instance.userHelper.diamondsNumber >= cost)
 				{
 					GameObject.Find(className).BroadcastMessage(method, "0|");
+					MainScreenTopDataManager.instance.UpDateDiamonLabel(-cost, 0);
 				}
 				else
 				{
-					GameObject.Find(className).BroadcastMessage(method, "0|");
+					GeneralUtil.GetNoDiamonPackage();
 				}
 			}
 		}

@@ -106,9 +106,11 @@ public class CareerTest : GameTest {
 			normal[i].updateDataMessage();
 		}
 		Tap("CareerButton");
+		int diamonds = SavedUser().diamondsNumber;
 		Tap("Chapter1/ModeToggle/ExpertModeButton");
 		Tap("Chapter1/Level1");
 		Tap("EnsureButton");
+		Assert.Equal(diamonds - 10, SavedUser().diamondsNumber);
 		// expert 1-1 to 1-6 passed and 2-1 open, saved in the expert table; the normal levels stay
 		var expert = LevelDataHelper.getExpertCareerLevelDataList();
 		Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 2, 0 }, expert.GetRange(0, 8).ConvertAll(l => l.ExpertLevelState).ToArray());
