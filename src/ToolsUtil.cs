@@ -1081,7 +1081,7 @@ public class ToolsUtil : MonoBehaviour
 	/// </summary>
 	/// <param name="isOpenCyriRa">If set to <c>true</c> Cyrira按钮可点击</param>
 	public static void loginCYRIRA(bool isOpenCyriRa=true){
-		JNI.loginAUTOTHINK(DataBaseConnectionControl._instance.gameObject.name,"loginCyriRaCallBack",isOpenCyriRa);
+		JNI.loginAUTOTHINK(DataBaseConnectionControl._instance.gameObject.name,"loginAutoThinkCallBack",isOpenCyriRa);
 	}
 	#endregion
 

@@ -130,6 +130,14 @@ public class ProfileTest : GameTest {
 	}
 
 	[Fact]
+	public void TheIdButtonShowsThePlayersId() {
+		BootToMainScreen();
+		Tap("TopData/PlayerLevelButton");
+		Tap("PlayerMessage/GetIdButton");
+		Assert.Equal("ID:10001", Text("PlayerMessage/IdLabel"));
+	}
+
+	[Fact]
 	public void TheFirstTutorialShowsEachStepAndMovesOnWithEachClick() {
 		BootToMainScreen();
 		Assert.Equal("欢迎来到赛车世界！我是你的教练。", Text("NewPlayerGuide/GuideLabel"));

@@ -68,11 +68,14 @@ namespace UnityEngine {
 			case "exitGame":
 				Application.Quit();
 				return null;
-			// the quit dialog waits for a player who never answers; login, web pages and the rest show nothing here
+			// (className, method, isOpen): the signed-in account's usercode goes back to className.method
+			case "loginAUTOTHINK":
+				Send((string)args[0], (string)args[1], "{\"usercode\":\"" + Setting("userCode", "10001") + "\"}");
+				return null;
+			// the quit dialog waits for a player who never answers; web pages and the rest show nothing here
 			case "showQuitGameConfirmDialog":
 			case "showMore":
 			case "phoneShake":
-			case "loginAUTOTHINK":
 			case "initProblemSdk":
 			case "TCAgentOnEvent":
 			case "realName":
@@ -83,17 +86,21 @@ namespace UnityEngine {
 			throw new UnityException("java.lang.NoSuchMethodError: no method " + name + " in " + m_ClassName);
 		}
 
-		// As the Android side does with UnitySendMessage: "<code>|<productID>" to the named object's method,
-		// code "1" (unpaid) unless a test set testPayResult.
+		// "<code>|<productID>" to the named object's method, code "1" (unpaid) unless a test set testPayResult.
 		static void Pay(string objectName, string methodName, string productID) {
 			string code = testPayResult ?? "1";
 			testPayResult = null;
+			Send(objectName, methodName, code + "|" + productID);
+		}
+
+		// As the Android side does with UnitySendMessage.
+		static void Send(string objectName, string methodName, string message) {
 			GameObject target = GameObject.Find(objectName);
 			if (target == null) {
 				Console.WriteLine("UnitySendMessage: no object named " + objectName);
 				return;
 			}
-			target.SendMessage(methodName, code + "|" + productID, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage(methodName, message, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// android.txt in Application.streamingAssetsPath: key=value lines, '#' starts a comment line
