@@ -4,8 +4,6 @@ using System.Collections;
 public class CoverButtonsManager : MonoBehaviour {
 
 	private GameObject loadingObj;
-    private AsyncOperation async;
-    private bool isLoading;
     public UILabel loadingLabel;
 
     private GameObject musicObj;
@@ -22,48 +20,6 @@ public class CoverButtonsManager : MonoBehaviour {
             DontDestroyOnLoad(bgMusic);
         }
 
-		StartCoroutine (loadingMainScreen ());
-
-    }
-
-    IEnumerator loadingMainScreen()
-    {
-        //开启异步任务
-        async = Application.LoadLevelAsync("MainScreen");
-        while (!async.isDone)
-        {
-            yield return async;		
-        }
-
-        //加载完成时阻止加载界面消失
-        async.allowSceneActivation = false;
-
-        isLoading = true;
-    }
-
-
-    /// <summary>
-    /// The scene switches only once ToolsUtil.isLoadingOver is set and progress reaches 0.9.
-    /// isLoading makes the activation happen just once.
-    /// </summary>
-    void Update()
-    {
-        if (ToolsUtil.isLoadingOver)
-        {
-            if (async.progress < 0.9f)
-            {
-                loadingLabel.text = Mathf.RoundToInt(async.progress * 100).ToString();
-            }
-            else
-            {
-                if (isLoading)
-                {
-                    loadingLabel.text = "100";
-                    async.allowSceneActivation = true;
-                    isLoading = false;
-                }
-            }
-        }
     }
 
 }

@@ -37,6 +37,8 @@ public class SignBtnMgr : DialogParent {
 	void OnEnable() 
 	{
 		base.OnEnable ();
+		// isButtonClick stays true while the panel is open, and OnClickCloseButton resets it.
+		GeneralUtil.isButtonClick = true;
 		// The effect camera stays hidden while the panel is open. OnClickCloseButton turns it back
 		// on.
 		if(MainScreenTopButtonManager.instance!=null && MainScreenTopButtonManager.instance.effectCamera!=null)
@@ -98,8 +100,7 @@ public class SignBtnMgr : DialogParent {
 	}
 
 	/// <summary>
-	/// Buttons are set up first, then the day count, then the month. isButtonClick stays true while
-	/// the panel is open, and OnClickCloseButton resets it.
+	/// Buttons are set up first, then the day count, then the month.
 	/// </summary>
 	public void onSignMsgParsed(List<SignInfo> lstSignInfo, int signIndex, bool todayIsSign)
 	{
@@ -134,8 +135,6 @@ public class SignBtnMgr : DialogParent {
 			pBkgSignMonth1.gameObject.SetActive(false);
 			pBkgSignMonth2.gameObject.SetActive(false);
 		}
-
-		GeneralUtil.isButtonClick = true;
 	}
 
 	/// <summary>

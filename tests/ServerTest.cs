@@ -126,6 +126,24 @@ public class ServerTest : ServerGameTest {
 	}
 
 	[Fact]
+	public void TheSignInPopsUpOnAnUnsignedDayAndBackAsksToQuitAfterTheInit() {
+		BootPastTutorial();
+		Assert.True(Find("SignIn").activeSelf);
+		Tap("SignDay1");
+		Tap("SignCloseButton");
+		// the app started again on the same day: the pop-up stays shut
+		Engine.Reset();
+		Scenes.RegisterAll();
+		ToolsUtil.isLoadingOver = false;
+		MainScreenSelectCar.isFirstStart = true;
+		BootPastTutorial();
+		Assert.False(Find("SignIn").activeSelf);
+		Input.hostKeysDown.Add(KeyCode.Escape);
+		Engine.Frames(5);
+		Assert.True(Find("Quit").activeSelf);
+	}
+
+	[Fact]
 	public void ASecondSignInOnOneDayIsRefused() {
 		BootPastTutorial();
 		Tap("SignButton");
