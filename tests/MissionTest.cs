@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +19,7 @@ public class MissionTest : GameTest {
 		return row.transform.Find(path).GetComponent<UISprite>().spriteName;
 	}
 
-	void Back() {
+	static void Back() {
 		Input.hostKeysDown.Add(KeyCode.Escape);
 		Engine.Frames(5);
 	}
@@ -73,39 +72,6 @@ public class MissionTest : GameTest {
 		Assert.Equal("累计赢得1场比赛", Text(Find("Mission/MissionGrid").transform.GetChild(0).gameObject, "Descript"));
 		Assert.Null(Scenes.FindTappable("GetMissionButton"));
 		Assert.Equal(20000, SavedUser().goldNumber);
-	}
-
-	[Fact]
-	public void SevenDayOnlineMissionIsClaimedOnceAndLaterDaysWait() {
-		BootToMainScreen();
-		// what the server's init reports: the event open, on its first day
-		SevenDayServerData.setSevenDayServerDataMessage(0, true, true, DateTime.Today, DateTime.Today.AddDays(7));
-		GeneralUtil.onLineTimeForSevenDay = DateTime.Now.AddMinutes(-15);
-		Engine.Frames(2);
-		Tap(Container + "TopButtons/SevenDayButton");
-		Assert.StartsWith(DateTime.Today.Year + "年" + DateTime.Today.Month + "月" + DateTime.Today.Day + "日--",
-			Find("SevenDay/TimeLabel").GetComponent<UILabel>().text);
-		GameObject row = Find("SevenDay/SevenMissionGrid").transform.GetChild(0).gameObject;
-		Assert.Equal("在线10分钟", Text(row, "Descript"));
-		Assert.Equal("10/10", Text(row, "Length"));
-		Assert.True(Find("SevenDay/DayGrid/Day1/redPoint").activeSelf);
-
-		Engine.Tap(row.transform.Find("GetButton").gameObject);
-		Engine.Frames(5);
-		UserHelper user = SavedUser();
-		Assert.Equal(21000, user.goldNumber);
-		Assert.Equal(1220, user.diamondsNumber);
-		Assert.Contains(Scenes.ScreenText(), line => line.EndsWith("金币+1000"));
-		Assert.True(row.transform.Find("Received").gameObject.activeSelf);
-		Assert.False(row.transform.Find("GetButton").gameObject.activeSelf);
-		Assert.False(Find("SevenDay/DayGrid/Day1/redPoint").activeSelf);
-
-		Back();
-		Tap(Container + "SevenDay/DayGrid/Day2");
-		row = Find("SevenDay/SevenMissionGrid").transform.GetChild(0).gameObject;
-		Assert.Equal("完成1场比赛", Text(row, "Descript"));
-		Assert.True(row.transform.Find("NotStart").gameObject.activeSelf);
-		Assert.Null(Scenes.FindTappable("GetButton"));
 	}
 
 	[Fact]
@@ -199,10 +165,37 @@ public class MissionTest : GameTest {
 		Assert.Equal("car_xuanche_tuiguang1", Find("DownButtons/AdvertisementButton").GetComponent<UISprite>().spriteName);
 	}
 
-	public override void Dispose() {
-		// the event's server state and its mission list live in statics for the app's life
-		typeof(SevenDayServerData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		typeof(SevenDayMissionData).GetField("_sevenDayMissionDataList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		base.Dispose();
+	/// <summary>J11 seven-day event, opened by the init of the game-server stand-in.</summary>
+	public class SevenDay : ServerGameTest {
+		[Fact]
+		public void SevenDayOnlineMissionIsClaimedOnceAndLaterDaysWait() {
+			BootPastTutorial();                                       // the init opens the event on the player's first day
+			GeneralUtil.onLineTimeForSevenDay = DateTime.Now.AddMinutes(-15);
+			Engine.Frames(2);
+			Tap(Container + "TopButtons/SevenDayButton");
+			Assert.StartsWith(DateTime.Today.Year + "年" + DateTime.Today.Month + "月" + DateTime.Today.Day + "日--",
+				MissionTest.Find("SevenDay/TimeLabel").GetComponent<UILabel>().text);
+			GameObject row = MissionTest.Find("SevenDay/SevenMissionGrid").transform.GetChild(0).gameObject;
+			Assert.Equal("在线10分钟", Text(row, "Descript"));
+			Assert.Equal("10/10", Text(row, "Length"));
+			Assert.True(MissionTest.Find("SevenDay/DayGrid/Day1/redPoint").activeSelf);
+
+			Engine.Tap(row.transform.Find("GetButton").gameObject);
+			Engine.Frames(5);
+			UserHelper user = SavedUser();
+			Assert.Equal(21000, user.goldNumber);
+			Assert.Equal(1220, user.diamondsNumber);
+			Assert.Contains(Scenes.ScreenText(), line => line.EndsWith("金币+1000"));
+			Assert.True(row.transform.Find("Received").gameObject.activeSelf);
+			Assert.False(row.transform.Find("GetButton").gameObject.activeSelf);
+			Assert.False(MissionTest.Find("SevenDay/DayGrid/Day1/redPoint").activeSelf);
+
+			Back();
+			Tap(Container + "SevenDay/DayGrid/Day2");
+			row = MissionTest.Find("SevenDay/SevenMissionGrid").transform.GetChild(0).gameObject;
+			Assert.Equal("完成1场比赛", Text(row, "Descript"));
+			Assert.True(row.transform.Find("NotStart").gameObject.activeSelf);
+			Assert.Null(Scenes.FindTappable("GetButton"));
+		}
 	}
 }

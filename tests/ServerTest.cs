@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +39,9 @@ public abstract class ServerGameTest : GameTest {
 		// the init's activity flags, back as a game without the server has them
 		ToolsUtil.activityMessageControl(new int[] { 19, 20, 21, 22, 24, 25, 26, 27, 28, 29, 30, 31 }, new bool[12], new string[12][], new DateTime[12], new DateTime[12]);
 		ToolsUtil.isPopup = true;
+		// the seven-day event's server state and its mission list live in statics for the app's life
+		typeof(SevenDayServerData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		typeof(SevenDayMissionData).GetField("_sevenDayMissionDataList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		if (!server.HasExited) {
 			server.Kill();
 		}

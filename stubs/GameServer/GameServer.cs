@@ -251,9 +251,9 @@ namespace GameServer {
 				DateTime begin = monthStart, end = monthEnd;
 				int g1 = 0, g2 = 0;
 				if (typeId == 23) {
-					// The seven-day event: day g2 of the player's own seven days, open while that is 1..7.
-					g2 = (int)(today - p.firstSeen).TotalDays + 1;
-					open = g2 <= 7;
+					// The seven-day event: day g2 of the player's own seven days counted from 0, open while that is 0..6.
+					g2 = (int)(today - p.firstSeen).TotalDays;
+					open = g2 < 7;
 					begin = p.firstSeen;
 					end = p.firstSeen.AddDays(7).AddSeconds(-1);
 				}
