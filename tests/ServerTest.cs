@@ -87,23 +87,31 @@ public abstract class ServerGameTest : GameTest {
 
 /// <summary>J27 init sync and saves, J12 daily sign-in, J2 exchange codes, against the game-server stand-in.</summary>
 public class ServerTest : ServerGameTest {
+	/// <summary>The app started again, past the tutorial: the main screen's first Start sends that start's init.</summary>
+	void Restart() {
+		Engine.Reset();
+		Scenes.RegisterAll();
+		ToolsUtil.isLoadingOver = false;
+		MainScreenSelectCar.isFirstStart = true;
+		BootPastTutorial();
+	}
+
 	[Fact]
 	public void InitOnANewInstallRestoresTheSavedBalancesAndCars() {
-		BootPastTutorial();
-		Assert.True(ParamsUtil.championshipsActivity_State());   // activity 25 of the init's list
+		BootToMainScreen();                                                  // in the tutorial: no init yet
 		EnterCode("STARTER");
 		Tap("ActiveCode/ExchangeButton");                                    // car 2 and 1000 gold: the car saved (mid 4), the balances (mid 1)
 		int gold = SavedUser().goldNumber, diamonds = SavedUser().diamondsNumber;
+		Restart();                                                           // the player's first init restores nothing
+		Assert.True(ParamsUtil.championshipsActivity_State());   // activity 25 of the init's list
+		Assert.Equal(gold, SavedUser().goldNumber);
+		Assert.Equal(diamonds, SavedUser().diamondsNumber);
 
 		string secondInstall = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(secondInstall);
 		try {
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", secondInstall);
-			Engine.Reset();
-			Scenes.RegisterAll();
-			ToolsUtil.isLoadingOver = false;
-			MainScreenSelectCar.isFirstStart = true;
-			BootPastTutorial();
+			Restart();
 			Assert.Equal(20000 + gold, SavedUser().goldNumber);
 			Assert.Equal(diamonds * 2, SavedUser().diamondsNumber);
 			Assert.False(UserCarData.getUserCarDataById("2").isLocked);

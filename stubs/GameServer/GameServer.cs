@@ -16,6 +16,7 @@ namespace GameServer {
 		public string gameType = "";
 		public int gold, diamond, recharge;
 		public bool saved;              // gold and diamonds were saved at least once (mid 1)
+		public bool inited;             // an init (mid 3) came before
 		public string cars = "";        // the last car string of mid 4
 		public int points;              // points left to spend in the points shop
 		public int totalPoints;         // all points uploaded, for the ranking
@@ -231,10 +232,11 @@ namespace GameServer {
 			return reply.Num("stat", 1).Text("msg", "兑换成功").Raw("giftlist", GiftList(gifts)).ToString();
 		}
 
-		// mid 3: balances and cars kept from earlier saves (only when the client asks with isNeedUpdate=1),
-		// the activity list and the sign-in state.
+		// mid 3: balances and cars kept from earlier saves (only when the client asks with isNeedUpdate=1 and an
+		// earlier init came: the player's first init restores nothing), the activity list and the sign-in state.
 		static string Init(Player p, Dictionary<string, string> f, Json reply) {
-			bool update = Field(f, "isNeedUpdate") == "1";
+			bool update = Field(f, "isNeedUpdate") == "1" && p.inited;
+			p.inited = true;
 			reply.Num("isNeedUpdate", update ? 1 : 0);
 			if (update) {
 				reply.Num("gold", p.saved ? p.gold : 0).Num("diamond", p.saved ? p.diamond : 0);
