@@ -42,6 +42,7 @@ public class CarTest : GameTest {
 			Tap("RightButton");
 		}
 		Assert.Equal("悍马", GameObject.Find("SelectCar/CarNameLabel").GetComponent<UILabel>().text);
+		Assert.Equal("精英赛车", GameObject.Find("BuyCarButton/CarBuyPrice0").GetComponent<UILabel>().text);   // the 10 yuan tier
 		Tap("BuyCarButton");
 		Tap("BuyButton");
 		Assert.Empty(Engine.Errors);
