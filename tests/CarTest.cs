@@ -101,6 +101,7 @@ public class CarTest : GameTest {
 		Assert.Equal("特殊图纸", GameObject.Find("PartGetWay/PartNameLabel").GetComponent<UILabel>().text);
 		Assert.Equal("1-1", GameObject.Find("GetWayGrid/PartGetWayObj0/getWayLabel").GetComponent<UILabel>().text);
 		Tap("BuyPartButton");
+		Assert.Equal("花费80钻石购买2个特殊图纸？", GameObject.Find("GeneralButton(Clone)/descriptLabel").GetComponent<UILabel>().text);
 		Tap("EnsureButton");
 		Assert.Equal(2, PartData.getAllUserPartDataByBaseId(300401).Count);
 		Assert.Equal(1200 - 2 * 40, SavedUser().diamondsNumber);
