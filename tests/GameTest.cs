@@ -58,6 +58,19 @@ public abstract class GameTest : IDisposable {
 		return user;
 	}
 
+	/// <summary>What the game shows as toasts (the Android stand-in prints them) while the action runs.</summary>
+	protected static string Toasts(Action action) {
+		TextWriter console = Console.Out;
+		StringWriter seen = new StringWriter();
+		Console.SetOut(seen);
+		try {
+			action();
+		} finally {
+			Console.SetOut(console);
+		}
+		return seen.ToString();
+	}
+
 	/// <summary>
 	/// Presses the race's steer button toward the road a few waypoints ahead, or holds one
 	/// (-1 left, 1 right), as a player does before a frame.

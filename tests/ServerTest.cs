@@ -70,19 +70,6 @@ public abstract class ServerGameTest : GameTest {
 		}
 		return null;
 	}
-
-	/// <summary>What the game shows as toasts (the Android stand-in prints them) while the action runs.</summary>
-	protected static string Toasts(Action action) {
-		TextWriter console = Console.Out;
-		StringWriter seen = new StringWriter();
-		Console.SetOut(seen);
-		try {
-			action();
-		} finally {
-			Console.SetOut(console);
-		}
-		return seen.ToString();
-	}
 }
 
 /// <summary>J27 init sync and saves, J12 daily sign-in, J2 exchange codes, against the game-server stand-in.</summary>

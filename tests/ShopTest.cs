@@ -31,8 +31,8 @@ public class ShopTest : GameTest {
 		Tap("UI Root/Container/ShopButton");
 		Tap("Shop/ActiveTab");
 		Assert.Equal(7, GameObject.Find("Shop/ActiveGrid").transform.childCount);
-		Tap("ShopSlot8");                                  // a gift pack: billing answers unpaid
-		Tap("ShopDiamonPackage(Clone)/BuyButton");
+		Tap("ShopSlot10");                                 // the parts gift pack: billing answers unpaid
+		Assert.Contains("支付失败", Toasts(() => Tap("ShopDiamonPackage(Clone)/BuyButton")));
 		Assert.Equal(1160, SavedUser().diamondsNumber);
 		Assert.Equal(30000, SavedUser().goldNumber);
 	}
