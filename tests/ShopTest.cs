@@ -76,6 +76,7 @@ public class ShopTest : GameTest {
 		Tap("UI Root/Container/ShopButton");
 		Tap("Shop/VipTab");
 		Tap("Vip/GetGiftButton");                          // VIP 0's gift
+		Assert.Equal("已领取1个VIP礼包", GameObject.Find("Vip/getedVipGiftLevelLabel").GetComponent<UILabel>().text);
 		Tap("Vip/GetGiftButton");                          // VIP 1's: not reached
 		Assert.NotNull(GameObject.Find("GeneralNoticeFrame(Clone)"));
 		Assert.Equal(1, SavedUser().getedVipGiftLevel);
