@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +39,9 @@ public abstract class ServerGameTest : GameTest {
 		// the init's activity flags, back as a game without the server has them
 		ToolsUtil.activityMessageControl(new int[] { 19, 20, 21, 22, 24, 25, 26, 27, 28, 29, 30, 31 }, new bool[12], new string[12][], new DateTime[12], new DateTime[12]);
 		ToolsUtil.isPopup = true;
+		// the seven-day event's server state and its mission list live in statics for the app's life
+		typeof(SevenDayServerData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		typeof(SevenDayMissionData).GetField("_sevenDayMissionDataList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		if (!server.HasExited) {
 			server.Kill();
 		}
@@ -66,40 +70,35 @@ public abstract class ServerGameTest : GameTest {
 		}
 		return null;
 	}
-
-	/// <summary>What the game shows as toasts (the Android stand-in prints them) while the action runs.</summary>
-	protected static string Toasts(Action action) {
-		TextWriter console = Console.Out;
-		StringWriter seen = new StringWriter();
-		Console.SetOut(seen);
-		try {
-			action();
-		} finally {
-			Console.SetOut(console);
-		}
-		return seen.ToString();
-	}
 }
 
 /// <summary>J27 init sync and saves, J12 daily sign-in, J2 exchange codes, against the game-server stand-in.</summary>
 public class ServerTest : ServerGameTest {
+	/// <summary>The app started again, past the tutorial: the main screen's first Start sends that start's init.</summary>
+	void Restart() {
+		Engine.Reset();
+		Scenes.RegisterAll();
+		ToolsUtil.isLoadingOver = false;
+		MainScreenSelectCar.isFirstStart = true;
+		BootPastTutorial();
+	}
+
 	[Fact]
 	public void InitOnANewInstallRestoresTheSavedBalancesAndCars() {
-		BootPastTutorial();
-		Assert.True(ParamsUtil.championshipsActivity_State());   // activity 25 of the init's list
+		BootToMainScreen();                                                  // in the tutorial: no init yet
 		EnterCode("STARTER");
 		Tap("ActiveCode/ExchangeButton");                                    // car 2 and 1000 gold: the car saved (mid 4), the balances (mid 1)
 		int gold = SavedUser().goldNumber, diamonds = SavedUser().diamondsNumber;
+		Restart();                                                           // the player's first init restores nothing
+		Assert.True(ParamsUtil.championshipsActivity_State());   // activity 25 of the init's list
+		Assert.Equal(gold, SavedUser().goldNumber);
+		Assert.Equal(diamonds, SavedUser().diamondsNumber);
 
 		string secondInstall = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(secondInstall);
 		try {
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", secondInstall);
-			Engine.Reset();
-			Scenes.RegisterAll();
-			ToolsUtil.isLoadingOver = false;
-			MainScreenSelectCar.isFirstStart = true;
-			BootPastTutorial();
+			Restart();
 			Assert.Equal(20000 + gold, SavedUser().goldNumber);
 			Assert.Equal(diamonds * 2, SavedUser().diamondsNumber);
 			Assert.False(UserCarData.getUserCarDataById("2").isLocked);
