@@ -88,15 +88,20 @@ public static partial class Scenes {
 	}
 
 	/// <summary>
-	/// The team championship beside the mode menu (its slots set GameModeSelectManager's depth): the list
-	/// (CarTeamChampionshipManager fills its grid from the CarTeamObject prefab) and the rank screen that a
-	/// running or finished event opens.
+	/// The team championship beside the mode menu (it and its slots set GameModeSelectManager's depth): the
+	/// list (CarTeamChampionshipManager fills its grid from the CarTeamObject prefab) and the rank screen that
+	/// a running or finished event opens. The mode menu's button sends OnClickCompetitiveSlot to both scripts
+	/// of the championship's object, which stays active: Competitive hides the mode menu and shows the list.
 	/// </summary>
 	static void BuildChampTeam(GameObject container) {
-		GameObject modeRoot = container.GetComponentsInChildren<GameModeSelectManager>(true)[0].gameObject;
-		GameObject team = Child(modeRoot, "CarTeamChampionship", false);
+		GameModeSelectManager mode = container.GetComponentsInChildren<GameModeSelectManager>(true)[0];
+		GameObject team = Child(mode.gameObject, "CarTeamChampionship");
 		CarTeamChampionshipManager manager = team.AddComponent<CarTeamChampionshipManager>();
-		manager.carTeamChampionObj = Child(team, "CarTeamList");
+		manager.carTeamChampionObj = Child(team, "CarTeamList", false);
+		Competitive competitive = team.AddComponent<Competitive>();
+		competitive.CompetitiveObj = mode.modeSelectObj;
+		competitive.ComprtitiveObjSlot = manager.carTeamChampionObj;
+		Button(mode.modeSelectObj, "CarTeamChampionButton", team, "OnClickCompetitiveSlot");
 		manager.carTeamGrid = Child(manager.carTeamChampionObj, "CarTeamGrid").AddComponent<UIGrid>();
 
 		manager.carTeamChampionRankObj = Child(team, "CarTeamRank", false);

@@ -65,8 +65,10 @@ public class CarTeamChampionshipManager : MonoBehaviour {
 	}
 	//competitive slot click
 	public void OnClickCompetitiveSlot(){
-		// Stores the map level and sets mode 2.
+		// Stores the map level and sets mode 2, whose Back steps return from the rank to the list.
 		PlayerPrefs.SetFloat("MapLevel",3f);
 		GameModeSelectManager.instance.ModeNum = 2;
+		GameModeSelectManager.instance.gameModeObjs[0] = carTeamChampionObj;
+		GameModeSelectManager.instance.gameModeObjs[1] = carTeamChampionRankObj;
 	}
 }

@@ -73,8 +73,8 @@ public class ChampionTest : ServerGameTest {
 	public void ATeamChampionshipOpensItsRankOnceItHasStarted() {
 		BootPastTutorial();
 		Tap("StartGameButton");
-		Find("CarTeamChampionship").SetActive(true);             // no button of the mode menu opens it
-		Engine.Frames(3);
+		Tap("CarTeamChampionButton", 3);
+		Assert.False(Find("ModeSelect").activeSelf);
 		GameObject first = Find("CarTeamGrid").transform.GetChild(0).gameObject;
 		Engine.Tap(first);                                       // still waiting: nothing opens
 		Engine.Frames(3);
@@ -90,5 +90,8 @@ public class ChampionTest : ServerGameTest {
 		Assert.True(Find("CarTeamRank").GetComponent<CarTeamChampionRank>().endSprite.gameObject.activeSelf);
 		Assert.False(Find("CarTeamRank").GetComponent<CarTeamChampionRank>().joinChampionButton.gameObject.activeSelf);
 		Assert.Equal(2, LevelDataHelper.getLevelDataList(2)[0].LevelState);
+		Tap("ModeBackButton", 3);                                // from the rank back to the list
+		Assert.True(Find("CarTeamList").activeSelf);
+		Assert.False(Find("CarTeamRank").activeSelf);
 	}
 }
