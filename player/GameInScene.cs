@@ -100,7 +100,11 @@ public static partial class Scenes {
 		road.m_roadCfg = RoadOf(Engine.LoadedScene);
 	}
 
-	/// <summary>The pause dialog that the pause button opens: settings and going on.</summary>
+	/// <summary>
+	/// The pause dialog that the pause button opens: a button per setting with the mark GameInSet shows while
+	/// it is on, going on, and back to the main screen. The steering button also carries ChangeCarsControl
+	/// (its background sprite names the mode), which the tap switches along with the dialog.
+	/// </summary>
 	static GameObject BuildPause(GameObject container, GameInUI ui, GameObject uiCamera) {
 		GameObject stop = Child(container, "GameInSet", false);
 		GameInSet set = stop.AddComponent<GameInSet>();
@@ -109,7 +113,25 @@ public static partial class Scenes {
 		set.driftSprite = ui.driftSprite.AddComponent<UIButton>();
 		set.uiCamera = uiCamera.GetComponent<UICamera>();
 		set.continueGame = MessageButton(stop, "ContinueButton", stop, "OnClickCloseButton");
+		set.musicToggle = PauseToggle(stop, "MusicButton", "OnClickMusicToggle");
+		set.soundToggle = PauseToggle(stop, "SoundButton", "OnClickSoundToggle");
+		set.controlToggle = PauseToggle(stop, "ControlButton", "ChangeControl");
+		set.shakeToggle = PauseToggle(stop, "ShakeButton", "OnShakeToggle");
+		MessageButton(stop, "BackToMainScreenButton", stop, "OnClickBackToMainScreen");
+
+		GameObject control = set.controlToggle.transform.parent.gameObject;
+		control.AddComponent<UISprite>();
+		ChangeCarsControl cars = control.AddComponent<ChangeCarsControl>();
+		cars.leftButton = ui.leftButton;
+		cars.rightButton = ui.rightButton;
+		cars.driftSprite = ui.driftSprite.AddComponent<UISprite>();
+		ButtonMessage(control, null, "ChangeControl");
 		return stop;
+	}
+
+	/// <summary>A pause-dialog button calling function on the dialog, with the mark shown while the setting is on.</summary>
+	static UISprite PauseToggle(GameObject stop, string name, string function) {
+		return Widget<UISprite>(MessageButton(stop, name, stop, function), "On");
 	}
 
 	/// <summary>

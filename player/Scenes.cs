@@ -38,7 +38,7 @@ public static partial class Scenes {
 		Root("BeginGame").AddComponent<BeginGame>();
 	}
 
-	/// <summary>The cover: database copy and migration, music, the Start button.</summary>
+	/// <summary>The cover: database copy and migration, music, the Start button, the steering-mode toggle.</summary>
 	static void BuildCoverScreen() {
 		GameObject container = UiRoot("UI Root");
 		GameObject camera = Child(container, "Camera");
@@ -52,7 +52,8 @@ public static partial class Scenes {
 		excel.startGameBtn = Child(container, "StartButton").AddComponent<UIButton>();
 		excel.loadingLabel = Child(Child(container, "Loading"), "LoadingLabel").AddComponent<UILabel>();
 		cover.AddComponent<CoverButtonsManager>().loadingLabel = excel.loadingLabel;
-		Child(container, "Set").AddComponent<CoverScreenSetManager>();
+		GameObject set = Child(container, "Set");
+		set.AddComponent<CoverScreenSetManager>().ControlTog = Toggle(set, "ControlToggle", set, "OnClickControl");
 	}
 
 	/// <summary>Makes a root object of the scene being built.</summary>
