@@ -48,11 +48,13 @@ public static partial class Scenes {
 		top.aboutLabel = Child(panels[8], "AboutLabel").AddComponent<UILabel>();
 		top.preferLabel = Child(panels[8], "PreferLabel").AddComponent<UILabel>();
 
-		// Activation code: ActiveCodeButton clears "jihuoma/shurukuang/Input" and its label.
+		// Activation code (AcodeExchange, a dialog over the settings): ActiveCodeButton clears "jihuoma/shurukuang/Input" and its label.
 		GameObject input = Child(Child(Child(panels[6], "jihuoma"), "shurukuang"), "Input");
 		top.exchangeCodeInput = input.AddComponent<UIInput>();
 		top.exchangeCodeInput.label = Child(input, "Label").AddComponent<UILabel>();
 		MessageButton(panels[6], "ExchangeButton", topData, "onClickExchangeButton");
+		panels[6].AddComponent<AcodeExchange>();
+		MessageButton(panels[6], "CloseButton", panels[6], "OnClickCloseButton");
 
 		BuildPlayerMessage(panels[1], panels[4], topData);
 		BuildChat(container);
