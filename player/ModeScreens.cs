@@ -42,6 +42,8 @@ public static partial class Scenes {
 		// the confirm dialog that unlocking a level opens (GeneralUtil.GeneralNoticeButton)
 		DialogButton("GeneralObj/GeneralButton", "EnsureButton", "OnClickEnsureButton");
 		DialogButton("GeneralObj/GeneralButton", "CloseButton", "OnCloseButton");
+		// the one-button notice (GeneralUtil.GeneralNotice) of the screens of both scenes
+		DialogButton("GeneralObj/GeneralNoticeFrame", "OkButton", "OnClickEnsureButton");
 		// the try-drive offer that closing the luxury pack opens during a race
 		DialogButton("TryDrive/TryDriveObj", "TryDriveButton", "OnClickTryDrive");
 		DialogButton("TryDrive/TryDriveObj", "TryDriveCloseButton", "OnClickCloseButton");
