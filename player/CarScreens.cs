@@ -173,6 +173,8 @@ public static partial class Scenes {
 		getWay.getBlueTextureButton = Button(getWayObj, "BuyPartButton", getWayObj, "OnClickGetBlueTexture");
 		Button(getWayObj, "GetWayCloseButton", getWayObj, "OnClickCloseButton");
 		Button(getWayObj, "TradingHallButton", getWayObj, "OnClickTradingHall");
+		// the daily component gift: the parts pack (BigPackage 14) while the server has activity 22 open
+		Button(getWayObj, "ComponentGiftButton", getWayObj, "ComponentGiftButton");
 		return refit;
 	}
 }

@@ -144,7 +144,8 @@ public static partial class Scenes {
 
 		prefab = Resources.Load("Shop/PowerPackage") as GameObject;
 		prefab.GetComponent<PowerPackage>();
-		ShopPrefabButtons(prefab, "BuyButton", "OnClickBuyButton", "OtherButton", "OnClickOtherButton", "CloseButton", "OnClickCloseButton");
+		ShopPrefabButtons(prefab, "BuyButton", "OnClickBuyButton", "OtherButton", "OnClickOtherButton", "ChallengeButton", "OnClickChallenge",
+			"CloseButton", "OnClickCloseButton");
 
 		prefab = Resources.Load("GeneralObj/GeneralButton") as GameObject;
 		prefab.GetComponent<GeneralManager>();
