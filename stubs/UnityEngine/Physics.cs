@@ -5,6 +5,8 @@ namespace UnityEngine {
 	public static class Physics {
 		// the ground plane y=0 on which the track data lies
 		internal const float groundY = 0f;
+		// a CharacterController stands on the ground plane as a circle of this radius
+		internal const float controllerRadius = 1f;
 
 		// hits the ground plane when the ray points down from above it and reaches it within maxDistance
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) {
@@ -35,6 +37,77 @@ namespace UnityEngine {
 					go.SendMessage("OnTriggerEnter", mover, SendMessageOptions.DontRequireReceiver);
 				}
 			}
+		}
+
+		// a move from..to on the ground plane that runs into another enabled CharacterController or a rail (an enabled
+		// solid BoxCollider tagged WMZ_Rail) stops where it reaches it; the mover gets OnControllerColliderHit with
+		// that collider and the point touched, and the rest of the move slides along it
+		internal static Vector3 Collide(CharacterController mover, Vector3 from, Vector3 to, int slides) {
+			Collider hit = null;
+			float first = 1f;
+			foreach (GameObject go in Engine.SceneObjects(false)) {
+				if (go == mover.gameObject) continue;
+				foreach (Component c in go.m_Components) {
+					Collider other = c as Collider;
+					if (other == null || other.m_Destroyed || !other.enabled || other.isTrigger) continue;
+					float at = Reach(other, from, to);
+					if (at < first) {
+						hit = other;
+						first = at;
+					}
+				}
+			}
+			if (hit == null) return to;
+			// it stops a hair off what it reached
+			Vector3 normal;
+			Vector3 stop = Vector3.Lerp(from, to, first);
+			Gap(hit, stop, out normal);
+			stop += normal * 0.01f;
+			ControllerColliderHit info = new ControllerColliderHit();
+			info.m_Collider = hit;
+			info.m_Point = stop - normal * controllerRadius;
+			mover.gameObject.SendMessage("OnControllerColliderHit", info, SendMessageOptions.DontRequireReceiver);
+			Vector3 rest = to - stop;
+			rest -= normal * Vector3.Dot(rest, normal);
+			return slides > 0 ? Collide(mover, stop, stop + rest, slides - 1) : stop;
+		}
+
+		// how far (0..1) a move from..to goes before it comes within reach of other, when it ends within reach and
+		// closer than it started; 2 when it does not
+		static float Reach(Collider other, Vector3 from, Vector3 to) {
+			Vector3 normal;
+			float end = Gap(other, to, out normal);
+			if (end >= 0f) return 2f;
+			float start = Gap(other, from, out normal);
+			if (end >= start) return 2f;
+			if (start <= 0f) return 0f;
+			float outside = 0f, inside = 1f;
+			for (int i = 0; i < 12; i++) {
+				float mid = (outside + inside) * 0.5f;
+				if (Gap(other, Vector3.Lerp(from, to, mid), out normal) > 0f) outside = mid; else inside = mid;
+			}
+			return outside;
+		}
+
+		// how far q is on the ground plane from touching other: another controller (a circle of the same radius) or a
+		// rail (the footprint of its box); less than 0 within reach, infinite for anything else; normal points to q
+		static float Gap(Collider other, Vector3 q, out Vector3 normal) {
+			Vector3 near = other.transform.position;
+			float reach = 2f * controllerRadius;
+			BoxCollider box = other as BoxCollider;
+			if (box != null && other.gameObject.tag == "WMZ_Rail") {
+				Transform t = box.transform;
+				Vector3 p = t.InverseTransformPoint(q) - box.center, half = box.size * 0.5f;
+				near = t.TransformPoint(box.center + new Vector3(Mathf.Clamp(p.x, -half.x, half.x), p.y, Mathf.Clamp(p.z, -half.z, half.z)));
+				reach = controllerRadius;
+			} else if (!(other is CharacterController)) {
+				normal = Vector3.zero;
+				return float.PositiveInfinity;
+			}
+			normal = new Vector3(q.x - near.x, 0f, q.z - near.z);
+			float gap = normal.magnitude - reach;
+			normal.Normalize();
+			return gap;
 		}
 
 		static bool Inside(Vector3 p, Vector3 half) {
@@ -82,7 +155,8 @@ namespace UnityEngine {
 		public bool isGrounded { get { return transform.position.y <= Physics.groundY; } }
 	}
 
-	// moves its transform; the ground plane y=0 stops a downward move
+	// moves its transform; the ground plane y=0 stops a downward move, and another enabled controller or a rail
+	// stops a move that runs into it (Physics.Collide)
 	public sealed class CharacterController : Collider {
 		Vector3 m_Velocity = Vector3.zero;
 		bool m_IsGrounded;
@@ -99,6 +173,7 @@ namespace UnityEngine {
 			// a move cannot go down through the ground
 			float floor = Math.Min(from.y, Physics.groundY);
 			if (to.y < floor) to.y = floor;
+			if (enabled) to = Physics.Collide(this, from, to, 1);
 			t.position = to;
 			m_IsGrounded = to.y <= Physics.groundY;
 			float dt = Time.deltaTime;
@@ -107,7 +182,7 @@ namespace UnityEngine {
 		}
 	}
 
-	// what a CharacterController touched during a move (no move touches anything here)
+	// what a CharacterController touched during a move
 	public class ControllerColliderHit {
 		internal Collider m_Collider;
 		internal Vector3 m_Point;
