@@ -2,9 +2,9 @@ using UnityEngine;
 
 public static partial class Scenes {
 	/// <summary>
-	/// A race scene: the camera with the start countdown, the race UI, the car models, and last the
+	/// A race scene: the camera with the start countdown, the race UI, the car models, then the
 	/// road (RoadInfo.Awake picks the mode's rules and builds the racers, so everything it reaches
-	/// must exist before it, as Awake runs in creation order).
+	/// must exist before it, as Awake runs in creation order) and last the rails along its edges.
 	/// </summary>
 	static void BuildGameIn() {
 		GameObject camera = Root("Main Camera");
@@ -98,6 +98,7 @@ public static partial class Scenes {
 		BuildAllCars();
 		RoadInfo road = Root("RoadInfo").AddComponent<RoadInfo>();
 		road.m_roadCfg = RoadOf(Engine.LoadedScene);
+		Root("Rails").AddComponent<TrackRails>();
 	}
 
 	/// <summary>The pause dialog that the pause button opens: settings and going on.</summary>
@@ -171,4 +172,39 @@ public static partial class Scenes {
 
 	/// <summary>The result screens that a finished race opens (J24).</summary>
 	static partial void BuildGameOverScreens(GameObject container, GameObject gameInMain);
+}
+
+/// <summary>
+/// The track's rails that the scene's geometry would hold: along both edges of the road that the
+/// waypoints make (RoadInfo.Awake has built them before this Awake), a solid box tagged WMZ_Rail
+/// from each waypoint's edge point to the next one's.
+/// </summary>
+public class TrackRails : MonoBehaviour {
+	const float RoadWidth = 20f;
+
+	void Awake() {
+		RoadInfo.BranchInfo[] road = RoadInfo.g_currentRoad.roadData;
+		for (int n = 0; n < road.Length; n++) {
+			RoadInfo.WPInfo[] branch = road[n].branch0;
+			for (int i = 0; i < branch.Length; i++) {
+				RoadInfo.WPInfo next = i + 1 < branch.Length ? branch[i + 1] : road[(n + 1) % road.Length].branch0[0];
+				Rail(branch[i], next, 1f);
+				Rail(branch[i], next, -1f);
+			}
+		}
+	}
+
+	void Rail(RoadInfo.WPInfo a, RoadInfo.WPInfo b, float side) {
+		Vector3 from = a.position + Edge(a, side), to = b.position + Edge(b, side);
+		GameObject rail = new GameObject("Rail");
+		rail.tag = "WMZ_Rail";
+		rail.transform.parent = transform;
+		rail.transform.position = (from + to) * 0.5f;
+		rail.transform.rotation = Quaternion.LookRotation(to - from);
+		rail.AddComponent<BoxCollider>().size = new Vector3(0.5f, 2f, (to - from).magnitude);
+	}
+
+	static Vector3 Edge(RoadInfo.WPInfo wp, float side) {
+		return Vector3.Cross(Vector3.up, wp.direction).normalized * (side * RoadWidth * 0.5f);
+	}
 }
