@@ -53,19 +53,6 @@ public class RaceTest : GameTest {
 		return -1;
 	}
 
-	/// <summary>
-	/// The stand-in has no kart physics: a rival kart within reach touches the player, and the
-	/// touch goes where PlayerController.onContact sends a hit by a WMZ_AI kart.
-	/// </summary>
-	void TouchNearRivals() {
-		foreach (GameObject go in Tagged("WMZ_AI")) {
-			KartController rival = go.GetComponent<KartController>();
-			if (rival.enabled && Vector3.Distance(rival.transform.position, player.transform.position) < CameraController._car_Length) {
-				player.OnAIContactPlayer(rival, (rival.transform.position + player.transform.position) * 0.5f, 1);
-			}
-		}
-	}
-
 	static List<GameObject> Tagged(string tag) {
 		List<GameObject> found = new List<GameObject>();
 		foreach (GameObject go in Engine.SceneObjects(false)) {
@@ -133,14 +120,14 @@ public class RaceTest : GameTest {
 	}
 
 	[Fact]
-	public void CheckpointRaceIsLostWhenTimeRunsOut() {
+	public void CheckpointRaceIsWonWithTimeLeft() {
 		StartRace(0, 1, 0);
 		Assert.IsType<CheckPtMode2EvtHandler>(road.GetGmEvtHandler());
 		Assert.Equal(90f, road.GetTime());
-		// the player holds the right button and circles off the checkpoints
+		// the player holds the right button; the rail turns the kart back along the road past the checkpoints
 		Assert.True(Drive(4000, null, 1) >= 0, "no result");
-		Assert.False(Won());
-		Assert.Equal(0f, EndData().timeRest, 1);
+		Assert.True(Won());
+		Assert.True(EndData().timeRest > 0f);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -152,7 +139,6 @@ public class RaceTest : GameTest {
 			if (!player.IsOnNitro() && road.GetPlayerNitroCnt() >= 1f) {
 				Tap("AccelButton", 0);
 			}
-			TouchNearRivals();
 		}) >= 0, "no result");
 		Assert.True(Won(), "KOs " + EndData().nCurCnt);
 		Assert.True(EndData().nCurCnt >= 3);
@@ -172,7 +158,8 @@ public class RaceTest : GameTest {
 	public void SurvivalIsLostWhenHpRunsOut() {
 		StartRace(0, 0, 1);
 		Assert.IsType<SurviveMode2EvtHandler>(road.GetGmEvtHandler());
-		Assert.True(Drive(3000, f => TouchNearRivals()) >= 0, "no result");
+		// the player holds the right button and keeps running into the rail
+		Assert.True(Drive(3000, null, 1) >= 0, "no result");
 		Assert.False(Won());
 		Assert.Equal(0f, EndData().fHP);
 		Assert.Empty(Engine.Errors);
