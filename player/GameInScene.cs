@@ -154,12 +154,14 @@ public static partial class Scenes {
 	/// <summary>
 	/// The layouts of the race pop-ups that the scripts fill in: their digit sprites
 	/// (DestroySelf.pointSprite: one for an added time or a place, four digits and the points mark
-	/// for added points).
+	/// for added points), and the tutorial race's reward that follows its game-over guide (the
+	/// chest, then the panel whose button credits the reward).
 	/// </summary>
 	static void RegisterRacePrefabs() {
 		Engine.RegisterPrefab("GameInProp/PassCheckPoint", p => p.AddComponent<DestroySelf>().pointSprite = Widgets<UISprite>(p, "Digit", 1));
 		Engine.RegisterPrefab("GameInProp/EliminateNotice", p => p.AddComponent<DestroySelf>().pointSprite = Widgets<UISprite>(p, "Place", 1));
 		Engine.RegisterPrefab("GameInProp/AddPointObject", p => p.AddComponent<DestroySelf>().pointSprite = Widgets<UISprite>(p, "Digit", 5));
+		Engine.RegisterPrefab("NewPlayerGuidePrefab/NewGuideGameOver", p => ButtonMessage(p.AddComponent<NewPlayerGuideGameover>().obj2.transform.FindChild("Sprite/EnsureButton").gameObject, p, "OnClickEnsureButton"));
 	}
 
 	static AudioClip[] RaceClips(string path, int count) {

@@ -140,6 +140,45 @@ public class ProfileTest : GameTest {
 		Assert.Null(GameObject.Find("NewPlayerGuide"));
 	}
 
+	static string RaceGuide() {
+		GameObject label = GameObject.Find("GameInUI Root/Container/NewPlayerGuide/GuideLabel");
+		return label != null ? label.GetComponent<UILabel>().text : null;
+	}
+
+	/// <summary>Runs frames until the race's tutorial guide shows this step.</summary>
+	static void WaitForRaceGuide(string text) {
+		for (int i = 0; i < 1000 && RaceGuide() != text; i++) {
+			Engine.Frame();
+		}
+		Assert.Equal(text, RaceGuide());
+	}
+
+	[Fact]
+	public void TheTutorialRaceGoesOnFromAKnockoutOnNitroToItsLaterGuidesAndTheReward() {
+		BootToMainScreen();
+		for (int i = 0; i < 3; i++) {
+			Tap("NewPlayerGuide/GuideButton");
+		}
+		Tap("StartGameButton");
+		WaitForRaceGuide("比赛开始了！赛车会自动向前行驶。");
+		Tap("NewPlayerGuide/GuideButton", 1);
+		Tap("NewPlayerGuide/GuideButton", 1);
+		// on nitro from the back of the grid the kart runs into a rival
+		Tap("AccelButton", 1);
+		WaitForRaceGuide("氮气已经集满，点击加速按钮释放氮气！");
+		Tap("NewPlayerGuide/GuideButton", 1);
+		WaitForRaceGuide("过弯时按住漂移按钮可以漂移。");
+		Tap("NewPlayerGuide/GuideButton", 1);
+		Tap("NewPlayerGuide/GuideButton", 1);
+		WaitForRaceGuide("做得好！你已经掌握了基本操作。");
+		Tap("NewPlayerGuide/GuideButton", 1);
+		Tap("NewPlayerGuide/GuideButton", 60);
+		int coins = SavedUser().goldNumber;
+		Tap("EnsureButton");
+		Assert.Equal(coins + 50000, SavedUser().goldNumber);
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Fact]
 	public void TheStoryChatPagesThroughItsLines() {
 		BootToMainScreen();
