@@ -94,6 +94,12 @@ public abstract class GameTest : IDisposable {
 		}
 	}
 
+	/// <summary>The Back key and the frames after it.</summary>
+	protected static void Back() {
+		Input.hostKeysDown.Add(KeyCode.Escape);
+		Engine.Frames(5);
+	}
+
 	/// <summary>Taps the active object with this name or path and runs the frames after it.</summary>
 	protected void Tap(string pathOrName, int frames = 30) {
 		GameObject go = Scenes.FindTappable(pathOrName);

@@ -19,11 +19,6 @@ public class MissionTest : GameTest {
 		return row.transform.Find(path).GetComponent<UISprite>().spriteName;
 	}
 
-	static void Back() {
-		Input.hostKeysDown.Add(KeyCode.Escape);
-		Engine.Frames(5);
-	}
-
 	[Fact]
 	public void OnlineTimeCompletesTheDailyMissionItsRewardIsClaimedAndTheNextDayResetsIt() {
 		BootToMainScreen();

@@ -137,8 +137,12 @@ public class ServerTest : ServerGameTest {
 		MainScreenSelectCar.isFirstStart = true;
 		BootPastTutorial();
 		Assert.False(Find("SignIn").activeSelf);
-		Input.hostKeysDown.Add(KeyCode.Escape);
-		Engine.Frames(5);
+		// Back closes the gift packs that the init opened, the top one first, then asks to quit
+		Back();
+		Assert.Null(Find("RechargeBackGift(Clone)"));
+		Back();
+		Assert.Null(Find("DimePackage(Clone)"));
+		Back();
 		Assert.True(Find("Quit").activeSelf);
 	}
 

@@ -88,11 +88,6 @@ public class ShopTest : GameTest {
 		Assert.NotNull(GameObject.Find("UI Root/Container/Shop"));
 	}
 
-	static void Back() {
-		Input.hostKeysDown.Add(KeyCode.Escape);
-		Engine.Frames(5);
-	}
-
 	/// <summary>Buys the i8 for 5000 of the 20000 coins and asks for the Vulcano (20000): coins run short.</summary>
 	void RunShortOfCoinsForACar() {
 		PlayerPrefs.SetInt("Guide", 3);
