@@ -202,16 +202,42 @@ public static partial class Scenes {
 		return clips;
 	}
 
-	/// <summary>What the race camera shows of the player's kart (rank as the HUD shows it, clock, where it drives), or null off a race.</summary>
+	/// <summary>
+	/// What the race camera shows of the player's kart (clock, where it drives, the nitro gauge, the rank,
+	/// health bar and knockouts as the HUD shows them) and, once the result screen is up, its win or lose banner; null off a race.
+	/// </summary>
 	static string RaceView() {
 		RoadInfo road = RoadInfo.g_currentRoad;
 		if (road == null || road.GetPlayer() == null) {
 			return null;
 		}
-		int rank, count;
-		road.GetPlayerRankIndex(out rank, out count);
 		Transform kart = road.GetPlayer().transform;
-		return string.Format("race: rank {0}/{1}, time {2:0.0}, kart at ({3:0}, {4:0}) heading {5:0}", rank, count, road.GetTime(), kart.position.x, kart.position.z, kart.eulerAngles.y);
+		string view = string.Format("race: time {0:0.0}, kart at ({1:0}, {2:0}) heading {3:0}, nitro {4:0.0}", road.GetTime(), kart.position.x, kart.position.z, kart.eulerAngles.y, road.GetPlayerNitroCnt());
+		if (road.GetRankedRacers() != null) {
+			int rank, count;
+			road.GetPlayerRankIndex(out rank, out count);
+			view += string.Format(", rank {0}/{1}", rank, count);
+		}
+		if (GameObject.Find("GameInMainUI/CarBroken") != null) {
+			view += string.Format(", HP {0:0%}", GameInUI.instance.carHp.transform.localScale.x);
+		}
+		if (GameObject.Find("GameInMainUI/KO") != null) {
+			view += ", KO " + HudNumber(GameInUI.instance.getedKoNum) + "/" + HudNumber(GameInUI.instance.totalKoNum);
+		}
+		if (GameObject.Find("GameInUI Root/Container/GameOver") != null) {
+			bool lost = GameObject.Find("GameOver/WinTop/LoseSprite") != null || GameObject.Find("GameOver/FailureTop") != null;
+			view += lost ? ", result: lost" : ", result: won";
+		}
+		return view;
+	}
+
+	/// <summary>The number that HUD digit sprites ("..._zi_N") spell.</summary>
+	static string HudNumber(UISprite[] digits) {
+		string number = "";
+		foreach (UISprite digit in digits) {
+			number += digit.spriteName.Substring(digit.spriteName.LastIndexOf('_') + 1);
+		}
+		return number;
 	}
 
 	/// <summary>The result screens that a finished race opens (J24).</summary>

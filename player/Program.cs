@@ -59,7 +59,11 @@ public static class Program {
 					continue;
 				}
 				if (press || release) {
+					// a press or release takes one frame: "wait N" after it holds the button for N frames
 					Engine.Press(target, press);
+					Engine.Frame();
+					PrintScreen();
+					continue;
 				} else {
 					UIInput[] inputs = target.GetComponentsInChildren<UIInput>();
 					field = inputs.Length > 0 ? inputs[0] : field;

@@ -174,9 +174,14 @@ public static partial class Scenes {
 		return null;
 	}
 
-	/// <summary>The text of every label on an active object, as "path: text", after the race view in a race.</summary>
+	/// <summary>
+	/// The text of every label on an active object, as "path: text", after the race view in a race and the
+	/// open dialogs (some, such as the gift packs, show no text).
+	/// </summary>
 	public static List<string> ScreenText() {
 		List<string> lines = new List<string>();
+		List<string> dialogs = new List<string>();
+		List<string> labels = new List<string>();
 		if (RaceView() != null) {
 			lines.Add(RaceView());
 		}
@@ -184,12 +189,19 @@ public static partial class Scenes {
 			if (go.transform.parent != null) {
 				continue;
 			}
+			foreach (DialogParent dialog in go.GetComponentsInChildren<DialogParent>()) {
+				dialogs.Add(PathOf(dialog.transform));
+			}
 			foreach (UILabel label in go.GetComponentsInChildren<UILabel>()) {
 				if (!string.IsNullOrEmpty(label.text)) {
-					lines.Add(PathOf(label.transform) + ": " + label.text.Replace("\n", " "));
+					labels.Add(PathOf(label.transform) + ": " + label.text.Replace("\n", " "));
 				}
 			}
 		}
+		if (dialogs.Count > 0) {
+			lines.Add("dialogs: " + string.Join(", ", dialogs.ToArray()));
+		}
+		lines.AddRange(labels);
 		return lines;
 	}
 
