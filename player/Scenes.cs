@@ -176,11 +176,11 @@ public static partial class Scenes {
 
 	/// <summary>
 	/// The text of every label on an active object, as "path: text", after the race view in a race and the
-	/// open dialogs (some, such as the gift packs, show no text).
+	/// open dialogs, the top one first (some, such as the gift packs, show no text).
 	/// </summary>
 	public static List<string> ScreenText() {
 		List<string> lines = new List<string>();
-		List<string> dialogs = new List<string>();
+		List<DialogParent> dialogs = new List<DialogParent>();
 		List<string> labels = new List<string>();
 		if (RaceView() != null) {
 			lines.Add(RaceView());
@@ -189,9 +189,7 @@ public static partial class Scenes {
 			if (go.transform.parent != null) {
 				continue;
 			}
-			foreach (DialogParent dialog in go.GetComponentsInChildren<DialogParent>()) {
-				dialogs.Add(PathOf(dialog.transform));
-			}
+			dialogs.AddRange(go.GetComponentsInChildren<DialogParent>());
 			foreach (UILabel label in go.GetComponentsInChildren<UILabel>()) {
 				if (!string.IsNullOrEmpty(label.text)) {
 					labels.Add(PathOf(label.transform) + ": " + label.text.Replace("\n", " "));
@@ -199,7 +197,8 @@ public static partial class Scenes {
 			}
 		}
 		if (dialogs.Count > 0) {
-			lines.Add("dialogs: " + string.Join(", ", dialogs.ToArray()));
+			dialogs.Sort((a, b) => b.currentDialog_Level - a.currentDialog_Level);
+			lines.Add("dialogs: " + string.Join(", ", dialogs.ConvertAll(d => PathOf(d.transform)).ToArray()));
 		}
 		lines.AddRange(labels);
 		return lines;
