@@ -64,11 +64,10 @@ public static class Program {
 					Engine.Frame();
 					PrintScreen();
 					continue;
-				} else {
-					UIInput[] inputs = target.GetComponentsInChildren<UIInput>();
-					field = inputs.Length > 0 ? inputs[0] : field;
-					Engine.Tap(target);
 				}
+				UIInput[] inputs = target.GetComponentsInChildren<UIInput>();
+				field = inputs.Length > 0 ? inputs[0] : field;
+				Engine.Tap(target);
 			}
 			Engine.Frames(FramesPerStep);
 			PrintScreen();
