@@ -51,7 +51,7 @@ public static partial class Scenes {
 		ExcelHelper excel = cover.AddComponent<ExcelHelper>();
 		excel.startGameBtn = Child(container, "StartButton").AddComponent<UIButton>();
 		excel.loadingLabel = Child(Child(container, "Loading"), "LoadingLabel").AddComponent<UILabel>();
-		cover.AddComponent<CoverButtonsManager>().loadingLabel = excel.loadingLabel;
+		cover.AddComponent<CoverButtonsManager>();
 		GameObject set = Child(container, "Set");
 		set.AddComponent<CoverScreenSetManager>().ControlTog = Toggle(set, "ControlToggle", set, "OnClickControl");
 	}
@@ -182,8 +182,9 @@ public static partial class Scenes {
 		List<string> lines = new List<string>();
 		List<DialogParent> dialogs = new List<DialogParent>();
 		List<string> labels = new List<string>();
-		if (RaceView() != null) {
-			lines.Add(RaceView());
+		string race = RaceView();
+		if (race != null) {
+			lines.Add(race);
 		}
 		foreach (GameObject go in Engine.SceneObjects(false)) {
 			if (go.transform.parent != null) {
