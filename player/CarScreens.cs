@@ -59,6 +59,10 @@ public static partial class Scenes {
 		BuyCarPackage carPackage = ((GameObject)Resources.Load("Shop/BuyCarPackage")).GetComponent<BuyCarPackage>();
 		if (carPackage.carPackageObj == null) {
 			carPackage.carPackageObj = Blanks<GameObject>(carPackage.gameObject, "CarPackage", 3);
+			// the price tiers start hidden: SetBuyCarData shows the car's own
+			foreach (GameObject tier in carPackage.carPackageObj) {
+				tier.SetActive(false);
+			}
 			carPackage.otherPayWay = Blanks<GameObject>(carPackage.gameObject, "OtherPayWay", 3);
 		}
 	}
@@ -108,7 +112,13 @@ public static partial class Scenes {
 		first.carTypeAddSprite = Widgets<UISprite>(firstObj, "CarTypeAdd", 2);
 		first.carNameLabel = Widget<UILabel>(firstObj, "CarNameLabel");
 		first.totalScore = Widget<UILabel>(firstObj, "TotalScore");
-		first.blueTextureNum = Widget<UILabel>(firstObj, "BlueTextureNum");
+		// the star-up cost (part count, name and sprite, price and its token), hidden at the top star
+		first.blueTextureObj = Child(firstObj, "BlueTextureObj");
+		first.blueTextureNum = Widget<UILabel>(first.blueTextureObj, "BlueTextureNum");
+		first.blueName = Widget<UILabel>(first.blueTextureObj, "BlueName");
+		first.blueTexture = Widget<UISprite>(first.blueTextureObj, "BlueTexture");
+		first.carStrongPrice = Widget<UILabel>(first.blueTextureObj, "CarStrongPrice");
+		first.priceToken = Widget<UISprite>(first.blueTextureObj, "PriceToken");
 		Button(firstObj, "CarStrongButton", firstObj, "CarStrong");
 		first.getBlueTxture = Button(firstObj, "GetBlueTextureButton", firstObj, "CarStrong").gameObject.AddComponent<UISprite>();
 		// one slot per component type (engine, gearbox, tyres, electrics)

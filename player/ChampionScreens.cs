@@ -107,9 +107,12 @@ public static partial class Scenes {
 		manager.carTeamChampionRankObj = Child(team, "CarTeamRank", false);
 		CarTeamChampionRank rank = manager.carTeamChampionRankObj.AddComponent<CarTeamChampionRank>();
 		rank.dialog = new string[] { string.Empty };
-		rank.timeSprites = Widgets<UISprite>(rank.gameObject, "Time", 6);
+		mode.levelEnsureObj.GetComponent<LevelEnsure>().gameModeObj[2] = rank.gameObject;
+		rank.timeObj = Child(rank.gameObject, "TimeObj");
+		rank.timeSprites = Widgets<UISprite>(rank.timeObj, "Time", 6);
+		rank.endSprite = Widget<UISprite>(rank.gameObject, "EndSprite", false);
 		rank.currentDanSprite = Widgets<UISprite>(rank.gameObject, "Dan", 3);
-		MessageButton(rank.gameObject, "JoinButton", rank.gameObject, "JoinChampion");
+		rank.joinChampionButton = Button(rank.gameObject, "JoinButton", rank.gameObject, "JoinChampion");
 		MessageButton(rank.gameObject, "CloseButton", rank.gameObject, "OnClickCloseButton");
 
 		GameObject slotPrefab = Resources.Load("GameModeSelect/CarTeamObject") as GameObject;

@@ -184,14 +184,19 @@ public static partial class Scenes {
 	/// <summary>
 	/// The layouts of the race pop-ups that the scripts fill in: their digit sprites
 	/// (DestroySelf.pointSprite: one for an added time or a place, four digits and the points mark
-	/// for added points), and the tutorial race's reward that follows its game-over guide (the
-	/// chest, then the panel whose button credits the reward).
+	/// for added points), the tutorial race's reward that follows its game-over guide (the
+	/// chest, then the panel whose button credits the reward), and the guide after a guided 1-2 win
+	/// (the engine part's name and the button that gives it and returns to the main screen).
 	/// </summary>
 	static void RegisterRacePrefabs() {
 		Engine.RegisterPrefab("GameInProp/PassCheckPoint", p => p.AddComponent<DestroySelf>().pointSprite = Widgets<UISprite>(p, "Digit", 1));
 		Engine.RegisterPrefab("GameInProp/EliminateNotice", p => p.AddComponent<DestroySelf>().pointSprite = Widgets<UISprite>(p, "Place", 1));
 		Engine.RegisterPrefab("GameInProp/AddPointObject", p => p.AddComponent<DestroySelf>().pointSprite = Widgets<UISprite>(p, "Digit", 5));
 		Engine.RegisterPrefab("NewPlayerGuidePrefab/NewGuideGameOver", p => ButtonMessage(p.AddComponent<NewPlayerGuideGameover>().obj2.transform.FindChild("Sprite/EnsureButton").gameObject, p, "OnClickEnsureButton"));
+		Engine.RegisterPrefab("NewPlayerGuidePrefab/FailedGameOverGuide", p => {
+			p.AddComponent<FailedGameOverGuide>().componentNameLabel = Widget<UILabel>(p, "ComponentNameLabel");
+			MessageButton(p, "EnsureButton", p, "ensureButtonClick");
+		});
 	}
 
 	static AudioClip[] RaceClips(string path, int count) {

@@ -45,12 +45,16 @@ public static partial class Scenes {
 		cards.cardGrid = Child(win.selectCardObj, "CardGrid").AddComponent<UIGrid>();
 		cards.turnCardNumLabel = Child(win.selectCardObj, "TurnCardNum").AddComponent<UILabel>();
 		cards.continueButton = Button(win.selectCardObj, "CardContinueButton", gameOver, "SetWinGameOverReward");
-		// a dealt card: face down (its back shown) until a tap turns it
+		// a dealt card: face down (its back shown) until a tap turns up the face with the reward's name,
+		// amount and icon
 		GameObject card = (GameObject)Resources.Load("WinGameOVer/SelectRewardSlot");
 		if (card.transform.childCount == 0) {
 			WinGameOverCardSlot slot = card.AddComponent<WinGameOverCardSlot>();
 			slot.rewardSprite.gameObject.SetActive(false);
 			slot.materialSprite.gameObject.SetActive(false);
+			foreach (Component onFace in new Component[] { slot.nameLabel, slot.numLabel, slot.textureSpite, slot.materialSprite }) {
+				onFace.transform.parent = slot.rewardSprite.transform;
+			}
 		}
 
 		win.failureTopSprite = Child(gameOver, "FailureTop", false);

@@ -121,7 +121,8 @@ public static partial class Scenes {
 			};
 			r.sevenRewardNum = Child(reward, "Num").AddComponent<UILabel>();
 		}
-		// A row of the reward popup that a claim opens (GeneralUtil.PreferFrame): an icon per reward kind 0-6.
+		// A row of the reward popup that a claim opens (GeneralUtil.PreferFrame): an icon per reward kind 0-6;
+		// the popup's close button.
 		PreferSlot row = (Resources.Load("Prefer/ExchangeObj") as GameObject).GetComponent<PreferSlot>();
 		if (row.slotSprite == null) {
 			row.slotSprite = new UISprite[7];
@@ -129,6 +130,7 @@ public static partial class Scenes {
 				row.slotSprite[i] = Child(row.gameObject, "Icon" + i).AddComponent<UISprite>();
 			}
 		}
+		DialogButton("Prefer/ObjPrefer", "CloseButton", "OnClickCloseButton");
 		return dialog;
 	}
 

@@ -122,7 +122,8 @@ public static partial class Scenes {
 	static void BuildLevelEnsure(GameModeSelectManager manager) {
 		GameObject ensureObj = manager.levelEnsureObj;
 		LevelEnsure ensure = ensureObj.AddComponent<LevelEnsure>();
-		ensure.gameModeObj = new GameObject[] { manager.careerObj, manager.CoinChallengeObj, manager.worldChampionObj };
+		// [2] is the team championship's rank (level type 2), which BuildChampTeam puts there
+		ensure.gameModeObj = new GameObject[] { manager.careerObj, manager.CoinChallengeObj, null };
 		ensure.selectCarObj = manager.selectCarObj;
 		ensure.levelEnsureBackButton = Button(ensureObj, "LevelEnsureBackButton", ensureObj, "OnClickBackButton");
 		ensure.levelEnsureBackButton.gameObject.AddComponent<UIPlayTween>();

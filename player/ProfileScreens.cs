@@ -92,10 +92,11 @@ public static partial class Scenes {
 		GameObject chatObj = Child(container, "Chat", PlayerPrefs.GetInt("Guide", 0) == 0);
 		MainScreenChatManager chat = chatObj.AddComponent<MainScreenChatManager>();
 		chat.chatLabel = Child(chatObj, "ChatLabel").AddComponent<UILabel>();
-		chat.leftPeopleName = Child(chatObj, "LeftName").AddComponent<UILabel>();
-		chat.rightPeopleName = Child(chatObj, "RightName").AddComponent<UILabel>();
+		// each speaker's name shows with the icon that OnClickDown shows
 		chat.leftIcon = Child(chatObj, "LeftIcon").AddComponent<UISprite>();
 		chat.rightIcon = Child(chatObj, "RightIcon", false).AddComponent<UISprite>();
+		chat.leftPeopleName = Child(chat.leftIcon.gameObject, "LeftName").AddComponent<UILabel>();
+		chat.rightPeopleName = Child(chat.rightIcon.gameObject, "RightName").AddComponent<UILabel>();
 		MessageButton(chatObj, "NextButton", chatObj, "OnClickDown");
 	}
 

@@ -44,6 +44,8 @@ public class CarTest : GameTest {
 		Assert.Equal("悍马", GameObject.Find("SelectCar/CarNameLabel").GetComponent<UILabel>().text);
 		Assert.Equal("精英赛车", GameObject.Find("BuyCarButton/CarBuyPrice0").GetComponent<UILabel>().text);   // the 10 yuan tier
 		Tap("BuyCarButton");
+		BuyCarPackage package = GameObject.Find("BuyCarPackage(Clone)").GetComponent<BuyCarPackage>();
+		Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(package.carPackageObj, tier => tier.activeSelf));
 		Tap("BuyButton");
 		Assert.Empty(Engine.Errors);
 		Assert.True(SavedCar(5).isLocked);

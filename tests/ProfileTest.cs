@@ -193,7 +193,7 @@ public class ProfileTest : GameTest {
 		Assert.Equal("新来的？听说你想在这条赛道上闯出名堂。", Text("Chat/ChatLabel"));
 		Tap("Chat/NextButton");
 		Assert.Equal("没错，我要成为最快的车手！", Text("Chat/ChatLabel"));
-		Assert.Equal("狂 飙", Text("Chat/RightName"));
+		Assert.Equal("狂 飙", Text("Chat/RightIcon/RightName"));
 		Tap("Chat/NextButton");
 		Tap("Chat/NextButton");
 		Tap("Chat/NextButton");

@@ -94,6 +94,7 @@ public class ResultTest : GameTest {
 		EndRace(true, new GameEndData(1, 6));
 		List<WinGameOverCardSlot> cards = Cards();
 		Assert.Equal("3", GameObject.Find("SelectCard/TurnCardNum").GetComponent<UILabel>().text);
+		Assert.DoesNotContain(Scenes.ScreenText(), line => line.Contains("SelectRewardSlot"));   // face down: no name or amount
 		for (int i = 0; i < 3; i++) {
 			UserHelper before = SavedUser();
 			Engine.Tap(cards[i].gameObject);
