@@ -15,10 +15,10 @@ public class RaceTest : GameTest {
 	/// <summary>
 	/// Boots a player past the tutorial, picks a level as LevelEnsure.SetEnsureData does (the level,
 	/// the career or expert mode, the current car), takes the car models along as OnClickEnsure
-	/// does and loads the level's track scene.
+	/// does and loads the level's track scene; the tutorial is finished unless another tutorial state is given.
 	/// </summary>
-	void StartRace(int levelType, int index, int gameMode) {
-		PlayerPrefs.SetInt("Guide", 3);
+	void StartRace(int levelType, int index, int gameMode, int guide = 3) {
+		PlayerPrefs.SetInt("Guide", guide);
 		PlayerPrefs.SetInt("WorldChampion", 1);
 		BootToMainScreen();
 		List<LevelData> levels = gameMode == 1 ? LevelDataHelper.getExpertCareerLevelDataList() : LevelDataHelper.getLevelDataList(levelType, "CommonLevelDataTable");
@@ -128,6 +128,30 @@ public class RaceTest : GameTest {
 		Assert.True(Drive(4000, null, 1) >= 0, "no result");
 		Assert.True(Won());
 		Assert.True(EndData().timeRest > 0f);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AGuidedWinOfTheSecondLevelGivesTheEngineAndStartsTheStrengthenGuide() {
+		StartRace(0, 1, 0, 1);                                   // the tutorial race done, the car not yet bought
+		int components = ComponentData.getAllUserComponentDataList().Count;
+		// the race's guides (nitro, drift) come up as in the tutorial race; each is tapped on
+		Assert.True(Drive(4000, f => {
+			GameObject guide = Scenes.FindTappable("GuideButton");
+			if (guide != null) {
+				Engine.Tap(guide);
+			}
+		}, 1) >= 0, "no result");
+		Assert.True(Won());
+		Engine.Frames(30);                                       // the cards are dealt
+		Tap("SelectRewardSlot(Clone)");
+		Tap("CardContinueButton");
+		string engine = ComponentData.getBaseComponentDataList().Find(c => c.componentType == 0).componentName;
+		Assert.Equal(engine, GameObject.Find("FailedGameOverGuide(Clone)/ComponentNameLabel").GetComponent<UILabel>().text);
+		Tap("FailedGameOverGuide(Clone)/EnsureButton", 300);
+		Assert.Equal("MainScreen", Engine.LoadedScene);
+		Assert.Equal(components + 1, ComponentData.getAllUserComponentDataList().Count);
+		Assert.Contains(Scenes.ScreenText(), line => line.EndsWith("新配件已放入仓库。"));
 		Assert.Empty(Engine.Errors);
 	}
 
