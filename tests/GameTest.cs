@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -30,7 +31,13 @@ public abstract class GameTest : IDisposable {
 	/// <summary>Boots as the start does: first scene, cover (database copy), a tap on Start, main screen.</summary>
 	protected void BootToMainScreen() {
 		Engine.LoadScene(Scenes.First);
-		// The cover holds its loading screen for three seconds of real time.
+		// The cover holds its loading screen for three seconds of real time; they pass between two
+		// frames, so every boot takes the same frames and a race then runs the same way each time.
+		while (Engine.LoadedScene != "CoverScreen") {
+			Engine.Frame();
+		}
+		Engine.Frames(2);
+		Thread.Sleep(3000);
 		DateTime end = DateTime.Now.AddSeconds(30);
 		while (DateTime.Now < end && !(Engine.LoadedScene == "CoverScreen" && ToolsUtil.isLoadingOver)) {
 			Engine.Frame();
