@@ -14,7 +14,7 @@ namespace UnityEngine {
 		static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
 		static readonly List<AsyncOperation> asyncLoads = new List<AsyncOperation>();
 		static List<Component> buildAdded;   // components added while a scene is built
-		static int building;
+		internal static int building;
 		static int componentCounter;
 		static bool inFrame;
 		static bool loading;

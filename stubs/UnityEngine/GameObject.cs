@@ -64,7 +64,8 @@ namespace UnityEngine {
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component AddComponent(Type type) { return Engine.AddComponent(this, type, true); }
+		// only a scene build or a prefab asset fills the blank fields; a script's component keeps them null, as in Unity
+		public Component AddComponent(Type type) { return Engine.AddComponent(this, type, Engine.building > 0 || !inScene); }
 
 		public T GetComponent<T>() {
 			foreach (Component c in m_Components)
