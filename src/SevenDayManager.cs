@@ -37,8 +37,9 @@ public class SevenDayManager : DialogParent
 		ToolsUtil.userEvent("14" , "open_SevenDay_Activity", string.Empty, "0");
 		instance = this;
 		//增加玩家在线任务
-		SevenDayMissionData.updateMessionProgress(0, (int)(DateTime.Now - GeneralUtil.onLineTimeForSevenDay).TotalMinutes);
-		GeneralUtil.onLineTimeForSevenDay = DateTime.Now;
+		int onLineMinutes = (int)(DateTime.Now - GeneralUtil.onLineTimeForSevenDay).TotalMinutes;
+		SevenDayMissionData.updateMessionProgress(0, onLineMinutes);
+		GeneralUtil.onLineTimeForSevenDay = GeneralUtil.onLineTimeForSevenDay.AddMinutes(onLineMinutes);
 		//增加玩家等级任务
 		UserHelper tempuserHelper = new UserHelper();
 		tempuserHelper.initUserMessage();

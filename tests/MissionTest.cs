@@ -192,5 +192,19 @@ public class MissionTest : GameTest {
 			Assert.True(row.transform.Find("NotStart").gameObject.activeSelf);
 			Assert.Null(Scenes.FindTappable("GetButton"));
 		}
+
+		[Fact]
+		public void SevenDayOnlineTimeKeepsTheSecondsLeftAtEachOpening() {
+			BootPastTutorial();
+			GeneralUtil.onLineTimeForSevenDay = DateTime.Now.AddSeconds(-80);
+			Engine.Frames(2);
+			Tap(Container + "TopButtons/SevenDayButton");
+			Tap(Container + "SevenDay/SevenDayCloseButton");
+			// 40 s later
+			GeneralUtil.onLineTimeForSevenDay = GeneralUtil.onLineTimeForSevenDay.AddSeconds(-40);
+			Tap(Container + "TopButtons/SevenDayButton");
+			GameObject row = MissionTest.Find("SevenDay/SevenMissionGrid").transform.GetChild(0).gameObject;
+			Assert.Equal("2/10", Text(row, "Length"));
+		}
 	}
 }
