@@ -38,6 +38,8 @@ public class HouseTest : GameTest {
 
 	[Fact]
 	public void PartHouseSellsSelectedComponentsAndKeepsTheExpansion() {
+		// past the tutorial: the first car is the player's, so its refit button shows
+		PlayerPrefs.SetInt("Guide", 3);
 		BootToMainScreen();
 		Engine.Errors.Clear();
 		UserHelper before = SavedUser();
