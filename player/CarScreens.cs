@@ -108,10 +108,14 @@ public static partial class Scenes {
 		refit.refitFirstObj = firstObj;
 		MainScreenRefitFirstObj first = firstObj.AddComponent<MainScreenRefitFirstObj>();
 		first.starSprite = Widgets<UISprite>(firstObj, "Star", 5);
-		first.nextStarSprite = Widgets<UISprite>(firstObj, "NextStar", 5);
 		first.carTypeAddSprite = Widgets<UISprite>(firstObj, "CarTypeAdd", 2);
 		first.carNameLabel = Widget<UILabel>(firstObj, "CarNameLabel");
 		first.totalScore = Widget<UILabel>(firstObj, "TotalScore");
+		// the next star's name, total score and stars, hidden at the top star
+		first.nextCarMessageObj = Child(firstObj, "NextCarMessageObj");
+		first.nextCarNameLabel = Widget<UILabel>(first.nextCarMessageObj, "NextCarNameLabel");
+		first.nextTotalScore = Widget<UILabel>(first.nextCarMessageObj, "NextTotalScore");
+		first.nextStarSprite = Widgets<UISprite>(first.nextCarMessageObj, "NextStar", 5);
 		// the star-up cost (part count, name and sprite, price and its token), hidden at the top star
 		first.blueTextureObj = Child(firstObj, "BlueTextureObj");
 		first.blueTextureNum = Widget<UILabel>(first.blueTextureObj, "BlueTextureNum");

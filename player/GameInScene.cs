@@ -111,8 +111,9 @@ public static partial class Scenes {
 
 	/// <summary>
 	/// The pause dialog that the pause button opens: a button per setting with the mark GameInSet shows while
-	/// it is on, going on, and back to the main screen. The steering button also carries ChangeCarsControl
-	/// (its background sprite names the mode), which the tap switches along with the dialog.
+	/// it is on, going on, back to the main screen, and the user and activation-code panels. The steering
+	/// button also carries ChangeCarsControl (its background sprite names the mode), which the tap switches
+	/// along with the dialog.
 	/// </summary>
 	static GameObject BuildPause(GameObject container, GameInUI ui, GameObject uiCamera) {
 		GameObject stop = Child(container, "GameInSet", false);
@@ -127,6 +128,15 @@ public static partial class Scenes {
 		set.controlToggle = PauseToggle(stop, "ControlButton", "ChangeControl");
 		set.shakeToggle = PauseToggle(stop, "ShakeButton", "OnShakeToggle");
 		MessageButton(stop, "BackToMainScreenButton", stop, "OnClickBackToMainScreen");
+		// the user-terms and activation-code panels, each over the dialog with its close button
+		MessageButton(stop, "UserButton", stop, "OnClickUser");
+		set.userObj = Child(stop, "UserAbout", false);
+		set.userObj.AddComponent<UseRule>();
+		MessageButton(set.userObj, "CloseButton", set.userObj, "OnClickCloseButton");
+		MessageButton(stop, "AcodeButton", stop, "OnClickAcode");
+		set.acode = Child(stop, "ActiveCode", false);
+		set.acode.AddComponent<AcodeExchange>();
+		MessageButton(set.acode, "CloseButton", set.acode, "OnClickCloseButton");
 
 		GameObject control = set.controlToggle.transform.parent.gameObject;
 		control.AddComponent<UISprite>();

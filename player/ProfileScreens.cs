@@ -87,9 +87,9 @@ public static partial class Scenes {
 		MessageButton(renameObj, "CloseButton", renameObj, "OnClickCloseButton");
 	}
 
-	/// <summary>The story chat shown on the main screen until the first race (tutorial state "Guide" 0); a tap on it shows the next line.</summary>
+	/// <summary>The tutorial's story chat shown on the main screen until the first race (tutorial state "Guide" 0); a tap on it shows the next line.</summary>
 	static void BuildChat(GameObject container) {
-		GameObject chatObj = Child(container, "Chat", PlayerPrefs.GetInt("Guide", 0) == 0);
+		GameObject chatObj = Child(container, "Chat", NewPlayerGuideFunc.isNewPlayerGuide && PlayerPrefs.GetInt("Guide", 0) == 0);
 		MainScreenChatManager chat = chatObj.AddComponent<MainScreenChatManager>();
 		chat.chatLabel = Child(chatObj, "ChatLabel").AddComponent<UILabel>();
 		// each speaker's name shows with the icon that OnClickDown shows
