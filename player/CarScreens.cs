@@ -124,6 +124,7 @@ public static partial class Scenes {
 		first.carStrongPrice = Widget<UILabel>(first.blueTextureObj, "CarStrongPrice");
 		first.priceToken = Widget<UISprite>(first.blueTextureObj, "PriceToken");
 		Button(firstObj, "CarStrongButton", firstObj, "CarStrong");
+		first.oneButtonStrongMax = Button(firstObj, "StrongMaxButton", firstObj, "StrongMax");
 		first.getBlueTxture = Button(firstObj, "GetBlueTextureButton", firstObj, "CarStrong").gameObject.AddComponent<UISprite>();
 		// one slot per component type (engine, gearbox, tyres, electrics)
 		first.equipmentSlot = new GameObject[EquipMentControl.UNEQUIPMENTLOCK_LEVEL.Length];

@@ -95,7 +95,7 @@ public static partial class Scenes {
 	/// </summary>
 	static void BuildChampTeam(GameObject container) {
 		GameModeSelectManager mode = container.GetComponentsInChildren<GameModeSelectManager>(true)[0];
-		GameObject team = Child(mode.gameObject, "CarTeamChampionship");
+		GameObject team = Child(mode.modeSelectObj.transform.parent.gameObject, "CarTeamChampionship");
 		CarTeamChampionshipManager manager = team.AddComponent<CarTeamChampionshipManager>();
 		manager.carTeamChampionObj = Child(team, "CarTeamList", false);
 		Competitive competitive = team.AddComponent<Competitive>();
@@ -114,6 +114,7 @@ public static partial class Scenes {
 		rank.currentDanSprite = Widgets<UISprite>(rank.gameObject, "Dan", 3);
 		rank.joinChampionButton = Button(rank.gameObject, "JoinButton", rank.gameObject, "JoinChampion");
 		MessageButton(rank.gameObject, "CloseButton", rank.gameObject, "OnClickCloseButton");
+		MessageButton(rank.gameObject, "IntegralButton", rank.gameObject, "OnClickIntegralButton");
 
 		GameObject slotPrefab = Resources.Load("GameModeSelect/CarTeamObject") as GameObject;
 		CarTeamChampionshipSlot slot = slotPrefab.GetComponent<CarTeamChampionshipSlot>();

@@ -9,33 +9,41 @@ public static partial class Scenes {
 	/// </summary>
 	static partial void BuildModeScreens(GameObject container) {
 		GameModeSelectManager manager = BuildModeSelection(container, false);
-		container.GetComponent<MainScreenObjManager>().gameLevelSelectObj = manager.gameObject;
+		MainScreenObjManager objManager = container.GetComponent<MainScreenObjManager>();
+		objManager.gameLevelSelectObj = manager.modeSelectObj.transform.parent.gameObject;
+		// the invitation-unlocked notice (GeneralUtil.GeneralButtonClickNotice): its sure button sends this
+		// button's message, which opens the invitations; the button stands with the car screen, where the notice shows
+		ButtonMessage(Child(objManager.selectCarObj, "DayilyInvitationUnLockGuideButton"), manager.gameObject, "goToDayilyInvitationView");
+		DialogButton("GeneralObj/GeneralButtonClick", "SureButton", "onSureButtonClick");
+		DialogButton("GeneralObj/GeneralButtonClick", "CloseButton", "OnClickCloseButton");
 	}
 
 	/// <summary>
 	/// The mode-selection objects under parent, shown at once when active (the GameModeSelect scene)
-	/// or opened later by the main screen's start button.
+	/// or opened later by the main screen's start button. The manager stays active above them, so a
+	/// message reaches it while they are hidden.
 	/// </summary>
 	static GameModeSelectManager BuildModeSelection(GameObject parent, bool active) {
-		GameObject root = Child(parent, "GameLevelSelect", active);
+		GameObject root = Child(parent, "GameModeSelect");
 		GameModeSelectManager manager = root.AddComponent<GameModeSelectManager>();
+		GameObject levelSelect = Child(root, "GameLevelSelect", active);
 		// depth 1 to 4 of the mode menu (ModeNum - 1 indexes it)
 		manager.gameModeObjs = new GameObject[4];
-		manager.backButton = Button(root, "ModeBackButton", root, "OnClickBackButton");
+		manager.backButton = Button(levelSelect, "ModeBackButton", root, "OnClickBackButton");
 		manager.backButton.gameObject.AddComponent<UIPlayTween>();
 
-		GameObject modeSelect = Child(root, "ModeSelect", active);
+		GameObject modeSelect = Child(levelSelect, "ModeSelect", active);
 		manager.modeSelectObj = modeSelect;
 		Button(modeSelect, "CareerButton", root, "OnClickCareerButton");
 		Button(modeSelect, "CoinChallengeButton", root, "OnClickCoinChallengeButton");
 		Button(modeSelect, "WorldChampionButton", root, "OnClickWorldChampionButton");
 
-		manager.careerObj = BuildCareer(root);
-		manager.CoinChallengeObj = BuildDayInvite(root);
-		manager.worldChampionObj = Child(root, "WorldChampion", false);
-		manager.RewardObj = Child(root, "Reward", false);
-		manager.selectCarObj = Child(root, "SelectCar", false);
-		manager.levelEnsureObj = Child(root, "LevelEnsure", false);
+		manager.careerObj = BuildCareer(levelSelect);
+		manager.CoinChallengeObj = BuildDayInvite(levelSelect);
+		manager.worldChampionObj = Child(levelSelect, "WorldChampion", false);
+		manager.RewardObj = Child(levelSelect, "Reward", false);
+		manager.selectCarObj = Child(levelSelect, "SelectCar", false);
+		manager.levelEnsureObj = Child(levelSelect, "LevelEnsure", false);
 		BuildLevelEnsure(manager);
 		BuildSelectCar(manager);
 

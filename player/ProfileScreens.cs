@@ -47,6 +47,12 @@ public static partial class Scenes {
 		};
 		top.aboutLabel = Child(panels[8], "AboutLabel").AddComponent<UILabel>();
 		top.preferLabel = Child(panels[8], "PreferLabel").AddComponent<UILabel>();
+		panels[8].AddComponent<AboutMessage>();
+		MessageButton(panels[8], "CloseButton", panels[8], "OnClickCloseButton");
+		// the user terms, a dialog over the settings as in the race's pause
+		MessageButton(set, "UserAboutButton", topData, "UserAboutButton");
+		panels[5].AddComponent<UseRule>();
+		MessageButton(panels[5], "CloseButton", panels[5], "OnClickCloseButton");
 
 		// Activation code (AcodeExchange, a dialog over the settings): ActiveCodeButton clears "jihuoma/shurukuang/Input" and its label.
 		GameObject input = Child(Child(Child(panels[6], "jihuoma"), "shurukuang"), "Input");

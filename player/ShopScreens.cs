@@ -125,6 +125,7 @@ public static partial class Scenes {
 				bigPackage.packageTwoFrameObj[i] = Child(prefab, "TwoFrame" + i, false);
 				bigPackage.twoFrameOtherPayWay[i] = Child(bigPackage.packageTwoFrameObj[i], "OtherPayWay");
 			}
+			bigPackage.keFuObj = HelpServicePanel(prefab);
 		}
 		ShopPrefabButtons(prefab, "BuyButton", "OnClickTwoFrameBuyButton", "EnsureButton", "OnClickBuyButton", "OtherButton", "OnClickOtherButton",
 			"KeFuButton", "OnClickKeFuButton", "CloseButton", "OnClickCloseButton");
@@ -133,6 +134,7 @@ public static partial class Scenes {
 		DimePackageManager dimePackage = prefab.GetComponent<DimePackageManager>();
 		if (dimePackage.otherPayWay == null) {
 			dimePackage.otherPayWay = new GameObject[] { Child(prefab, "OtherPayWay0"), Child(prefab, "OtherPayWay1") };
+			dimePackage.keFuObj = HelpServicePanel(prefab);
 		}
 		ShopPrefabButtons(prefab, "BuyButton", "OnClickTwoFrameBuyButton", "EnsureButton", "OnClickBuyButton", "OtherButton", "OnClickOtherBuyWay",
 			"KeFuButton", "OnClickKeFuButton", "CloseButton", "OnClickCloseButton");
@@ -164,6 +166,16 @@ public static partial class Scenes {
 				reward.rewardSprite[i] = Child(prefab, names[i], false).AddComponent<UISprite>();
 			}
 		}
+	}
+
+	/// <summary>A pack's customer-service panel, hidden at first; its wording is the layout's.</summary>
+	static GameObject HelpServicePanel(GameObject pack) {
+		GameObject keFu = Child(pack, "KeFu", false);
+		HelpService help = keFu.AddComponent<HelpService>();
+		help.qqLabel = Widget<UILabel>(keFu, "QQLabel");
+		help.messageLabel = Widget<UILabel>(keFu, "MessageLabel");
+		MessageButton(keFu, "CloseButton", keFu, "OnClickCloseButton");
+		return keFu;
 	}
 
 	/// <summary>Pairs of (button name, root handler) on a prefab, each added once.</summary>
