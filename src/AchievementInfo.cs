@@ -156,8 +156,8 @@ public class AchievementInfo
     
     public void increaseBonus( float fBouns )
     {
-        // Rate limit: at most one change is applied every 0.2 seconds of game time. Calls that
-        // arrive sooner are dropped and never added to m_fExtBonus.
+        // Rate limit: the display is refreshed at most once every 0.2 seconds of game time. Calls
+        // that arrive sooner are still added to m_fExtBonus, clamped at zero, without a refresh.
         float _curTime = Time.time;
         if (this.m_fLastIncBonusTm < _curTime)
         {
@@ -166,6 +166,7 @@ public class AchievementInfo
         else
         {
             //避免间隔过小导致UI视觉问题
+            m_fExtBonus = Mathf.Max(0.0f, m_fExtBonus + fBouns);
             return;
         }
         m_fExtBonus += fBouns;
