@@ -71,8 +71,8 @@ public class CarTeamChampionshipSlot : MonoBehaviour {
 	/// </summary>
 	void FixedUpdate () {
 			passTime=GeneralUtil.timePass(0);
-			hour=(keepTime-passTime.Seconds)/3600-passTime.Hours;
-			minute=(keepTime-passTime.Seconds-hour*3600)/60-passTime.Minutes;
+			hour=(keepTime-passTime.Seconds-passTime.Minutes*60)/3600-passTime.Hours;
+			minute=(keepTime-passTime.Seconds-passTime.Minutes*60-passTime.Hours*3600-hour*3600)/60;
 			second=(keepTime-passTime.Seconds)%60;
 			if(carTeamLevelData.LevelState==1){
 				timeSprites[0].spriteName="car_xuanguan_yaoqing_shu"+hour/10;
@@ -96,7 +96,7 @@ public class CarTeamChampionshipSlot : MonoBehaviour {
 					beginHourTime=beginHourTime+passtimeminute-passTime.Hours;
 					passtimeminute=passTime.Hours;
 				}
-				if(passTime.Hours>=beginHourTime){
+				if(beginHourTime<=0){
 					carTeamLevelData.LevelState=1;
 					carTeamLevelData.updateDataMessage();
 					SetCarTeamData(carTeamLevelData);

@@ -80,7 +80,14 @@ public class ChampionTest : ServerGameTest {
 		Engine.Frames(3);
 		Assert.False(Find("CarTeamRank").activeSelf);
 
-		// Five hours on (the list's clock is WharfTime1): the event starts and, past its 6000 s, ends.
+		// Three hours on (the list's clock is WharfTime1) it still waits for the last two.
+		PlayerPrefs.SetString("WharfTime1", DateTime.Now.AddHours(-3).ToString("yyyy-MM-dd HH:mm:ss"));
+		Engine.Frames(3);
+		Engine.Tap(first);
+		Engine.Frames(3);
+		Assert.False(Find("CarTeamRank").activeSelf);
+
+		// Five hours on the event starts and, past its 6000 s, ends.
 		PlayerPrefs.SetString("WharfTime1", DateTime.Now.AddHours(-5).ToString("yyyy-MM-dd HH:mm:ss"));
 		Engine.Frames(3);
 		Engine.Tap(first);
