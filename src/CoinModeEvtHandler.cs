@@ -104,7 +104,7 @@ public class CoinModeEvtHandler : BaseEvtHandler2
         if (m_nRaceStatus == RaceStatus.Finished)
             return;
 
-        if (m_nCurrentLnIndex == 5)
+        if (m_nCurrentLnIndex - 1 == 5)
         {
             incRoadBonus(2);
             RoadInfo.g_currentRoad.RaceItemAddValue(2);
@@ -122,7 +122,7 @@ public class CoinModeEvtHandler : BaseEvtHandler2
         if (result >= 0)
         {
             // remove used
-            m_nCurrentLnIndex = result;
+            m_nCurrentLnIndex = result + 1;
 
             cmdData dt;
             dt.pAny = null;
