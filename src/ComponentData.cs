@@ -207,6 +207,7 @@ public class ComponentData
 		ComponentData pm = ComponentData.getBaseComponentDataById (componentData.baseId);
 
 		pm.id = componentData.id;
+		pm.baseId = componentData.baseId;
 
 		pm.componentStrongLevel = componentData.componentStrongLevel;
 		pm.isUsed = componentData.isUsed;
