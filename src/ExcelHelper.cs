@@ -640,7 +640,7 @@ public class ExcelHelper : MonoBehaviour
         WWW www = new WWW(filepath);
         while (!www.isDone) { yield return www; }
         ToolsUtil.debugLog("@#$ begin write");
-        FileStream filestream = new FileStream(newfilepath, FileMode.OpenOrCreate);
+        FileStream filestream = new FileStream(newfilepath, FileMode.Create);
         byte[] filesContent = www.bytes;
         // Only the game database is bundled scrambled. It is unscrambled by reversing its bytes,
         // while the user database is copied raw.
