@@ -62,8 +62,8 @@ public class GameInCountDown : MonoBehaviour
 			int msec_shi = msecAll/10;
 			int msec_ge = msecAll - msec_shi * 10;
 			// Only the seconds and hundredths are drawn; minutes are computed but not shown.
-			timeSprtie[3].spriteName = g_strIndex2Name[msec_shi % 10];
-			timeSprtie[2].spriteName = g_strIndex2Name[msec_ge / 10];
+			timeSprtie[3].spriteName = g_strIndex2Name[msec_ge];
+			timeSprtie[2].spriteName = g_strIndex2Name[msec_shi % 10];
 		}
 	}
 	#endregion
