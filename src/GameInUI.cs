@@ -122,8 +122,8 @@ public class GameInUI : MonoBehaviour
 							int temp = LevelEnsure.levelData.baseRule[1];
 							// Two-digit KO target, e.g. 12 shows 1 and 2; targets above 99 lose
 							// the hundreds.
-							totalKoNum[0].spriteName = "car_youxinei__zi_" + (temp / 10);
-							totalKoNum[1].spriteName = "car_youxinei__zi_" + (temp % 10);
+							totalKoNum[0].spriteName = "car_youxinei_zi_" + (temp / 10);
+							totalKoNum[1].spriteName = "car_youxinei_zi_" + (temp % 10);
 							getedKoNum[0].spriteName = "car_youxinei_zi_0";
 							getedKoNum[1].spriteName = "car_youxinei_zi_0";
 							passLevelDescript.text = string.Format(MyLocalization.getMessageByKey("PASSKOCONDITION",Language.chinese),LevelEnsure.levelData.baseRule[1]);
