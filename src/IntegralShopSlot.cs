@@ -111,6 +111,10 @@ public class IntegralShopSlot : MonoBehaviour {
     {
        ChampionShipsSeverData _championShipsData = new ChampionShipsSeverData();
         _championShipsData = ChampionShipsSeverData.getChampionShipsServerData();
+        if (_championShipsData == null)
+        {
+            return;
+        }
         ToolsUtil.userEvent("15", "clickIntegralExchange", "id_" + integralData.id, "0");
         // Only a local pre-check; the actual exchange is sent to the server with the cost and item
         // id.
