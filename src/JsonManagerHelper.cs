@@ -68,8 +68,8 @@ public class JsonManagerHelper : MonoBehaviour
 
 		Dictionary<string, JSONNode> jsonDictionary = jsonObject.getAllChildDictionary ();
 		
-		// Columns are added only for the first object. A later object with a key that is not among
-		// those columns makes the row assignment throw.
+		// Columns are added for the first object. A later object with a key that is not among
+		// those columns gets that column added when its row is filled.
 		if (returntable.Columns.Count == 0) {
 			//添加Columns
 			foreach (KeyValuePair<string, JSONNode> item in jsonDictionary) {
@@ -81,6 +81,9 @@ public class JsonManagerHelper : MonoBehaviour
 		foreach (KeyValuePair<string, JSONNode> item in jsonDictionary) {
 			// Values are stored as their ToString text: a plain value as it is, an array or object
 			// as JSON.
+			if (!returntable.Columns.Contains (item.Key)) {
+				returntable.Columns.Add (item.Key, typeof(string));
+			}
 			datarow [item.Key] = item.Value.ToString ();
 		}
 		returntable.Rows.Add (datarow);
