@@ -90,9 +90,11 @@ public class GoldItem : KartItem {
 
     }
 
+    private static new Quaternion g_rotAdd;
+
     static GoldItem() {
-        // Static constructors of the item classes all write g_rotAdd; if it is one shared field,
-        // whichever class initialises last sets it for every item.
+        // Each item class hides g_rotAdd with its own, so one class's static constructor does
+        // not turn the items of another.
         g_rotAdd = Quaternion.Euler(0, 90, 0);
         
     }
@@ -179,6 +181,8 @@ public class NitroItem2 : KartItem {
 		:base(pBranch,nWayPtIndex,ref initPos,1.0f,1.0f){
     }
 	
+	private static new Quaternion g_rotAdd;
+
 	static NitroItem2()
     {
         g_rotAdd = Quaternion.Euler(-60,90, 0);
@@ -238,6 +242,8 @@ public class BonusPointItem : KartItem {
         : base(pBranch, nWayPtIndex, ref initPos, 1.0f, 1.0f) {
     }
 
+    private static new Quaternion g_rotAdd;
+
     static BonusPointItem() {
         g_rotAdd = Quaternion.Euler(0, 0, 0);
     }
@@ -282,6 +288,8 @@ public class BonusTimeItem : KartItem {
     public BonusTimeItem(RoadInfo.WPInfo[] pBranch, int nWayPtIndex, ref Vector3 initPos)
         : base(pBranch, nWayPtIndex, ref initPos, 1.0f, 1.0f) {
     }
+
+    private static new Quaternion g_rotAdd;
 
     static BonusTimeItem() {
         g_rotAdd = Quaternion.Euler(0, 0, 0);
@@ -330,6 +338,8 @@ public class GhostNitroItem : KartItem {
         : base(pBranch, nWayPtIndex, ref initPos, 1.0f, 1.0f) {
     }
 
+    private static new Quaternion g_rotAdd;
+
     static GhostNitroItem() {
         g_rotAdd = Quaternion.Euler(0, 0, 0);
     }
@@ -374,6 +384,8 @@ public class NitroItem : KartItem {
 		:base(pBranch,nWayPtIndex,ref initPos,1.0f,1.0f){
 	}
 	
+	private static new Quaternion g_rotAdd;
+
 	static NitroItem()
     {
         g_rotAdd = Quaternion.Euler(-60,90, 0);
@@ -473,6 +485,8 @@ public class DiamondItem : KartItem {
     public DiamondItem(RoadInfo.WPInfo[] pBranch, int nWayPtIndex, ref Vector3 initPos)
         : base(pBranch, nWayPtIndex, ref initPos, 1.0f, 1.0f) {
     }
+
+    private static new Quaternion g_rotAdd;
 
     static DiamondItem() {
         g_rotAdd = Quaternion.Euler(0, 90, 0);
