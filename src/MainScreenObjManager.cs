@@ -35,8 +35,8 @@ public class MainScreenObjManager : MonoBehaviour
 				if (GameModeSelectManager.instance != null) {
 					List<LevelData> levelDataList = LevelDataHelper.getLevelDataList (0, "CommonLevelDataTable");
 					// Career continues with the level after the one last played, indexed by id +
-					// 1; this indexes past the end after the final level.
-					LevelData loadLevelData = levelDataList [LevelEnsure.levelData.id + 1];
+					// 1; after the final level it stays on the final level.
+					LevelData loadLevelData = levelDataList [Mathf.Min (LevelEnsure.levelData.id + 1, levelDataList.Count - 1)];
 					GameModeSelectManager.instance.isCareer = true;
 					GameModeSelectManager.instance.levelEnsureObj.SetActive (true);
 					GameModeSelectManager.instance.ModeNum = 2;
