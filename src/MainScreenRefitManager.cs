@@ -130,7 +130,7 @@ public class MainScreenRefitManager : MonoBehaviour {
 			leftButton.gameObject.SetActive(false);
 		}
 		
-		if(carOrder+1<userCarDataList.Count-1){//车辆数组没有越界 倒数第二个
+		if(carOrder<userCarDataList.Count-1){//车辆数组没有越界 倒数第二个
 			for(int i = carOrder + 1;i<userCarDataList.Count ;i++){
 				if(userCarDataList[i].isLocked == true){
 					rightButton.gameObject.SetActive(false);
