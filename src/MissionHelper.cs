@@ -156,7 +156,7 @@ public class MissionHelper :UnityEngine.MonoBehaviour{
 				missionData.currentTargetNum.ToString()};
 			SQLiteUserHelper userdb = new SQLiteUserHelper("userdatabase.db");
 				if((missionData.missionState==2) && (missionData.targetNum<=missionData.currentTargetNum)
-				  	&& missionData.nextMissionId!=0){
+				  	&& missionData.nextMissionId>0){
 					// 修改成当前的任务为系统任务
 					keyValues=new string[]{missionData.nextMissionId.ToString(),
 						0.ToString(),
