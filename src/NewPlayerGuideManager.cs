@@ -86,8 +86,8 @@ public class NewPlayerGuideManager : MonoBehaviour
 			}
 		}
 		// The previous step moved the highlighted object off-screen. This puts it back at its
-		// saved position. A saved position of exactly zero is treated as "nothing saved".
-		if(obj != null && !pos.Equals(Vector3.zero))
+		// saved position.
+		if(obj != null)
 		{
 			obj.transform.localPosition = pos;
 		}
@@ -159,7 +159,17 @@ public class NewPlayerGuideManager : MonoBehaviour
 				}else{
 					// If the target cannot be found, the whole guide is torn down rather than
 					// pointing at nothing.
+					Time.timeScale = 1f;
+					if(RoadInfo.g_currentRoad != null)
+					{
+						RoadInfo.g_currentRoad.RoadSetEnable(true);
+					}
+					if(MainScreenTopButtonManager.instance.effectCamera != null)
+					{
+						MainScreenTopButtonManager.instance.effectCamera.SetActive(true);
+					}
 					Destroy(gameObject);
+					return;
 				}
 			}
 			if(newPlayerGuideDataList[order].isViewArrow && obj != null)//是否显示箭头
