@@ -729,6 +729,8 @@ public class NpcController : KartController
             arg.m_pTrnPhy.rotation = Quaternion.Lerp(arg.m_pTrnPhy.rotation, arg.m_pTrnPhy.rotation * Quaternion.Euler(0, -fDrt, 0), 0.09f * GetCurrentSpeedFactor());
         }
 
+        m_pSteerCtrl.MovePhy(m_pSteerArg, ref m_velocity, 0f, fDelta, false);
+
         Quaternion rotationLeanByAcceleration;
         m_pSteerCtrl.UpdateMod(m_pSteerArg, ref m_velocity, m_gmKart.transform, 0f, fDelta, out rotationLeanByAcceleration);
 
