@@ -92,8 +92,12 @@ public class PartData{
         for (int i = 0; i < allUserPartDataList.Count; i++) {
             PartData userPartData = allUserPartDataList[i];
             PartData basePartDataByBaseId = getBasePartDataById(userPartData.baseId);
-            // Throws if a user row's baseId has no base part, unlike the level-package version,
-            // which drops such rows.
+            // A user row whose baseId has no base part is dropped, as in the level-package version.
+            if (basePartDataByBaseId == null) {
+                allUserPartDataList.RemoveAt(i);
+                i--;
+                continue;
+            }
             basePartDataByBaseId.id = userPartData.id;
             allUserPartDataList[i] = basePartDataByBaseId;
         }
