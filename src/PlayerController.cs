@@ -819,7 +819,7 @@ public class PlayerController : KartController
                         LevelEnsure._userCarData.getButtonAngle(out fButtonAngle, out fButtonDriftAngle);
                         m_pSteer = new ButtonSteerCtrl();
                         m_pSteerArg[0].SetButtonNormal(transform, this, fButtonAngle, fSteerControl);
-                        m_pSteerArg[1].SetButtonDrift(transform, this, fButtonAngle, fDirftQuetiety);
+                        m_pSteerArg[1].SetButtonDrift(transform, this, fButtonDriftAngle, fDirftQuetiety);
                     }
                     break;
                 }
