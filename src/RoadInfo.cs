@@ -746,15 +746,13 @@ public class RoadInfo : MonoBehaviour {
         WPInfo[] currentBranch = player.pCurrentBranch;
         bool flag = false;
         for (int n = 0; n < pAllRacers.Length; n++) {
-            // Slot 0 is the player and is never moved.
-            if (n == 0x00) {
+            // The player is never moved.
+            if (pAllRacers[n] == player) {
                 continue;
             }
             IKartObj npc = pAllRacers[n];
             if (npc.pCurrentBranch != currentBranch) {
-                if (!this.isOnNextSegment(player.pCurrentBranch, npc.pCurrentBranch)) {
-                    flag = true;
-                }
+                flag = !this.isOnNextSegment(player.pCurrentBranch, npc.pCurrentBranch);
             }
             else if (npc.nCurrentWPIndexInBranch < approachIndex) {
                 flag = true;
@@ -858,12 +856,11 @@ public class RoadInfo : MonoBehaviour {
         List<ForkEntrance> lstFork=new List<ForkEntrance>();
         int n = 0;
         int len = roadData.Length;
-        // The loop advances n twice per pass, so it pairs segments 0-1, 2-3, 4-5 and so on;
-        // segments 1-2, 3-4 are never checked. Each pair passes the index of the second segment as
-        // the road index.
+        // The loop advances n once per pass, so it pairs segments 0-1, 1-2, 2-3 and so on. Each
+        // pair passes the index of the second segment as the road index.
         while(true){
-            BranchInfo current = roadData[n++];
-            int nn = n;
+            BranchInfo current = roadData[n];
+            int nn = n + 1;
             if (nn >= len)
                 break;
             BranchInfo next= roadData[nn];
