@@ -40,11 +40,11 @@ public class SQLiteUserHelper : SQLiteHelper
 
         // Every value is encrypted with the same key. The first value is written before the loop
         // so that separators go only between items.
-        String query = "INSERT INTO " + tableName + " VALUES (" + ToolsUtil.MD5EncryptString(values[0] , ToolsUtil.getMD5KeyString("userdatabase.db", false));
+        String query = "INSERT INTO " + tableName + " VALUES ('" + ToolsUtil.MD5EncryptString(values[0] , ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "'";
 
         for (int i = 1; i < values.Length; i++)
         {
-            query += ", " + ToolsUtil.MD5EncryptString(values[i], ToolsUtil.getMD5KeyString("userdatabase.db", false));
+            query += ", '" + ToolsUtil.MD5EncryptString(values[i], ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "'";
         }
         query += " )";
 
@@ -143,7 +143,7 @@ public class SQLiteUserHelper : SQLiteHelper
         }
         // Key and operation are joined with no space between them, so operation supplies the
         // comparison itself, such as "=".
-        query += " WHERE " + key + operation + ToolsUtil.MD5EncryptString(value, ToolsUtil.getMD5KeyString("userdatabase.db", false));
+        query += " WHERE " + key + operation + "'" + ToolsUtil.MD5EncryptString(value, ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "'";
 
         return this.ExecuteQuery(query);
     }
@@ -205,10 +205,10 @@ public class SQLiteUserHelper : SQLiteHelper
         }
 
         // Conditions are joined with OR, so a row is deleted when any one of them matches.
-        String query = "DELETE FROM " + tableName + " WHERE " + colNames[0] + operations[0] + ToolsUtil.MD5EncryptString(colValues[0], ToolsUtil.getMD5KeyString("userdatabase.db", false));
+        String query = "DELETE FROM " + tableName + " WHERE " + colNames[0] + operations[0] + "'" + ToolsUtil.MD5EncryptString(colValues[0], ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "'";
         for (int i = 1; i < colValues.Length; i++)
         {
-            query += " OR " + colNames[i] + operations[i] + ToolsUtil.MD5EncryptString(colValues[i], ToolsUtil.getMD5KeyString("userdatabase.db", false));
+            query += " OR " + colNames[i] + operations[i] + "'" + ToolsUtil.MD5EncryptString(colValues[i], ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "'";
         }
         return this.ExecuteQuery(query);
     }
@@ -225,10 +225,10 @@ public class SQLiteUserHelper : SQLiteHelper
         }
 
         // Conditions are joined with AND, so a row is deleted only when every one of them matches.
-        String query = "DELETE FROM " + tableName + " WHERE " + colNames[0] + operations[0] + ToolsUtil.MD5EncryptString(colValues[0], ToolsUtil.getMD5KeyString("userdatabase.db", false));
+        String query = "DELETE FROM " + tableName + " WHERE " + colNames[0] + operations[0] + "'" + ToolsUtil.MD5EncryptString(colValues[0], ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "'";
         for (int i = 1; i < colValues.Length; i++)
         {
-            query += " AND " + colNames[i] + operations[i] + ToolsUtil.MD5EncryptString(colValues[i], ToolsUtil.getMD5KeyString("userdatabase.db", false));
+            query += " AND " + colNames[i] + operations[i] + "'" + ToolsUtil.MD5EncryptString(colValues[i], ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "'";
         }
         return this.ExecuteQuery(query);
     }
