@@ -24,7 +24,7 @@ public class SensitiveWordControl {
 				for(int j=0;j<linesMessage[i].Length;j++){
 					asterisk.Append("*");
 				}
-				if(!sensitiveWordHashtable.ContainsKey(linesMessage[i])){
+				if(linesMessage[i].Length>0&&!sensitiveWordHashtable.ContainsKey(linesMessage[i])){
 					sensitiveWordHashtable.Add(linesMessage[i],asterisk.ToString());
 				}
 			}
