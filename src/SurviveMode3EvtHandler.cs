@@ -44,11 +44,11 @@ public class SurviveMode3EvtHandler : SurviveMode2EvtHandler
         }
 
 
-        // Fires when all but the player are counted; the status isn't set to Finished, so this can
-        // repeat on later frames.
+        // Fires when all but the player are counted; the status is then set to Finished.
         if (livingCnt == (m_extDt.Length - 1))
         {
             makeGameOver(true, getEndData(), RoadInfo.g_currentRoad.GetPlayerAchievement());
+            m_nRaceStatus = RaceStatus.Finished;
         }
     }
 }
