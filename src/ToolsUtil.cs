@@ -309,7 +309,7 @@ public class ToolsUtil : MonoBehaviour
 						}
 					}
 					
-					dr[sqlitedataReader.GetName(i)] = Convert.ChangeType(obj, type);
+					dr[sqlitedataReader.GetName(i)] = obj is DBNull ? obj : Convert.ChangeType(obj, type);
 				}
 				dt.Rows.Add(dr);
 			}
@@ -377,7 +377,7 @@ public class ToolsUtil : MonoBehaviour
 							stringarray[k]=strlist[k].Split(',');
 						}
 						if(myclassFieldInfo.FieldType.ToString().Contains(typeof(string).ToString())){
-							myclassFieldInfo.SetValue(tempt, paresStringArraysToTargetTypeArray<string>(stringarray, myclassFieldInfo.FieldType));
+							myclassFieldInfo.SetValue(tempt, paresStringArraysToTargetTypeArray<string>(stringarray, typeof(string)));
 						}else if(myclassFieldInfo.FieldType.ToString().Contains(typeof(int).ToString())){
 							myclassFieldInfo.SetValue(tempt, paresStringArraysToTargetTypeArray<int>(stringarray, typeof(int)));
 						}else if(myclassFieldInfo.FieldType.ToString().Contains(typeof(float).ToString())){
@@ -1620,6 +1620,9 @@ public class ToolsUtil : MonoBehaviour
 			case 100002:{
 				if(MainScreenTopDataManager.instance!=null){
 					MainScreenTopDataManager.instance.UpDateDiamonLabel(number,0);
+				}else{
+					userHelper.diamondsNumber+=number;
+					userHelper.saveUserMessage(true);
 				}
 				result=MyLocalization.getMessageByKey("DIAMON_NAME",Language.chinese)+"x"+number;
 				exchangeDataMessageList.Add(new ExchangeDataMessage(0,result,id));
@@ -1629,6 +1632,9 @@ public class ToolsUtil : MonoBehaviour
 			case 100003:{
 				if(MainScreenTopDataManager.instance!=null){
 					MainScreenTopDataManager.instance.UpDateCoinLabel(number,true);
+				}else{
+					userHelper.goldNumber+=number;
+					userHelper.saveUserMessage(true);
 				}
 				result=MyLocalization.getMessageByKey("GOLD_NAME",Language.chinese)+"x"+number;
 				exchangeDataMessageList.Add(new ExchangeDataMessage(1,result,id));
