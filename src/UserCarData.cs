@@ -157,7 +157,7 @@ public class UserCarData
             else
             {
                 // If a part fails to load, the exception is logged and its bonus is left out. The
-                // slot then keeps whatever value it had.
+                // slot then holds an empty ComponentData.
                 try
                 {
                     this.componentDataArray[i] = ComponentData.getUserComponentDataById(this.componetIds[i]);
@@ -169,6 +169,7 @@ public class UserCarData
                 catch (Exception e)
                 {
                     Debug.Log(e.ToString());
+                    this.componentDataArray[i] = new ComponentData();
                 }
             }
         }
@@ -208,13 +209,13 @@ public class UserCarData
     {
         // Starts again from the base row on each call, so bonuses from an earlier call are not
         // counted twice.
+        this.initDataMessage();
         this.totalAttributes = ToolsUtil.floatArraysAdd(this.carDataMessage.getCurrentStoneAttrbutes(),
                 new float[this.carDataMessage.getCurrentStoneAttrbutes().Length]);
         for (var i = 0; i < this.getCarDataMessage().getCurrentStoneAttrbutes().Length; i++)
         {
             if (this.componetIds[i] != -1)
             {
-                this.initDataMessage();
                 this.totalAttributes = ToolsUtil.floatArraysAdd(this.componentDataArray[i].getStrongAttribute(),
                             this.totalAttributes);
             }

@@ -67,6 +67,8 @@ public class CarTest : GameTest {
 		int engineId = SavedCar(0).componetIds[0];
 		Assert.NotEqual(-1, engineId);
 		Assert.True(ComponentData.getUserComponentDataById(engineId).isUsed);
+		UserCarData car = SavedCar(0);   // the engine's bonus counts once
+		Assert.Equal(ToolsUtil.floatArraysAdd(car.getCarDataMessage().getCurrentStoneAttrbutes(), ComponentData.getUserComponentDataById(engineId).getStrongAttribute()), car.getTotalAttributes());
 
 		Tap("EquipmentSlot0");
 		Tap("LevelUpButton");
