@@ -213,8 +213,9 @@ public class UserHelper
 			currentExp = int.Parse(row["currentExp"].ToString());
 			turnCardNum = int.Parse(row["turnCardNum"].ToString());
 			carTeamName = row["carTeamName"].ToString();
-			// vipDayCount and vipLastDayTime are saved but never read back here, so they keep
-			// their in-memory values.
+			// vipDayCount and vipLastDayTime are read back along with the other saved fields.
+			vipDayCount = int.Parse (row ["vipDayCount"].ToString ());
+			vipLastDayTime = row ["vipLastDayTime"].ToString ();
 			vipLevel = int.Parse (row ["vipLevel"].ToString ());
 
 			rechargeMoney = int.Parse (row ["rechargeMoney"].ToString ());
