@@ -125,10 +125,9 @@ public class WPCfg
 		RoadInfo.WPInfo[] branch0=pRoad[0].branch0;
 		int arrSize = branch0.Length/25-3;
 		WayPointID[] wpID = new WayPointID[arrSize];
-		// The loop starts at 1, so element 0 is never assigned here. With i=1 the index is 19, and
-		// later entries follow 25 apart.
-		for(int i=1; i<arrSize; i++){
-			wpID[i] = new WayPointID(0, 0, i*25-6);
+		// With i=0 the index is 19, and later entries follow 25 apart.
+		for(int i=0; i<arrSize; i++){
+			wpID[i] = new WayPointID(0, 0, i*25+19);
 		}
 		return wpID;
 	}
