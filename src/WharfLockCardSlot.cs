@@ -49,27 +49,29 @@ public class WharfLockCardSlot : MonoBehaviour {
 
 			// Star levels 1 to 5 pick the card's back material; any other level keeps the current
 			// one.
+			Material[] mats = bgCardSprite.GetComponent<MeshRenderer>().materials;
 			switch (((int)componentData.starLevel)) {
 			case 1:
 				// Renderer.materials returns a copy of the array, so assigning one element does
 				// not change the renderer's materials.
-				bgCardSprite.GetComponent<MeshRenderer>().materials[1] =  Resources.Load ("Material/card_black") as Material;
+				mats[1] =  Resources.Load ("Material/card_black") as Material;
 				break;
 			case 2:
-				bgCardSprite.GetComponent<MeshRenderer>().materials[1] =  Resources.Load ("Material/card_white") as Material;
+				mats[1] =  Resources.Load ("Material/card_white") as Material;
 				break;
 			case 3:
-				bgCardSprite.GetComponent<MeshRenderer>().materials[1] =  Resources.Load ("Material/card_green") as Material;
+				mats[1] =  Resources.Load ("Material/card_green") as Material;
 				break;
 			case 4:
-				bgCardSprite.GetComponent<MeshRenderer>().materials[1] =  Resources.Load ("Material/card_blue") as Material;
+				mats[1] =  Resources.Load ("Material/card_blue") as Material;
 				break;
 			case 5:
-				bgCardSprite.GetComponent<MeshRenderer>().materials[1] =  Resources.Load ("Material/card_gold") as Material;
+				mats[1] =  Resources.Load ("Material/card_gold") as Material;
 				break;
 			default:
 				break;
 			}
+			bgCardSprite.GetComponent<MeshRenderer>().materials = mats;
 			switch(componentData.componentType){
 			case 0:
 				partOrComponentSprite.spriteName = "car_gaizhuang_yinqing";
