@@ -297,6 +297,10 @@ public class WharfManager : MonoBehaviour {
 
 	}
 	public void OnClickBuyAgain(){
+		if (ParamsUtil.isChestUseLimite && ParamsUtil.chestUseLimiteNumbers [order] <= 0) {
+			ToolsUtil.pushToast ("今日抽奖次数已经用完!");
+			return;
+		}
 		wharfFourthObj.SetActive (false);
 		wharfSecondObj.SetActive (true);
 		// Counts one draw toward mission 6 without charging anything or taking a daily draw.
@@ -305,6 +309,7 @@ public class WharfManager : MonoBehaviour {
 	public void OnClickCloseSecondButton(){
 		wharfSecondObj.SetActive (false);
 		wharfFirstObj.SetActive (true);
+		MainScreenTopButtonManager.instance.panelNum --;
 	}
 
 	public void OnClickOpenBox(){
