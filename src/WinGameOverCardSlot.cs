@@ -128,9 +128,9 @@ public class WinGameOverCardSlot : MonoBehaviour {
             {
                 userHelper.turnCardNum--;
 
-                WinGameOverReward.instance.currentTurnCardNum = userHelper.turnCardNum;
+                WinGameOverReward.instance.currentTurnCardNum--;
 
-                WinGameOverReward.instance.turnCardNumLabel.text = userHelper.turnCardNum.ToString();
+                WinGameOverReward.instance.turnCardNumLabel.text = WinGameOverReward.instance.currentTurnCardNum.ToString();
             }
             else {
                 WinGameOverReward.instance.currentTurnCardNum--;

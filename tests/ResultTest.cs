@@ -113,4 +113,18 @@ public class ResultTest : GameTest {
 		Assert.Equal(spent.diamondsNumber, SavedUser().diamondsNumber);
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void ASavedTurnIsSpentFirstAndTheRacesTurnsDropByOne() {
+		StartCareerRace(0);
+		UserHelper saved = SavedUser();
+		saved.turnCardNum = 1;
+		saved.saveUserMessage(false);
+		EndRace(true, new GameEndData(1, 6));
+		Engine.Tap(Cards()[0].gameObject);
+		Assert.Equal(0, SavedUser().turnCardNum);
+		Assert.Equal("2", GameObject.Find("SelectCard/TurnCardNum").GetComponent<UILabel>().text);
+		Engine.Tap(Cards()[1].gameObject);
+		Assert.True(Cards()[1].rewardSprite.gameObject.activeSelf);
+	}
 }
