@@ -327,11 +327,9 @@ public class WinGameOverUI : MonoBehaviour
                 }
              
                 if (_levelData.PassLevelNum <= 0) {
-                    // int.Parse on the float's text works only when the product has no fraction.
-                    // For example, 100 * 1.5 gives "150" and parses, but 100 * 1.25 gives "125"
-                    // only because it is whole, while 101 * 1.25 gives "126.25" and the parse
-                    // throws.
-                    strackRewardNum = int.Parse ((LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd)).ToString ());
+                    // FloorToInt drops any fraction of the VIP-scaled reward. For example,
+                    // 100 * 1.5 gives 150, while 101 * 1.25 gives 126.25, which is shown as 126.
+                    strackRewardNum = Mathf.FloorToInt (LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd));
                     performanceRewardNum = GameInUI.instance.coinNum;
                     addRewardNum = 0;
                     // The total is the base coins after the VIP bonus plus the coins picked up in
@@ -345,7 +343,7 @@ public class WinGameOverUI : MonoBehaviour
                     userHelper.diamondsNumber += LevelEnsure.levelData.FirstDiamonRewardNum;
                     _levelData.PassLevelNum += 1;
                 } else {
-                    strackRewardNum = int.Parse ((LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd)).ToString ());
+                    strackRewardNum = Mathf.FloorToInt (LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd));
                     performanceRewardNum = GameInUI.instance.coinNum;
                     addRewardNum = 0;
                     totalNum = Mathf.FloorToInt (LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd) + GameInUI.instance.coinNum);
@@ -370,7 +368,7 @@ public class WinGameOverUI : MonoBehaviour
 
                 //关卡通关以后更新金币钻石
                 if (_levelData.PassLevelNum <= 0) {
-                    strackRewardNum = int.Parse ((LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd)).ToString ());
+                    strackRewardNum = Mathf.FloorToInt (LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd));
                     performanceRewardNum = GameInUI.instance.coinNum;
                     addRewardNum = 0;
                     totalNum = Mathf.FloorToInt (LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd) + GameInUI.instance.coinNum);
@@ -408,7 +406,7 @@ public class WinGameOverUI : MonoBehaviour
                 performanceRewardNum = (int)achievementInfo.m_fCoinCntX2;
                 strackRewardNum = (int)(achievementInfo.m_fCoinCntX1);
             } else {
-                strackRewardNum = int.Parse ((LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd)).ToString ());
+                strackRewardNum = Mathf.FloorToInt (LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd));
                 performanceRewardNum = GameInUI.instance.coinNum;
             }
             // The diamonds shown in the add row are the level's first-clear diamonds plus those
