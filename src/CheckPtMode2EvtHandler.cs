@@ -118,7 +118,8 @@ public class CheckPtMode2EvtHandler : BaseEvtHandler2
         if (m_nRaceStatus == RaceStatus.Finished)
             return;
 
-        int result = chkPlayerPassCheckLn(player, m_allLns, m_nCurrentLnIndex);
+        // The search starts after the line passed last, so crossing it again adds no time.
+        int result = chkPlayerPassCheckLn(player, m_allLns, m_nCurrentLnIndex + 1);
 
         if (result >= 0)
         {
