@@ -2,8 +2,8 @@ using UnityEngine;
 
 public static partial class Scenes {
 	/// <summary>
-	/// The server screens of the main screen: daily sign-in (J12), the world championship with its ranking
-	/// and points shop (J20) and the team championship (J21). The exchange-code panel (J2) is the profile's.
+	/// The server screens of the main screen: daily sign-in, the world championship with its ranking
+	/// and points shop and the team championship. The exchange-code panel is the profile's.
 	/// </summary>
 	static partial void BuildChampionScreens(GameObject container) {
 		BuildChampSignIn(container);

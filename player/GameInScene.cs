@@ -255,7 +255,7 @@ public static partial class Scenes {
 		return number;
 	}
 
-	/// <summary>The result screens that a finished race opens (J24).</summary>
+	/// <summary>The result screens that a finished race opens.</summary>
 	static partial void BuildGameOverScreens(GameObject container, GameObject gameInMain);
 }
 

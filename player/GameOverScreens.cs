@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static partial class Scenes {
 	/// <summary>
-	/// The result screens of a race (J24), all closed until the race ends. GameOver
+	/// The result screens of a race, all closed until the race ends. GameOver
 	/// (WinGameOverUI, GameInUI.gameOverObj) holds: the result panel (winTopSprite: the win or
 	/// lose banner and the reward rows the digits roll in), the card choice after a win
 	/// (selectCardObj: WinGameOverReward deals the SelectRewardSlot cards into its grid; its

@@ -17,24 +17,24 @@ public static partial class Scenes {
 		BuildProfileScreens(container);
 	}
 
-	/// <summary>Car carousel, refit, where to get a part (J3, J4, J6).</summary>
+	/// <summary>Car carousel, refit, where to get a part.</summary>
 	static partial void BuildCarScreens(GameObject container);
 
-	/// <summary>Part house, warehouse, chests (J5, J14).</summary>
+	/// <summary>Part house, warehouse, chests.</summary>
 	static partial void BuildHouseScreens(GameObject container);
 
-	/// <summary>Shop, VIP, exchange, level gift (J7, J8, J9, J13).</summary>
+	/// <summary>Shop, VIP, exchange, level gift.</summary>
 	static partial void BuildShopScreens(GameObject container);
 
-	/// <summary>Missions, seven-day event, profile, settings, tips, chat (J10, J11, J15, J16, J26, J29).</summary>
+	/// <summary>Missions, seven-day event, profile, settings, tips, chat.</summary>
 	static partial void BuildMissionScreens(GameObject container);
 
-	/// <summary>Game-mode selection inside the main screen: career, level confirm, invitations (J17-J19).</summary>
+	/// <summary>Game-mode selection inside the main screen: career, level confirm, invitations.</summary>
 	static partial void BuildModeScreens(GameObject container);
 
-	/// <summary>World and team championships (J20, J21).</summary>
+	/// <summary>World and team championships.</summary>
 	static partial void BuildChampionScreens(GameObject container);
 
-	/// <summary>Top bar, profile and rename, tutorial, story chat (J2, J15, J25, J26).</summary>
+	/// <summary>Top bar, profile and rename, tutorial, story chat.</summary>
 	static partial void BuildProfileScreens(GameObject container);
 }

@@ -5,7 +5,7 @@ public static partial class Scenes {
 	static GameObject msMissionSlotPrefab, msSevenDayTaskPrefab, msSevenRewardPrefab;
 
 	/// <summary>
-	/// Missions, seven-day event, settings, the quit dialog, tips ticker and banner (J10, J11, J16, J28, J29).
+	/// Missions, seven-day event, settings, the quit dialog, tips ticker and banner.
 	/// The dialogs start inactive and open through MainScreenTopDataManager.MainScreenObjs: [0] settings,
 	/// [3] missions, [7] quit, [10] seven-day.
 	/// </summary>

@@ -4,7 +4,7 @@ public static partial class Scenes {
 	/// <summary>
 	/// The game-mode selection inside the main screen (MainScreenObjManager.gameLevelSelectObj): the
 	/// mode menu, the career chapters and levels, the level confirm, the recommended cars and the
-	/// daily invitations (J17-J19). The world championship panel is only made here; its insides are
+	/// daily invitations. The world championship panel is only made here; its insides are
 	/// the championship screens' (BuildChampionScreens).
 	/// </summary>
 	static partial void BuildModeScreens(GameObject container) {

@@ -9,7 +9,7 @@ public static partial class Scenes {
 	static GameObject wiredGuidePrefab;
 
 	/// <summary>
-	/// Top bar (J2), the player message with team rename (J15), the story chat (J26) and the tutorial prefab (J25).
+	/// Top bar, the player message with team rename, the story chat and the tutorial prefab.
 	/// Runs after the other main-screen screens, so a panel of MainScreenObjs that another screen already set stays.
 	/// </summary>
 	static partial void BuildProfileScreens(GameObject container) {

@@ -3,8 +3,8 @@ using UnityEngine;
 
 public static partial class Scenes {
 	/// <summary>
-	/// Shop, VIP, level gift (J7, J8, J13) as dialogs under the container, all inactive at first;
-	/// the top bar's shop and VIP buttons; and the layout of the shop's dialog prefabs (J7, J9),
+	/// Shop, VIP, level gift as dialogs under the container, all inactive at first;
+	/// the top bar's shop and VIP buttons; and the layout of the shop's dialog prefabs,
 	/// whose buttons and indexed arrays the scripts use.
 	/// </summary>
 	static partial void BuildShopScreens(GameObject container) {

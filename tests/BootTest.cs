@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1: boot from the first scene.</summary>
+/// <summary>Boot from the first scene.</summary>
 public class BootTest : GameTest {
 	[Fact]
 	public void FirstSceneLoadsTheCover() {

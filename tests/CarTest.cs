@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J3 car carousel, J4 refit, J6 where to get a part.</summary>
+/// <summary>Car carousel, refit, where to get a part.</summary>
 public class CarTest : GameTest {
 	/// <summary>Boots with the tutorial finished to the car carousel.</summary>
 	void BootToCars() {

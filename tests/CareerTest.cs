@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J17-J19: career levels and their unlock, the level confirm and race start, daily invitations.</summary>
+/// <summary>Career levels and their unlock, the level confirm and race start, daily invitations.</summary>
 public class CareerTest : GameTest {
 	/// <summary>A returning player (tutorial done) at the mode menu that the main screen's start button opens.</summary>
 	void OpenModeMenu() {
@@ -68,7 +68,7 @@ public class CareerTest : GameTest {
 	}
 
 	[Fact]
-	public void J17_ALockedLevelIsUnlockedWithDiamonds() {
+	public void ALockedLevelIsUnlockedWithDiamonds() {
 		OpenModeMenu();
 		Tap("CareerButton");
 		int diamonds = SavedUser().diamondsNumber;
@@ -85,7 +85,7 @@ public class CareerTest : GameTest {
 	}
 
 	[Fact]
-	public void J17_TooFewDiamondsLeaveTheLevelLocked() {
+	public void TooFewDiamondsLeaveTheLevelLocked() {
 		OpenModeMenu();
 		MainScreenTopDataManager.instance.UpDateDiamonLabelText(30);
 		Tap("CareerButton");
@@ -97,7 +97,7 @@ public class CareerTest : GameTest {
 	}
 
 	[Fact]
-	public void J17_AnExpertChapterIsUnlockedInTheExpertTable() {
+	public void AnExpertChapterIsUnlockedInTheExpertTable() {
 		OpenModeMenu();
 		// normal chapter 1 won up to 2-1, which offers chapter 1's expert mode
 		var normal = LevelDataHelper.getLevelDataList(0);
@@ -121,7 +121,7 @@ public class CareerTest : GameTest {
 	}
 
 	[Fact]
-	public void J18_ARecommendedCarIsBoughtAndRacesTheLevel() {
+	public void ARecommendedCarIsBoughtAndRacesTheLevel() {
 		OpenModeMenu();
 		Tap("CareerButton");
 		Tap("Chapter1/Level1");
@@ -145,7 +145,7 @@ public class CareerTest : GameTest {
 	}
 
 	[Fact]
-	public void J18_TooFewCoinsLeaveARecommendedCarLocked() {
+	public void TooFewCoinsLeaveARecommendedCarLocked() {
 		OpenModeMenu();
 		MainScreenTopDataManager.instance.UpDateCoinLabelText(1000);
 		Tap("CareerButton");
@@ -160,7 +160,7 @@ public class CareerTest : GameTest {
 	}
 
 	[Fact]
-	public void J19_AnInvitationRaceUsesOneOfTheDaysTries() {
+	public void AnInvitationRaceUsesOneOfTheDaysTries() {
 		// the first invitation is open once career level 1-3 is won
 		PlayerPrefs.SetInt(DayilyInvitationUnlockControl.dayilyInvitationLockString + 1, 1);
 		OpenModeMenu();
@@ -175,7 +175,7 @@ public class CareerTest : GameTest {
 	}
 
 	[Fact]
-	public void J19_NoTriesLeftKeepTheInvitationClosed() {
+	public void NoTriesLeftKeepTheInvitationClosed() {
 		PlayerPrefs.SetInt(DayilyInvitationUnlockControl.dayilyInvitationLockString + 1, 1);
 		OpenModeMenu();
 		LevelData invitation = LevelDataHelper.getLevelDataList(1)[0];

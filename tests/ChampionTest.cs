@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J20 world championship (points, ranking, reward, points shop) and J21 team championship.</summary>
+/// <summary>World championship (points, ranking, reward, points shop) and team championship.</summary>
 public class ChampionTest : ServerGameTest {
 	/// <summary>
 	/// Boots, opens the hall from the mode menu, uploads points as the end of a championship race does

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J5: part house and warehouse; J14: chest draws.</summary>
+/// <summary>Part house and warehouse; chest draws.</summary>
 public class HouseTest : GameTest {
 	static string Text(string path) {
 		return GameObject.Find(path).GetComponent<UILabel>().text;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J10 missions, J11 seven-day event, J16 settings, J28 back key and quit, J29 tips ticker and banner.</summary>
+/// <summary>Missions, seven-day event, settings, back key and quit, tips ticker and banner.</summary>
 public class MissionTest : GameTest {
 	const string Container = "UI Root/Container/";
 
@@ -160,7 +160,7 @@ public class MissionTest : GameTest {
 		Assert.Equal("car_xuanche_tuiguang1", Find("DownButtons/AdvertisementButton").GetComponent<UISprite>().spriteName);
 	}
 
-	/// <summary>J11 seven-day event, opened by the init of the game-server stand-in.</summary>
+	/// <summary>Seven-day event, opened by the init of the game-server stand-in.</summary>
 	public class SevenDay : ServerGameTest {
 		[Fact]
 		public void SevenDayOnlineMissionIsClaimedOnceAndLaterDaysWait() {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J1 save migration, J2 top bar, J15 profile and rename, J25 tutorial, J26 story chat, J30 localized text.
+/// Save migration, top bar, profile and rename, tutorial, story chat, localized text.
 /// </summary>
 public class ProfileTest : GameTest {
 	static string Text(string path) {

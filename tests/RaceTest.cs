@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Races (J22) and the rules of each mode (J23): a level of the game database is chosen as the
+/// Races and the rules of each mode: a level of the game database is chosen as the
 /// level screen does, its track scene is loaded, and the player steers with the left and right
 /// buttons until the mode's rule ends the race.
 /// </summary>

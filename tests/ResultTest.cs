@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J24: the race result screens.</summary>
+/// <summary>The race result screens.</summary>
 public class ResultTest : GameTest {
 	/// <summary>
 	/// Boots, picks a career level from the database as the career screen and SetEnsureData do,

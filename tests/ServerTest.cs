@@ -72,7 +72,7 @@ public abstract class ServerGameTest : GameTest {
 	}
 }
 
-/// <summary>J27 init sync and saves, J12 daily sign-in, J2 exchange codes, against the game-server stand-in.</summary>
+/// <summary>Init sync and saves, daily sign-in, exchange codes, against the game-server stand-in.</summary>
 public class ServerTest : ServerGameTest {
 	/// <summary>The app started again, past the tutorial: the main screen's first Start sends that start's init.</summary>
 	void Restart() {

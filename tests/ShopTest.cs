@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J7 shop, J8 VIP, J9 diamond-to-coin exchange, J13 level gift.</summary>
+/// <summary>Shop, VIP, diamond-to-coin exchange, level gift.</summary>
 public class ShopTest : GameTest {
 	public ShopTest() {
 		// activity switches that only the game server turns (no server in these tests)
