@@ -506,8 +506,7 @@ public class CameraController : MonoBehaviour
             {
                 if (!NewPlayerGuideFunc.isGuideViewShow())
                 {
-                    List<ShopData> shopDataList = new List<ShopData>();
-                    shopDataList = ShopData.getAllShopDataList();
+                    List<ShopData> shopDataList = ShopData.getAllShopDataList();
                     for (int i = 0; i < shopDataList.Count; i++)
                     {
                         if (shopDataList[i].id == 14)

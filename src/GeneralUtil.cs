@@ -343,8 +343,7 @@ public class GeneralUtil : MonoBehaviour {
 	/// <param name="packageId">礼包id</param>
 	private static void LoadPackage(int packageId)
 	{
-		List<ShopData> list = new List<ShopData>();
-		list = ShopData.getAllShopDataList();
+		List<ShopData> list = ShopData.getAllShopDataList();
 		for (int i = 0; i < list.Count; i++)
 		{
 			// packageData is static and keeps the last match, so an id not in the list reuses the
@@ -377,8 +376,7 @@ public class GeneralUtil : MonoBehaviour {
 	/// </summary>
 	public static void GetNoDiamonPackage()
 	{
-		List<ShopData> list = new List<ShopData>();
-		list = ShopData.getAllShopDataList();
+		List<ShopData> list = ShopData.getAllShopDataList();
 		for (int i = 0; i < list.Count; i++)
 		{
 			// If id 10 is missing, shopData stays from a previous call or is null.
@@ -434,8 +432,7 @@ public class GeneralUtil : MonoBehaviour {
 		if(ParamsUtil.gift_TeHuiIsCanShow()){
 			GameObject obj;
 			GameObject prefabObj =null;
-			List<ShopData> list = new List<ShopData>();
-			list = ShopData.getAllShopDataList();
+			List<ShopData> list = ShopData.getAllShopDataList();
 			for (int i = 0; i < list.Count; i++) {
 				if (list [i].id == DIMEPACKAGEPRICE) {
 					dimeData = list [i];

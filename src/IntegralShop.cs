@@ -63,8 +63,7 @@ public class IntegralShop : DialogParent {
 
     public void UpdateIntegralShopData()
     {
-        ChampionShipsSeverData _championShipsData = new ChampionShipsSeverData();
-        _championShipsData = ChampionShipsSeverData.getChampionShipsServerData();
+        ChampionShipsSeverData _championShipsData = ChampionShipsSeverData.getChampionShipsServerData();
         if(_championShipsData != null)
         {
             // Points under 10000 are shown as is. Larger values are shown in units of ten

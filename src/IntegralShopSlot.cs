@@ -109,8 +109,7 @@ public class IntegralShopSlot : MonoBehaviour {
 
     public void OnClick()
     {
-       ChampionShipsSeverData _championShipsData = new ChampionShipsSeverData();
-        _championShipsData = ChampionShipsSeverData.getChampionShipsServerData();
+       ChampionShipsSeverData _championShipsData = ChampionShipsSeverData.getChampionShipsServerData();
         if (_championShipsData == null)
         {
             return;

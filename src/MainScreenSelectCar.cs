@@ -717,8 +717,7 @@ public class MainScreenSelectCar : MonoBehaviour
         //新手引导
         if (NewPlayerGuideFunc.isNewPlayerGuide)
         {
-            List<LevelData> levelDatas = new List<LevelData>();
-            levelDatas = LevelDataHelper.getLevelDataList(0, "CommonLevelDataTable");
+            List<LevelData> levelDatas = LevelDataHelper.getLevelDataList(0, "CommonLevelDataTable");
             levelDatas[15].GameMode = 1;
             levelDatas[15].baseRule = new int[] { 7, 1, 7, -1, -1 };
 

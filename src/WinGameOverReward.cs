@@ -39,8 +39,7 @@ public class WinGameOverReward : MonoBehaviour {
             Destroy(cardGrid.transform.GetChild(i).gameObject);
         }
         int sum=0;
-        List<VipData> vipLevelList = new List<VipData>();
-        vipLevelList = VipData.getAllVipDataList();
+        List<VipData> vipLevelList = VipData.getAllVipDataList();
         for (int i = 0; i < vipLevelList.Count; i++) {
             if (userHelper.vipLevel == vipLevelList[i].vipLevel)
             {

@@ -253,8 +253,7 @@ public class WinGameOverUI : MonoBehaviour
         AudioSource.PlayClipAtPoint (winMusic, transform.position, volume);
         AudioSource.PlayClipAtPoint (numRollMusic, transform.position, volume);
 
-        List<VipData> vipLevelList = new List<VipData> ();
-        vipLevelList = VipData.getAllVipDataList ();
+        List<VipData> vipLevelList = VipData.getAllVipDataList ();
         userHelper.initUserMessage ();
         for (int i = 0; i < vipLevelList.Count; i++) {
             // If no VIP entry matches, vipData keeps its default instance and the bonuses come
@@ -490,8 +489,7 @@ public class WinGameOverUI : MonoBehaviour
         // entries.
         if (PlayerPrefs.GetInt ("StrengthenUpgradeGuide", 1) != 1) {
             if (!NewPlayerGuideFunc.isGuideViewShow ()) {
-                List<UserCarData> userCarDataList = new List<UserCarData> ();
-                userCarDataList = UserCarData.getUserCarDataList (); 
+                List<UserCarData> userCarDataList = UserCarData.getUserCarDataList (); 
                 //通关免费skyking或者bnb以后弹出
                 if (userCarDataList[7].isLocked) {
                     if (userCarDataList[8].isLocked || userCarDataList[9].isLocked) {
