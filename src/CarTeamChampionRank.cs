@@ -18,7 +18,7 @@ public class CarTeamChampionRank : MonoBehaviour {
 	private int minute;
 	private int second;
 	private int hour;
-	private int passtimeminute;
+	private int passtimehour;
 	private int beginHourTime=5;
 	private int keepTime=6000;
 	private TimeSpan passTime;

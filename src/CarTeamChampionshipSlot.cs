@@ -17,7 +17,7 @@ public class CarTeamChampionshipSlot : MonoBehaviour {
 	private int minute;
 	private int second;
 	private int hour;
-	private int passtimeminute;
+	private int passtimehour;
 	private int beginHourTime=5;
 	private int keepTime=6000;
 	
@@ -92,9 +92,9 @@ public class CarTeamChampionshipSlot : MonoBehaviour {
 				openWaitTime.text=beginHourTime+"小时后开启";
 				// Each time the elapsed hour changes, the shown hours left are reduced by the
 				// hours that passed.
-				if(passtimeminute!=passTime.Hours){
-					beginHourTime=beginHourTime+passtimeminute-passTime.Hours;
-					passtimeminute=passTime.Hours;
+				if(passtimehour!=passTime.Hours){
+					beginHourTime=beginHourTime+passtimehour-passTime.Hours;
+					passtimehour=passTime.Hours;
 				}
 				if(beginHourTime<=0){
 					carTeamLevelData.LevelState=1;
