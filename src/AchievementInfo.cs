@@ -157,23 +157,23 @@ public class AchievementInfo
     public void increaseBonus( float fBouns )
     {
         // Rate limit: the display is refreshed at most once every 0.2 seconds of game time. Calls
-        // that arrive sooner are still added to m_fExtBonus, clamped at zero, without a refresh.
+        // that arrive sooner are still added to m_fExtBonus, without a refresh.
         float _curTime = Time.time;
-        if (this.m_fLastIncBonusTm < _curTime)
+        bool bRefresh = this.m_fLastIncBonusTm < _curTime;
+        if (bRefresh)
         {
             this.m_fLastIncBonusTm = _curTime + 0.2f;
-        }
-        else
-        {
-            //避免间隔过小导致UI视觉问题
-            m_fExtBonus = Mathf.Max(0.0f, m_fExtBonus + fBouns);
-            return;
         }
         m_fExtBonus += fBouns;
         // A negative running total is clamped to zero and the display is left unchanged.
         if (m_fExtBonus < 0.0f)
         {
             m_fExtBonus = 0.0f;
+            return;
+        }
+        if (!bRefresh)
+        {
+            //避免间隔过小导致UI视觉问题
             return;
         }
         // Splits the score into six decimal digits, most significant first. Example: 12345 gives

@@ -295,7 +295,6 @@ public struct Mathf {
     public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
     public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
     public static int Min(int a, int b) { return a < b ? a : b; }
-    public static float Max(float a, float b) { return a > b ? a : b; }
     public static int FloorToInt(float f) { return (int)Math.Floor(f); }
     public static int RoundToInt(float f) { return (int)Math.Round(f); }
 
