@@ -12,8 +12,6 @@ public abstract class KartItem {
         Big,
     }
 
-    protected static Quaternion g_rotAdd = Quaternion.identity;
-
     protected GameObject m_pModel;
     protected float m_fValue;
     protected Vector3 m_position;
@@ -90,11 +88,11 @@ public class GoldItem : KartItem {
 
     }
 
-    private static new Quaternion g_rotAdd;
+    private static Quaternion g_rotAdd;
 
     static GoldItem() {
-        // Each item class hides g_rotAdd with its own, so one class's static constructor does
-        // not turn the items of another.
+        // Each item class has its own g_rotAdd, so one class's static constructor does not turn
+        // the items of another.
         g_rotAdd = Quaternion.Euler(0, 90, 0);
         
     }
@@ -181,7 +179,7 @@ public class NitroItem2 : KartItem {
 		:base(pBranch,nWayPtIndex,ref initPos,1.0f,1.0f){
     }
 	
-	private static new Quaternion g_rotAdd;
+	private static Quaternion g_rotAdd;
 
 	static NitroItem2()
     {
@@ -242,7 +240,7 @@ public class BonusPointItem : KartItem {
         : base(pBranch, nWayPtIndex, ref initPos, 1.0f, 1.0f) {
     }
 
-    private static new Quaternion g_rotAdd;
+    private static Quaternion g_rotAdd;
 
     static BonusPointItem() {
         g_rotAdd = Quaternion.Euler(0, 0, 0);
@@ -289,7 +287,7 @@ public class BonusTimeItem : KartItem {
         : base(pBranch, nWayPtIndex, ref initPos, 1.0f, 1.0f) {
     }
 
-    private static new Quaternion g_rotAdd;
+    private static Quaternion g_rotAdd;
 
     static BonusTimeItem() {
         g_rotAdd = Quaternion.Euler(0, 0, 0);
@@ -338,7 +336,7 @@ public class GhostNitroItem : KartItem {
         : base(pBranch, nWayPtIndex, ref initPos, 1.0f, 1.0f) {
     }
 
-    private static new Quaternion g_rotAdd;
+    private static Quaternion g_rotAdd;
 
     static GhostNitroItem() {
         g_rotAdd = Quaternion.Euler(0, 0, 0);
@@ -384,7 +382,7 @@ public class NitroItem : KartItem {
 		:base(pBranch,nWayPtIndex,ref initPos,1.0f,1.0f){
 	}
 	
-	private static new Quaternion g_rotAdd;
+	private static Quaternion g_rotAdd;
 
 	static NitroItem()
     {
@@ -486,7 +484,7 @@ public class DiamondItem : KartItem {
         : base(pBranch, nWayPtIndex, ref initPos, 1.0f, 1.0f) {
     }
 
-    private static new Quaternion g_rotAdd;
+    private static Quaternion g_rotAdd;
 
     static DiamondItem() {
         g_rotAdd = Quaternion.Euler(0, 90, 0);
