@@ -64,10 +64,11 @@ public class CarTeamChampionRank : MonoBehaviour {
 		// Remaining time of keepTime (6000 s, 1 h 40 min) minus the elapsed span; once it is used
 		// up, the timer is hidden and the end marker shown.
 		passTime=	GeneralUtil.timePass(2);
-		hour=(keepTime-(int)passTime.TotalSeconds)/3600;
-		minute=(keepTime-(int)passTime.TotalSeconds)%3600/60;
+		int passSeconds=passTime.Hours*3600+passTime.Minutes*60+passTime.Seconds;
+		hour=(keepTime-passSeconds)/3600;
+		minute=(keepTime-passSeconds)%3600/60;
 		second=(keepTime-passTime.Seconds)%60;
-		if(passTime.Hours*3600+passTime.Minutes*60+passTime.Seconds>=keepTime){
+		if(passSeconds>=keepTime){
 			timeObj.SetActive(false);
 			endSprite.gameObject.SetActive(true);
 		}

@@ -71,8 +71,9 @@ public class CarTeamChampionshipSlot : MonoBehaviour {
 	/// </summary>
 	void FixedUpdate () {
 			passTime=GeneralUtil.timePass(0);
-			hour=(keepTime-passTime.Seconds-passTime.Minutes*60)/3600-passTime.Hours;
-			minute=(keepTime-passTime.Seconds-passTime.Minutes*60-passTime.Hours*3600-hour*3600)/60;
+			int passSeconds=passTime.Hours*3600+passTime.Minutes*60+passTime.Seconds;
+			hour=(keepTime-passSeconds)/3600;
+			minute=(keepTime-passSeconds)%3600/60;
 			second=(keepTime-passTime.Seconds)%60;
 			if(carTeamLevelData.LevelState==1){
 				timeSprites[0].spriteName="car_xuanguan_yaoqing_shu"+hour/10;
@@ -83,7 +84,7 @@ public class CarTeamChampionshipSlot : MonoBehaviour {
 				timeSprites[5].spriteName="car_xuanguan_yaoqing_shu"+second%10;
 				// On expiry the state is saved as finished and the slot redraws once; later frames
 				// take neither branch.
-				if(passTime.Hours*3600+passTime.Minutes*60+passTime.Seconds>=keepTime){
+				if(passSeconds>=keepTime){
 					carTeamLevelData.LevelState=2;
 					carTeamLevelData.updateDataMessage();
 					SetCarTeamData(carTeamLevelData);
