@@ -207,19 +207,9 @@ public class UserCarData
     /// </returns>
     public float[] getTotalAttributes()
     {
-        // Starts again from the base row on each call, so bonuses from an earlier call are not
-        // counted twice.
+        // initDataMessage starts again from the base row and adds each fitted part once, so
+        // bonuses from an earlier call are not counted twice.
         this.initDataMessage();
-        this.totalAttributes = ToolsUtil.floatArraysAdd(this.carDataMessage.getCurrentStoneAttrbutes(),
-                new float[this.carDataMessage.getCurrentStoneAttrbutes().Length]);
-        for (var i = 0; i < this.getCarDataMessage().getCurrentStoneAttrbutes().Length; i++)
-        {
-            if (this.componetIds[i] != -1)
-            {
-                this.totalAttributes = ToolsUtil.floatArraysAdd(this.componentDataArray[i].getStrongAttribute(),
-                            this.totalAttributes);
-            }
-        }
         return this.totalAttributes;
     }
 
