@@ -443,16 +443,16 @@ public class UserCarData
     public static void saveAllUserCarMessageFromServer(string allCarMessage)
     {
         // Entries that do not have exactly four fields are skipped. A non-numeric or non-boolean
-        // field throws FormatException. One object is reused, so each saved car gets all four part
-        // slots written as -1.
+        // field throws FormatException. One object is reused; each saved car keeps the part slots
+        // of its stored row, as the server sends none.
         var tempArr = allCarMessage.Split('/');
         UserCarData userCarData = new UserCarData();
-        userCarData.componetIds = new int[] { -1, -1, -1, -1 };
         for (var i = 0; i < tempArr.Length; i++)
         {
             string[] splitArr = tempArr[i].Split(':');
             if(splitArr.Length == 4)
             {
+                userCarData.componetIds = getUserCarDataById(splitArr[0]).componetIds;
                 userCarData.id = int.Parse(splitArr[0]);
                 userCarData.stoneNumber = int.Parse(splitArr[2]);
                 userCarData.isLocked = bool.Parse(splitArr[3]);

@@ -110,6 +110,29 @@ public class ServerTest : ServerGameTest {
 	}
 
 	[Fact]
+	public void ARestoreKeepsThePartsFittedBeforeTheFirstInit() {
+		BootPastTutorial();                                                  // the server knows the player from this init on
+		string secondInstall = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(secondInstall);
+		try {
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", secondInstall);
+			Engine.Reset();
+			Scenes.RegisterAll();
+			BootToMainScreen();                                              // in the tutorial: no init yet
+			UserCarData car = UserCarData.getUserCarDataById("1");
+			car.isLocked = false;
+			car.componetIds[0] = ComponentData.getAllUserComponentDataList()[0].id;
+			car.saveUserCarDataMessage();                                    // the tutorial's car bought and a part fitted (sent in mid 4)
+			Restart();                                                       // the first init restores the cars
+			Assert.Equal(car.componetIds[0], UserCarData.getUserCarDataById("1").componetIds[0]);
+		} finally {
+			Engine.Reset();
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", persistent);
+			Directory.Delete(secondInstall, true);
+		}
+	}
+
+	[Fact]
 	public void SignInGivesTheDaysRewardOnce() {
 		BootPastTutorial();
 		Tap("SignButton");
