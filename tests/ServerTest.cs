@@ -83,6 +83,20 @@ public class ServerTest : ServerGameTest {
 		BootPastTutorial();
 	}
 
+	/// <summary>The same player on a new install: the persistent folder is a fresh one while steps run.</summary>
+	void OnASecondInstall(Action steps) {
+		string secondInstall = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(secondInstall);
+		try {
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", secondInstall);
+			steps();
+		} finally {
+			Engine.Reset();
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", persistent);
+			Directory.Delete(secondInstall, true);
+		}
+	}
+
 	[Fact]
 	public void InitOnANewInstallRestoresTheSavedBalancesAndCars() {
 		BootToMainScreen();                                                  // in the tutorial: no init yet
@@ -94,28 +108,18 @@ public class ServerTest : ServerGameTest {
 		Assert.Equal(gold, SavedUser().goldNumber);
 		Assert.Equal(diamonds, SavedUser().diamondsNumber);
 
-		string secondInstall = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(secondInstall);
-		try {
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", secondInstall);
+		OnASecondInstall(() => {
 			Restart();
 			Assert.Equal(20000 + gold, SavedUser().goldNumber);
 			Assert.Equal(diamonds * 2, SavedUser().diamondsNumber);
 			Assert.False(UserCarData.getUserCarDataById("2").isLocked);
-		} finally {
-			Engine.Reset();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", persistent);
-			Directory.Delete(secondInstall, true);
-		}
+		});
 	}
 
 	[Fact]
 	public void ARestoreKeepsThePartsFittedBeforeTheFirstInit() {
 		BootPastTutorial();                                                  // the server knows the player from this init on
-		string secondInstall = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(secondInstall);
-		try {
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", secondInstall);
+		OnASecondInstall(() => {
 			Engine.Reset();
 			Scenes.RegisterAll();
 			BootToMainScreen();                                              // in the tutorial: no init yet
@@ -125,11 +129,7 @@ public class ServerTest : ServerGameTest {
 			car.saveUserCarDataMessage();                                    // the tutorial's car bought and a part fitted (sent in mid 4)
 			Restart();                                                       // the first init restores the cars
 			Assert.Equal(car.componetIds[0], UserCarData.getUserCarDataById("1").componetIds[0]);
-		} finally {
-			Engine.Reset();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", persistent);
-			Directory.Delete(secondInstall, true);
-		}
+		});
 	}
 
 	[Fact]
